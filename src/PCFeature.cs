@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PCFeature:MonoBehaviour
+{
+    private void Awake()
+    {
+    }
+}
