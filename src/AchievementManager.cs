@@ -145,9 +145,9 @@ namespace TimeManagerEngine
                         EarnAchievement(AchievementType.Lifeguard);
                     if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)GameObjectTypes.ObstaclesDestroyedByMagic)
                         EarnAchievement(AchievementType.Wizard);
-                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)GameObjectTypes.RestoredGardenTree && Player.I.CurrentLevel == 6)
+                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.restore_tree && Player.I.CurrentLevel == 6)
                         EarnAchievement(AchievementType.FirstSeed);
-                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)GameObjectTypes.RestoredGardenTree && Player.I.CurrentLevel == 12)
+                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.restore_tree && Player.I.CurrentLevel == 12)
                         EarnAchievement(AchievementType.SecondSeed);
                 }
             }

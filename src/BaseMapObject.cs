@@ -1,6 +1,3 @@
-using DG.Tweening;
-using SimpleDataBinding;
-using TimeManagerEngine.Data;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
@@ -284,7 +281,7 @@ namespace TimeManagerEngine
             if (ObjectType == ObjectType.Obj_Castle) return;
             effect = null;
             if (ObjectType == ObjectType.Obj_MagicTree || ObjectType == ObjectType.Obj_GardenTree || ObjectType == ObjectType.Obj_DeadTree) return;
-            if (currentAction_passive == ActionType.Act_Obj_Build || currentAction_passive == ActionType.Act_Obj_Upgrade || currentAction_passive == ActionType.Act_Obst_Remove && ObjectType >= ObjectType.Obt_Stump && ObjectType <= ObjectType.Obt_Stone_10 || GameConsts.IsEpicBuild(ObjectType))   //  Если строим, улучшаем или убираем препятствие или убираем эпическое сооружение на глобальной карте
+            if (currentAction_passive == ActionType.Act_Obj_Build || currentAction_passive == ActionType.Act_Obj_Upgrade || currentAction_passive == ActionType.Act_Obst_Remove && ObjectType >= ObjectType.Obst_Stone01 && ObjectType <= ObjectType.Obst_Bridge03 || GameConsts.IsEpicBuild(ObjectType))   //  Если строим, улучшаем или убираем препятствие или убираем эпическое сооружение на глобальной карте
             {
                 effectPos = transform.position;             //  Позиция эффекта
                 effectPos.z -= 40;
@@ -302,11 +299,11 @@ namespace TimeManagerEngine
             effectPos = transform.position;             //  Позиция эффекта
             effectPos.z -= 40;
 
-            if (currentAction_passive == ActionType.Act_Obj_Build || currentAction_passive == ActionType.Act_Obst_Remove && ObjectType >= ObjectType.Obt_Stump && ObjectType <= ObjectType.Obt_Stone_01) //  Если строим или убираем препятствие
+            if (currentAction_passive == ActionType.Act_Obj_Build || currentAction_passive == ActionType.Act_Obst_Remove && ObjectType >= ObjectType.Obst_Wood01 && ObjectType <= ObjectType.Obst_Bridge03) //  Если строим или убираем препятствие
             {
                 wqLocalSingletonBehaviour<EffectManager>.I.CreateEffect(EffectType.kEffect_BuildingEnd, effectPos);             //  Создаём эффект закрытия пыли
             }
-            else if (currentAction_passive == ActionType.Act_Obst_Remove && ObjectType >= ObjectType.Obt_Stone_02 && ObjectType <= ObjectType.Obt_Stone_10)        //  Если убираем камни
+            else if (currentAction_passive == ActionType.Act_Obst_Remove && ObjectType >= ObjectType.Obst_Stone01 && ObjectType <= ObjectType.Obst_Stone03)        //  Если убираем камни
             {
                 wqLocalSingletonBehaviour<EffectManager>.I.CreateEffect(EffectType.kEffect_Explosion, effectPos);              //  Создаём эффект взрыва
                 wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_explosion);                 //  Проигрываем звук взрыва

@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DG;
-using DG.Tweening;
-using Assets.SampleClassLibrary;
 
 namespace TimeManagerEngine
 {

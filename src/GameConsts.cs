@@ -45,48 +45,48 @@ namespace TimeManagerEngine
         {
             return (objType == ObjectType.Obj_BuildingPlace);
         }
-        public static bool IsHouse(ObjectType objType)
+        public static bool IsHouse(this ObjectType objType)
         {
             return ((objType >= ObjectType.Obj_House01) && (objType <= ObjectType.Obj_House03));
         }
-        public static bool IsFiremanHouse(ObjectType objType)
+        public static bool IsFiremanHouse(this ObjectType objType)
         {
             return ((objType == ObjectType.Obj_FiremanHouse01) || (objType == ObjectType.Obj_FiremanHouse02) || (objType == ObjectType.Obj_FiremanHouse03));
         }
-        public static bool IsWizardHouse(ObjectType objType)
+        public static bool IsWizardHouse(this ObjectType objType)
         {
             return ((objType == ObjectType.Obj_WizardHouse01) || (objType == ObjectType.Obj_WizardHouse02) || (objType == ObjectType.Obj_WizardHouse03));
         }
-        public static bool IsHumoristHouse(ObjectType objType)
+        public static bool IsHumoristHouse(this ObjectType objType)
         {
             return ((objType == ObjectType.Obj_HumoristHouse01) || (objType == ObjectType.Obj_HumoristHouse02) || (objType == ObjectType.Obj_HumoristHouse03));
         }
-        public static bool IsMill(ObjectType objType)
+        public static bool IsMill(this ObjectType objType)
         {
             return ((objType >= ObjectType.Obj_Mill01) && (objType <= ObjectType.Obj_Mill03));
         }
-        public static bool IsSawmill(ObjectType objType)
+        public static bool IsSawmill(this ObjectType objType)
         {
             return ((objType >= ObjectType.Obj_Sawmill01) && (objType <= ObjectType.Obj_Sawmill03));
         }
-        public static bool IsQuarry(ObjectType objType)
+        public static bool IsQuarry(this ObjectType objType)
         {
             return ((objType >= ObjectType.Obj_Quarry01) && (objType <= ObjectType.Obj_Quarry03));
         }
-        public static bool IsMine(ObjectType objType)
+        public static bool IsMine(this ObjectType objType)
         {
             return ((objType >= ObjectType.Obj_Mine01) && (objType <= ObjectType.Obj_Mine03));
         }
-        public static bool IsFarm(ObjectType objType)
+        public static bool IsFarm(this ObjectType objType)
         {
             return ((objType == ObjectType.Obj_Farm01) || (objType == ObjectType.Obj_Farm02) || (objType == ObjectType.Obj_Farm03) || (objType == ObjectType.Obj_Farm04));
         }
-        public static bool IsObstacle(ObjectType objType)
+        public static bool IsObstacle(this ObjectType objType)
         {
             return (IsObst_Bridge(objType) || IsObst_Pit(objType) || IsObst_Stone(objType) || IsObst_Swamp(objType) || IsObst_Wood(objType) || IsObst_Sleepyhead(objType) || IsObst_Troll(objType) || IsObst_Waterlily(objType) || IsObst_Fern(objType)
                 || IsObst_Kraken(objType) || IsEpicBuild(objType));
         }
-        public static bool IsResource(ObjectType objType)
+        public static bool IsResource(this ObjectType objType)
         {
 
             if ((objType.ToString() == "Res_Crown"))
@@ -95,11 +95,11 @@ namespace TimeManagerEngine
                 return false;
             return objType.ToString().StartsWith("Res_");
         }
-        internal static bool IsKey(ObjectType objType)
+        internal static bool IsKey(this ObjectType objType)
         {
             return (objType == ObjectType.Res_Key);
         }
-        internal static bool IsEpicBuild(ObjectType objType)
+        internal static bool IsEpicBuild(this ObjectType objType)
         {
             return (IsAircraft(objType) || IsBeacon(objType) || IsBigwood(objType) || IsGlider(objType) || IsGong(objType)
                 || IsGreatwall(objType) || IsHelicopter(objType) || IsHermitage(objType) || IsHospital(objType)
@@ -107,76 +107,76 @@ namespace TimeManagerEngine
                 || IsOffroad(objType) || IsPandastatue(objType) || IsRedchest(objType) || IsSupport(objType) || IsShelter(objType) || IsCrown(objType) || IsKey(objType) 
                 || IsCastle(objType) || IsFiord(objType) || IsTreeHouse(objType));
         }
-        internal static bool IsAircraft(ObjectType objType)
+        internal static bool IsAircraft(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Aircraft);
         }
 
-        internal static bool IsBeacon(ObjectType objType)
+        internal static bool IsBeacon(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Beacon);
         }
 
-        internal static bool IsBigwood(ObjectType objType)
+        internal static bool IsBigwood(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Bigwood);
         }
 
-        internal static bool IsGlider(ObjectType objType)
+        internal static bool IsGlider(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Glider);
         }
 
-        internal static bool IsGong(ObjectType objType)
+        internal static bool IsGong(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Gong);
         }
 
-        internal static bool IsGreatwall(ObjectType objType)
+        internal static bool IsGreatwall(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Greatwall);
         }
 
-        internal static bool IsHelicopter(ObjectType objType)
+        internal static bool IsHelicopter(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Helicopter);
         }
 
-        internal static bool IsKraken(ObjectType objType)
+        internal static bool IsKraken(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Kraken);
         }
-        internal static bool IsHermitage(ObjectType objType)
+        internal static bool IsHermitage(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Hermitage);
         }
 
-        internal static bool IsHospital(ObjectType objType)
+        internal static bool IsHospital(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Hospital);
         }
 
-        internal static bool IsConcertHall(ObjectType objType)
+        internal static bool IsConcertHall(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_ConcertHall);
         }
 
-        internal static bool IsHourglass(ObjectType objType)
+        internal static bool IsHourglass(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Hourglass);
         }
 
-        internal static bool IsIceboulder(ObjectType objType)
+        internal static bool IsIceboulder(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Iceboulder);
         }
 
-        internal static bool IsMartialarts(ObjectType objType)
+        internal static bool IsMartialarts(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Martialarts);
         }
 
-        internal static bool IsOffroad(ObjectType objType)
+        internal static bool IsOffroad(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Offroad);
         }
@@ -191,22 +191,22 @@ namespace TimeManagerEngine
             return (objType == ObjectType.Obst_Treehouse);
         }
 
-        internal static bool IsPandastatue(ObjectType objType)
+        internal static bool IsPandastatue(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Pandastatue);
         }
 
-        internal static bool IsRedchest(ObjectType objType)
+        internal static bool IsRedchest(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Redchest);
         }
 
-        internal static bool IsSupport(ObjectType objType)
+        internal static bool IsSupport(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Support);
         }
 
-        internal static bool IsShelter(ObjectType objType)
+        internal static bool IsShelter(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Shelter);
         }
@@ -216,7 +216,7 @@ namespace TimeManagerEngine
             return (objType == ObjectType.Res_Food);
         }
 
-        internal static bool IsCrown(ObjectType objType)
+        internal static bool IsCrown(this ObjectType objType)
         {
             return (objType == ObjectType.Res_Crown);
         }
@@ -271,77 +271,77 @@ namespace TimeManagerEngine
             return ((objType == ObjectType.Obst_Pit01) || (objType == ObjectType.Obst_Pit02) || (objType == ObjectType.Obst_Pit03));
         }
 
-        public static bool IsDeadTree(ObjectType objType)
+        public static bool IsDeadTree(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_DeadTree);
         }
-        public static bool IsGardenTree(ObjectType objType)
+        public static bool IsGardenTree(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_GardenTree);
         }
-        public static bool IsStoneheadge(ObjectType objType)
+        public static bool IsStoneheadge(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_Stoneheadge);
         }
-        public static bool IsMagicTree(ObjectType objType)
+        public static bool IsMagicTree(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_MagicTree);
         }
-        public static bool IsObst_Bees(ObjectType objType)
+        public static bool IsObst_Bees(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Bees);
         }
-        public static bool IsBeeHives(ObjectType objType)
+        public static bool IsBeeHives(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_Behives);
         }
-        public static bool IsFishNet(ObjectType objType)
+        public static bool IsFishNet(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_FishNet);
         }
-        public static bool IsTower(ObjectType objType)
+        public static bool IsTower(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_Tower);
         }
-        public static bool IsCastle(ObjectType objType)
+        public static bool IsCastle(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_Castle);
         }
-        public static bool IsStatue(ObjectType objType)
+        public static bool IsStatue(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_Statue);
         }
-        public static bool IsWharf(ObjectType objType)
+        public static bool IsWharf(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_Wharf);
         }
 
-        public static bool IsWaterlily(ObjectType objType)
+        public static bool IsWaterlily(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Waterlily);
         }
 
-        public static bool IsPortal(ObjectType objType)
+        public static bool IsPortal(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_Portal);
         }
 
-        public static bool IsCableway(ObjectType objType)
+        public static bool IsCableway(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_Cableway);
         }
 
-        public static bool IsAltar(ObjectType objType)
+        public static bool IsAltar(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_Altar);
         }
 
-        public static bool IsWaterColumn(ObjectType objType)
+        public static bool IsWaterColumn(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_WaterColumn);
         }
 
-        public static bool IsProductionBuilding(ObjectType objType)
+        public static bool IsProductionBuilding(this ObjectType objType)
         {
             return (IsMill(objType)
                     || IsMine(objType)
@@ -349,7 +349,7 @@ namespace TimeManagerEngine
                     || IsSawmill(objType));
         }
 
-        public static bool IsHall(ObjectType objType)
+        public static bool IsHall(this ObjectType objType)
         {
             return (objType == ObjectType.Obj_Hall);
         }
@@ -362,12 +362,12 @@ namespace TimeManagerEngine
 			return objType == ObjectType.kObject_Enemy_Chest;
 		}
 
-        public static bool IsObst_Sleepyhead(ObjectType objType)
+        public static bool IsObst_Sleepyhead(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Slepyhead);
         }
 
-        public static bool IsObst_Troll(ObjectType objType)
+        public static bool IsObst_Troll(this ObjectType objType)
         {
             return (objType == ObjectType.Obst_Troll);
         }

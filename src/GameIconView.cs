@@ -10,7 +10,7 @@ namespace TimeManagerEngine
                
         public void SetIcon(ResourceType type)
         {
-            if (type < ResourceType.Res_Food || type >= ResourceType.Res_Count)
+            if (type < ResourceType.Res_Food || type >= ResourceType.Res_MaxIndex)
             {
                 iconSprite.GetComponent<Renderer>().enabled = false;
                 return;

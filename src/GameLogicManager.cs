@@ -1,11 +1,7 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 
 namespace TimeManagerEngine
 {
@@ -386,7 +382,7 @@ namespace TimeManagerEngine
             else if (obj.IsGardenTree)
             {
                 GardenTree tree = obj as GardenTree;
-                if (tree.state == GardenTree.State.nothing)
+                if (tree.state == GardenTree.State.bed)
                 {
                     action = ActionType.Act_Obj_Build;
                 }

@@ -72,7 +72,7 @@ namespace TimeManagerEngine
 			{
 				if(need[i] > 0)
 				{
-					if(i == (int)ResourceType.kResource_Soup || i == (int)ResourceType.kResource_Bread || i == (int)ResourceType.kResource_Cake)
+					if(i == (int)ResourceType.Res_Worker || i == (int)ResourceType.Res_Fireman || i == (int)ResourceType.Res_Wizard)
 					{
 						resIndexes.Insert(0, i);
 					}

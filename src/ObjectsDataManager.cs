@@ -585,7 +585,7 @@ namespace TimeManagerEngine
 			return acts_time [raw_type];
 		}
 
-		public int GetActionTime(ObjectType type, ActionType action)
+		public float GetActionTime(ObjectType type, ActionType action)
 		{
 			if(action == ActionType.Act_Obj_Upgrade)
 			{

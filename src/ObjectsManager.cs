@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using System.Linq;
 
-using Spine.Unity;
 
 
 
@@ -186,30 +185,30 @@ namespace TimeManagerEngine
 				return prefab_hall;
 			
 			if ( objType.IsHouse () )
-				return prefabs_houses [ (int)objType - (int)ObjectType.Obj_House_Mill ];
+				return prefabs_houses [ (int)objType - (int)ObjectType.Obj_House01 ];
 
 			if ( objType.IsWizardHouse() )
-				return prefabs_wizardHouses [ (int)objType - (int)ObjectType.Obj_House_Wizard_1 ];
+				return prefabs_wizardHouses [ (int)objType - (int)ObjectType.Obj_WizardHouse01 ];
 
 			if ( objType.IsFiremanHouse() )
-				return prefabs_firemanHouses [ (int)objType - (int)ObjectType.Obj_House_Fireman_T1 ];
+				return prefabs_firemanHouses [ (int)objType - (int)ObjectType.Obj_FiremanHouse01 ];
 
 			if ( objType.IsHumoristHouse() )
-				return prefabs_humoristHouses [ (int)objType - (int)ObjectType.Obj_House_Humorist_1 ];
+				return prefabs_humoristHouses [ (int)objType - (int)ObjectType.Obj_HumoristHouse01 ];
 
 			if ( objType.IsProductionBuilding () )
 			{
 				if ( objType.IsMill() )
-				return prefabs_mills [ (int)objType - (int)ObjectType.Obj_Mill_1 ];
+				return prefabs_mills [ (int)objType - (int)ObjectType.Obj_Mill01 ];
 
 				if ( objType.IsSawmill() )
-				return prefabs_sawmills [ (int)objType - (int)ObjectType.Obj_Sawmill_1 ];
+				return prefabs_sawmills [ (int)objType - (int)ObjectType.Obj_Sawmill01 ];
 
 				if ( objType.IsQuarry() )
-				return prefabs_quarries [ (int)objType - (int)ObjectType.Obj_Quarry_1 ];
+				return prefabs_quarries [ (int)objType - (int)ObjectType.Obj_Quarry01 ];
 
 				if ( objType.IsMine() )
-					return prefabs_mines [ (int)objType - (int)ObjectType.Obj_Mine_1 ];
+					return prefabs_mines [ (int)objType - (int)ObjectType.Obj_Mine01 ];
 			}
 
 			if ( objType.IsFarm() )
@@ -444,7 +443,7 @@ namespace TimeManagerEngine
 			}
 
 
-			if ( action == ActionType.Act_Res_Take && !obj.IsHall && ( obj as Obstacle ).creator != ObjectType.Obj_Undefined )
+			if ( action == ActionType.Act_Res_Take && !obj.IsHall && ( obj as Obstacle ).creator != ObjectType.Obj_None )
 			{
 				if ( ( obj as Obstacle ).creator == ObjectType.Obj_Altar )
 					res = wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetAltarReward ( obj.ObjectType );

@@ -57,7 +57,7 @@ namespace TimeManagerEngine
 		{
 			if (m_HumoristIcon)
 			{
-				var availableAction = GameLogicManager.I.GetAvailableAction (this);
+				var availableAction = GameLogicManager.I.GetAvailableAction (this, true);
 				m_HumoristIcon.SetActive (availableAction != ActionType.Act_Obj_Upgrade && HumoristExists());
 			}
 		}

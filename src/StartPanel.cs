@@ -59,7 +59,7 @@ namespace TimeManagerEngine
             for (i = 0; i < TaskManager.Instance.taskType.Length; i++)
             {
                 tasks[i].gameObject.transform.parent.gameObject.SetActive(false);
-                if (TaskManager.Instance.taskType[i] != TaskType.turnOn)
+                if (TaskManager.Instance.taskType[i] != (int)TaskType.NONE)
                 {
                     tasks[i].text = LocalizationManager.GetLocalizedString(GameConsts.TaskToString( TaskManager.Instance.taskType[i])) + " (" + TaskManager.Instance.taskAmount[i] + ")";
                     tasks[i].gameObject.transform.parent.gameObject.SetActive(true);

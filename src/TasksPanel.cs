@@ -50,7 +50,7 @@ namespace TimeManagerEngine
         {
             for( i = 0; i < wqLocalSingletonBehaviour<TaskManager>.Instance.taskType.Length; i++ )
 			{
-                if (!isTaskFinished[i] && wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i] != TaskType.kTask_None)
+                if (!isTaskFinished[i] && wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i] != (int)TaskType.NONE)
 				{
 					taskTotalAmount = Mathf.Max(0, wqLocalSingletonBehaviour<TaskManager>.Instance.taskAmount[i] - wqLocalSingletonBehaviour<TaskManager>.Instance.taskHaveAmount[i]);
 					if( taskTotalAmount > 0 )

@@ -35,7 +35,7 @@ namespace TimeManagerEngine
             levelNumber.text = string.Format(LocalizationManager.GetLocalizedString("game_txt_level"), Player.Instance.CurrentLevel);
             levelNumber.Commit();
 
-			if (Player.Instance.CurrentMode == LevelMode.Mode_Story)
+			if (Player.Instance.CurrentMode == GameMode.Normal)
 			{
 				StartCoroutine(IE_UpdateTimer());
 			}

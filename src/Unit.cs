@@ -106,7 +106,7 @@ namespace TimeManagerEngine {
 
 			currReward.Clear ();
 			ActionsQueueManager.I.WorkerFinishedWork (this, currentAction, target);
-			if (target is Obstacle && (target as Obstacle).creator != TimeManagerEngine.ObjectType.NONE) {
+			if (target is Obstacle && (target as Obstacle).creator != TimeManagerEngine.ObjectType.Obj_None) {
 				if ((target as Obstacle).creator == TimeManagerEngine.ObjectType.Obj_Altar) {
 					if (target.ObjectType == TimeManagerEngine.ObjectType.Res_Food) {
 						currReward[ResourceType.Res_Food] ++;

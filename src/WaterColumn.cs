@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.SampleClassLibrary;
 using UnityEngine;
 
 namespace TimeManagerEngine

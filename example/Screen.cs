@@ -1,0 +1,74 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace TimeManagerEngine.Example
+{
+	// What the screen would show, as text.
+	public static class Screen
+	{
+		public static void Show(TextWriter o)
+		{
+			var live = Engine.AllObjects.Where(g => g.activeInHierarchy).ToList();
+			o.WriteLine("== scene " + Application.loadedLevelName);
+			var windows = live.Select(g => g.GetComponent<wqWindowCustomClip>()).Where(w => w != null).Select(w => w.name);
+			o.WriteLine("windows: " + string.Join(", ", windows));
+			foreach (var g in live)
+			{
+				var mesh = g.GetComponent<tk2dTextMesh>();
+				if (mesh != null && !string.IsNullOrEmpty(mesh.text)) o.WriteLine("text " + Path(g) + ": " + mesh.text.Replace("\n", " / "));
+				var input = g.GetComponent<tk2dUITextInput>();
+				if (input != null) o.WriteLine("input " + Path(g) + ": " + (input.Text.Length > 0 ? input.Text : input.emptyDisplayText));
+				var bar = g.GetComponent<tk2dUIScrollbar>();
+				if (bar != null) o.WriteLine("slider " + g.name + ": " + Mathf.RoundToInt(bar.Value * 100));
+				var text = g.GetComponent<UnityEngine.UI.Text>();
+				if (text != null && !string.IsNullOrEmpty(text.text)) o.WriteLine("text " + Path(g) + ": " + text.text.Replace("\n", " / "));
+			}
+			var buttons = Finder.Items().Select(t => t.item != null ? Label(t.item) : t.button.name + (t.button.interactable ? "" : " (disabled)"));
+			o.WriteLine("buttons: " + string.Join(", ", buttons));
+			if (wqLocalSingletonBehaviour<LevelDataManager>.Inited)
+			{
+				var have = Player.I.ResourcesHave;
+				o.WriteLine("resources: " + string.Join(" ", Enumerable.Range(0, (int)ResourceType.Res_MaxIndex).Select(r => ((ResourceType)r).ToString().Substring(4).ToLower() + " " + have[r])));
+				var tasks = wqLocalSingletonBehaviour<TaskManager>.I;
+				for (int i = 0; i < tasks.taskType.Length; i++)
+				{
+					if (tasks.taskType[i] != (int)TaskType.NONE)
+					{
+						o.WriteLine("task " + (TaskType)tasks.taskType[i] + " " + tasks.taskHaveAmount[i] + "/" + tasks.taskAmount[i]);
+					}
+				}
+				foreach (var obj in live.Select(g => g.GetComponent<BaseObject>()).Where(b => b != null))
+				{
+					o.WriteLine("object #" + obj.ObjectID + " " + obj.ObjectType + " sprite " + (obj.spriteObject != null && obj.spriteObject.CurrentSprite != null ? obj.spriteObject.CurrentSprite.name : "-") + " state " + State(obj));
+				}
+			}
+		}
+
+		static string State(BaseObject obj)
+		{
+			string state = obj.currentAction_passive.ToString();
+			var building = obj as BaseBuilding;
+			if (building != null) state += " level " + building.level;
+			return state;
+		}
+
+		static string Label(tk2dUIItem item)
+		{
+			string label = item.name;
+			var sprite = item.GetComponent<tk2dBaseSprite>();
+			if (sprite != null && sprite.CurrentSprite != null && sprite.CurrentSprite.name != "") label += " [" + sprite.CurrentSprite.name + "]";
+			var button = item.GetComponent<tk2dSpriteButton>();
+			if (button != null && button.ButtonState == tk2dSpriteButton.eButtonState.kDisabled) label += " (disabled)";
+			if (button != null && button.ButtonState == tk2dSpriteButton.eButtonState.Pressed) label += " (pressed)";
+			var toggle = item.GetComponent<tk2dUIToggleButton>();
+			if (toggle != null) label += toggle.IsOn ? " (on)" : " (off)";
+			return label;
+		}
+
+		static string Path(GameObject g)
+		{
+			return g.transform.parent == null ? g.name : Path(g.transform.parent.gameObject) + "/" + g.name;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.UI.Image (the sprite only).
+namespace UnityEngine.UI
+{
+	public class Image : Graphic
+	{
+		[SerializeField]
+		Sprite m_Sprite;
+
+		public Sprite sprite
+		{
+			get { return m_Sprite; }
+			set { m_Sprite = value; }
+		}
+	}
+}

@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.UI.Text (the string only).
+namespace UnityEngine.UI
+{
+	public class Text : Graphic
+	{
+		[SerializeField]
+		string m_Text = "";
+
+		public virtual string text
+		{
+			get { return m_Text; }
+			set { m_Text = value ?? ""; }
+		}
+	}
+}

@@ -1,0 +1,26 @@
+// Stand-in for UnityEngine.AnimationEvent (a method called by name when a clip reaches its time).
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public class AnimationEvent
+	{
+		public float time;
+		public string functionName;
+		public string stringParameter;
+		public float floatParameter;
+		public int intParameter;
+		public Object objectReferenceParameter;
+
+		public AnimationEvent()
+		{
+		}
+
+		public AnimationEvent(float time, string functionName)
+		{
+			this.time = time;
+			this.functionName = functionName;
+		}
+	}
+}

@@ -1,0 +1,115 @@
+// Stand-ins for UnityEngine.AudioSource, AudioClip and AudioListener: silent, a clip plays for its length.
+namespace UnityEngine
+{
+	public sealed class AudioClip : Object
+	{
+		/// <summary>Seconds; set by the host.</summary>
+		public float length { get; set; } = 1f;
+	}
+
+	public sealed class AudioListener : Behaviour
+	{
+	}
+
+	public sealed class AudioSource : Behaviour
+	{
+		[SerializeField]
+		AudioClip m_Clip;
+		[SerializeField]
+		bool m_Loop;
+		[SerializeField]
+		float m_Volume = 1f;
+		[SerializeField]
+		bool m_PlayOnAwake = true;
+
+		bool playing;
+		bool paused;
+		float position;
+
+		public AudioClip clip
+		{
+			get { return m_Clip; }
+			set { m_Clip = value; }
+		}
+
+		public bool loop
+		{
+			get { return m_Loop; }
+			set { m_Loop = value; }
+		}
+
+		public float volume
+		{
+			get { return m_Volume; }
+			set { m_Volume = Mathf.Clamp01(value); }
+		}
+
+		public bool playOnAwake
+		{
+			get { return m_PlayOnAwake; }
+			set { m_PlayOnAwake = value; }
+		}
+
+		public bool isPlaying { get { return playing && !paused; } }
+
+		public void Play()
+		{
+			if (m_Clip == null || !enableCalled)
+			{
+				return;
+			}
+			playing = true;
+			paused = false;
+			position = 0f;
+		}
+
+		public void Stop()
+		{
+			playing = false;
+			paused = false;
+		}
+
+		public void Pause()
+		{
+			paused = playing;
+		}
+
+		public void UnPause()
+		{
+			paused = false;
+		}
+
+		internal override void EngineEnable()
+		{
+			if (m_PlayOnAwake)
+			{
+				Play();
+			}
+		}
+
+		internal override void EngineDisable()
+		{
+			Stop();
+		}
+
+		internal override void EngineAdvance(float dt)
+		{
+			if (!playing || paused)
+			{
+				return;
+			}
+			position += dt;
+			if (position >= m_Clip.length)
+			{
+				if (m_Loop && m_Clip.length > 0f)
+				{
+					position %= m_Clip.length;
+				}
+				else
+				{
+					playing = false;
+				}
+			}
+		}
+	}
+}

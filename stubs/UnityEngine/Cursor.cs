@@ -1,0 +1,16 @@
+// Stand-ins for UnityEngine.Cursor and CursorMode (no pointer to draw).
+namespace UnityEngine
+{
+	public enum CursorMode
+	{
+		Auto = 0,
+		ForceSoftware = 1,
+	}
+
+	public static class Cursor
+	{
+		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode)
+		{
+		}
+	}
+}

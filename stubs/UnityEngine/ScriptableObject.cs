@@ -1,0 +1,20 @@
+// Stand-in for UnityEngine.ScriptableObject (a plain data asset).
+using System;
+
+namespace UnityEngine
+{
+	public class ScriptableObject : Object
+	{
+		public static T CreateInstance<T>() where T : ScriptableObject
+		{
+			return (T)CreateInstance(typeof(T));
+		}
+
+		public static ScriptableObject CreateInstance(Type type)
+		{
+			var so = (ScriptableObject)Activator.CreateInstance(type, true);
+			so.name = "";
+			return so;
+		}
+	}
+}

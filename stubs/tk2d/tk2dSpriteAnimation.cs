@@ -1,0 +1,19 @@
+// Stand-in for 2D Toolkit's tk2dSpriteAnimation (a library of sprite animation clips) and tk2dSpriteAnimationClip.
+using System;
+using UnityEngine;
+
+[Serializable]
+public class tk2dSpriteAnimationClip
+{
+	public string name;
+}
+
+public class tk2dSpriteAnimation : MonoBehaviour
+{
+	public tk2dSpriteAnimationClip[] clips = new tk2dSpriteAnimationClip[0];
+
+	public tk2dSpriteAnimationClip GetClipByName(string name)
+	{
+		return Array.Find(clips, c => c != null && c.name == name);
+	}
+}
