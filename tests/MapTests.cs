@@ -177,8 +177,9 @@ namespace TimeManagerEngine.Tests
 			Application.LoadLevel("Loader");
 			run.Play("wait 4");
 			Assert.Equal("Comics_upd07", Application.loadedLevelName);
-			run.Play("click ButtonNext", "wait 1", "click ButtonNext", "wait 1", "click ButtonNext", "wait 4");
+			string output = run.Play("click ButtonNext", "wait 1", "click ButtonNext", "wait 1", "click ButtonNext", "wait 4");
 			Assert.Equal("MetaMapCE", Application.loadedLevelName);
+			Assert.DoesNotContain("Exception", output);
 		}
 
 		[Fact]

@@ -1,12 +1,363 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace TimeManagerEngine.Example
 {
 	public static partial class Scenes
 	{
+		// The level: its managers, the map objects' prefabs, the game panels and the windows. The level data loads last.
 		static void Game_temp()
 		{
+			var camera = Kit.Obj("Camera");
+			camera.AddComponent<tk2dCamera>();
+			camera.AddComponent<priritor_Kit.PinchToZoomCamera2DTK>();
+
+			var managers = Kit.Obj("Managers");
+			var atlas = Kit.Obj("ObjectsAtlas", managers).AddComponent<tk2dSpriteCollectionData>();
+			Kit.Make<ObjectsDataManager>("ObjectsDataManager", managers);
+			Kit.Make<GameLogicManager>("GameLogicManager", managers);
+			Kit.Make<ActionsQueueManager>("ActionsQueueManager", managers);
+			Kit.Make<PathesUtility>("PathesUtility", managers);
+			Kit.Make<BoostsManager>("BoostsManager", managers);
+			Kit.Make<EnemyManager>("EnemyManager", managers);
+			Kit.Make<AnimationsLibsManager>("AnimationsLibsManager", managers);
+			Kit.Make<EpicBuildingsController>("EpicBuildingsController", managers);
+			Kit.Make<TaskManager>("TaskManager", managers);
+			var effects = Kit.Obj("EffectManager", managers).AddComponent<EffectManager>();
+			EffectPrefabs(effects, atlas);
+
+			var level = Kit.Obj("Level");
+			var background = Kit.Obj("Background", level);
+			var back = background.AddComponent<Background>();
+			back.backAtlas = atlas;
+			back.backSprite = background.AddComponent<tk2dSprite>();
+			back.m_ParticlesPack01 = Kit.Obj("ParticlesPack01", background, false);
+			back.m_ParticlesPack02 = Kit.Obj("ParticlesPack02", background, false);
+			back.m_ParticlesPack03 = Kit.Obj("ParticlesPack03", background, false);
+			back.m_ParticlesPack04 = Kit.Obj("ParticlesPack04", background, false);
+			Kit.Make<PathGraph>("PathGraph", level);
+			var objects = Kit.Obj("ObjectsManager", level).AddComponent<ObjectsManager>();
+			ObjectPrefabs(objects, atlas);
+			Kit.Fill(objects);
+			// A click on the ground drops the selection.
+			Kit.Button("Ground", background, objects, "OnBGColliderClicked");
+			var environment = Kit.Obj("EnvironmentManager", level).AddComponent<EnvironmentManager>();
+			environment.baseEnvObjectPrefab = EnvironmentPrefab(atlas);
+			Kit.Make<ObjectsHighlighter>("ObjectsHighlighter", level);
+
+			var gui = Kit.Obj("GUI");
+			var windows = Kit.Obj("Windows", gui);
+			var wndManager = windows.AddComponent<wqWindowManager>();
+			windows.AddComponent<wqSingleWindowManager>();
+			GamePanels(gui, wndManager, atlas);
+			GameWindows(windows, wndManager, atlas);
+
+			var trophies = Kit.Obj("AchievementManager", managers).AddComponent<AchievementManager>();
+			trophies.panel = AchievementPanel(gui);
+			Kit.Make<TutorialsManager>("TutorialsManager", managers);
+			Kit.Make<LevelDataManager>("LevelDataManager", managers);
 		}
+
+		#region Game panels
+
+		// The bottom panel (pause, tutorial switch, boosts), resources, timer, tasks, hints and the shade of the scene.
+		static void GamePanels(GameObject gui, wqWindowManager wndManager, tk2dSpriteCollectionData atlas)
+		{
+			var guiManager = Kit.Obj("GameGUIManager", gui).AddComponent<GameGUIManager>();
+			guiManager.windowManager = wndManager;
+
+			var bottom = Kit.Obj("BottomPanel", gui);
+			Kit.Set(guiManager, "bottomPanelAnim", Kit.Anim(bottom, "bottom_panel_show", "bottom_panel_hide"));
+			Kit.Button("ButtonPause", bottom, guiManager, "OpenPausePanel");
+			var tutorialButton = Kit.Button("ButtonTutorial", bottom, guiManager, "OnChangeTutorialEnabledButton_clicked");
+			Kit.Set(guiManager, "changeTutorialEnabledButton", tutorialButton.gameObject);
+			Kit.Set(guiManager, "changeTutorialEnabledLabel", Kit.Text("Label", tutorialButton.gameObject));
+			BoostItems(bottom);
+
+			var resources = Kit.Obj("ResourcesPanel", gui);
+			Kit.Set(guiManager, "resourcesPanelAnim", Kit.Anim(resources, "resource_panel_show", "resource_panel_hide"));
+			var have = resources.AddComponent<ResourcesHavePanel>();
+			have.valueFood = Kit.Text("Food", resources);
+			have.valueWood = Kit.Text("Wood", resources);
+			have.valueStone = Kit.Text("Stone", resources);
+			have.valueGem = Kit.Text("Gem", resources);
+
+			var timerGo = Kit.Obj("TimerPanel", gui);
+			Kit.Set(guiManager, "timerPanelAnim", Kit.Anim(timerGo, "timer_panel_show", "timer_panel_hide"));
+			var timer = timerGo.AddComponent<TimerPanel>();
+			timer.levelNumber = Kit.Text("LevelNumber", timerGo);
+			timer.timeProgress = Kit.Obj("TimeProgress", timerGo).AddComponent<tk2dUIProgressBar>();
+			timer.timeProgressFiller = Kit.Obj("Filler", timer.timeProgress.gameObject);
+			timer.hideEffect = Particles("HideEffect", timerGo, 0.5f);
+			timer.hideEffect.gameObject.SetActive(false);
+			timer.stars = new GameObject[3];
+			timer.starsAnims = new Animation[3];
+			for (int i = 0; i < 3; i++)
+			{
+				timer.stars[i] = Kit.Obj("Star" + (i + 1), timerGo, -100f + 100f * i, 0f);
+				timer.starsAnims[i] = Kit.Anim(timer.stars[i], "star_alert");
+			}
+
+			var tasksGo = Kit.Obj("TasksPanel", gui);
+			var tasks = tasksGo.AddComponent<TasksPanel>();
+			tasks.taskIconsAtlas = atlas;
+			tasks.tasks = new UnityEngine.UI.Text[6];
+			tasks.tasksIcons = new tk2dBaseSprite[6];
+			tasks.tasksEndEffect = new ParticleSystem[6];
+			for (int i = 0; i < 6; i++)
+			{
+				var slot = Kit.Obj("Task" + (i + 1), tasksGo, 0f, -45f * i);
+				tasks.tasks[i] = Kit.Obj("Text", slot).AddComponent<UnityEngine.UI.Text>();
+				tasks.tasksIcons[i] = Kit.Obj("Icon", slot).AddComponent<tk2dSprite>();
+				tasks.tasksEndEffect[i] = Particles("EndEffect", slot, 1f);
+				tasks.tasksEndEffect[i].gameObject.SetActive(false);
+			}
+
+			var shadow = Kit.Obj("ShadowScene", gui, false);
+			Kit.Set(guiManager, "shadowScene", shadow.AddComponent<tk2dSprite>());
+			Kit.Set(guiManager, "uiBlocker", Kit.Obj("UIBlocker", gui, false));
+
+			InfoPanels(gui, atlas);
+			ActionPanels(gui, atlas);
+		}
+
+		// The three boosts: time freeze, movement speed and work speed.
+		static void BoostItems(GameObject bottom)
+		{
+			var boostsGo = Kit.Obj("BoostsPanel", bottom);
+			var items = new List<UIBoostItem>();
+			foreach (var type in new[] { BoostsManager.BoostType.FreezeTime, BoostsManager.BoostType.MovementSpeed, BoostsManager.BoostType.WorkSpeed })
+			{
+				var button = Kit.Button("Boost" + type, boostsGo, null, null);
+				var item = button.gameObject.AddComponent<UIBoostItem>();
+				item.boostType = type;
+				button.sendMessageTarget = button.gameObject;
+				button.SendMessageOnClickMethodName = "OnClick";
+				items.Add(Kit.Fill(item));
+			}
+			Kit.Set(boostsGo.AddComponent<BoostsPanel>(), "boostItems", items);
+		}
+
+		// The hover hints, with one to four needed resources.
+		static void InfoPanels(GameObject gui, tk2dSpriteCollectionData atlas)
+		{
+			var go = Kit.Obj("InfoPanels", gui);
+			var manager = go.AddComponent<InfoPanelManager>();
+			manager.panelsContainer = go.transform;
+			manager.panels = new InfoPanel[4];
+			for (int count = 1; count <= manager.panels.Length; count++)
+			{
+				var panel = Kit.Obj("InfoPanel" + count, go, false).AddComponent<InfoPanel>();
+				panel.textTitle = Kit.Text("Title", panel.gameObject);
+				panel.textNeed = Kit.Text("Need", panel.gameObject);
+				panel.textGive = Kit.Text("Give", panel.gameObject);
+				panel.needGroup = Kit.Obj("NeedGroup", panel.gameObject);
+				panel.needIcons = new GameIconView[count];
+				panel.needValues = new tk2dTextMesh[count];
+				for (int i = 0; i < count; i++)
+				{
+					panel.needIcons[i] = Icon("NeedIcon" + (i + 1), panel.needGroup, atlas);
+					panel.needValues[i] = Kit.Text("NeedValue" + (i + 1), panel.needGroup);
+				}
+				panel.giveGroup = Kit.Obj("GiveGroup", panel.gameObject);
+				panel.giveIcons = Icon("GiveIcon", panel.giveGroup, atlas);
+				panel.giveValues = Kit.Text("GiveValue", panel.giveGroup);
+				panel.enoughColor = Color.white;
+				panel.notEnoughColor = new Color(1f, 0.2f, 0.2f);
+			}
+		}
+
+		// The panels over a clicked object: no way, no well, not enough resources (one to five kinds), and the work timer prefab.
+		static void ActionPanels(GameObject gui, tk2dSpriteCollectionData atlas)
+		{
+			var go = Kit.Obj("ActionPanels", gui);
+			var manager = go.AddComponent<ActionPanelsManager>();
+			manager.panelsContainer = go;
+			manager.noWayPanel = Kit.Obj("NoWayPanel", go, false);
+			Kit.Text("Label", manager.noWayPanel).text = "No way";
+			manager.noWellPanel = Kit.Obj("NoWellPanel", go, false);
+			Kit.Text("Label", manager.noWellPanel).text = "No well";
+			manager.noResourcesPanels = new NoResourcesPanel[5];
+			for (int count = 1; count <= manager.noResourcesPanels.Length; count++)
+			{
+				var panel = Kit.Obj("NoResourcesPanel" + count, go, false).AddComponent<NoResourcesPanel>();
+				Kit.Text("Label", panel.gameObject).text = "Not enough";
+				panel.icon = new GameIconView[count];
+				panel.textValue = new tk2dTextMesh[count];
+				for (int i = 0; i < count; i++)
+				{
+					panel.icon[i] = Icon("Icon" + (i + 1), panel.gameObject, atlas);
+					panel.textValue[i] = Kit.Text("Value" + (i + 1), panel.gameObject);
+				}
+			}
+
+			var work = Kit.Obj("WorkPanel");
+			Kit.Set(work.AddComponent<WorkPanel>(), "timerLabel", Kit.Text("Timer", work));
+			manager.workPanel = Engine.Prefab(work);
+		}
+
+		// The trophy that slides in when one is earned.
+		static GameAchievementPanel AchievementPanel(GameObject gui)
+		{
+			var go = Kit.Obj("GameAchievementPanel", gui);
+			var panel = go.AddComponent<GameAchievementPanel>();
+			panel.anim = Kit.Anim(go, "game_achievement_show", "game_achievement_hide");
+			var description = Kit.Obj("AchievementDescription", go).AddComponent<AchievementDescription>();
+			description.panel = Kit.Obj("Panel", description.gameObject, false);
+			description.titleLabel = Kit.Text("Title", description.panel);
+			description.bodyLabel = Kit.Text("Body", description.panel);
+			panel.achievementDescription = description;
+			var trophy = Kit.Obj("Trophy", go).AddComponent<AchievementElement>();
+			trophy.achievementDescription = description;
+			trophy.trophieAtlas = Kit.Obj("TrophiesAtlas", go).AddComponent<tk2dSpriteCollectionData>();
+			trophy.trophieSprite = trophy.gameObject.AddComponent<tk2dSprite>();
+			panel.trophieIcon = trophy;
+			return panel;
+		}
+
+		// An environment object: a sprite with its renderer.
+		static GameObject EnvironmentPrefab(tk2dSpriteCollectionData atlas)
+		{
+			var go = Kit.Obj("EnvObject");
+			go.AddComponent<MeshRenderer>();
+			var env = go.AddComponent<BaseEnvObject>();
+			env.objectsEnvAtlas = atlas;
+			env.spriteEnvObject = go.AddComponent<tk2dSprite>();
+			return Engine.Prefab(go);
+		}
+
+		#endregion
+
+		#region Windows
+
+		static void GameWindows(GameObject windows, wqWindowManager wndManager, tk2dSpriteCollectionData atlas)
+		{
+			var start = GameWindow<StartPanel>(windows, "StartPanel", panel =>
+			{
+				panel.textTitle = Kit.Text("Title", panel.gameObject);
+				panel.startLevelText = Kit.Obj("LevelText", panel.gameObject).AddComponent<UnityEngine.UI.Text>();
+				panel.startPicturesAtlas = atlas;
+				panel.startPictureSprite = Kit.Obj("Picture", panel.gameObject).AddComponent<tk2dSprite>();
+				panel.tasks = new UnityEngine.UI.Text[6];
+				for (int i = 0; i < panel.tasks.Length; i++)
+				{
+					var slot = Kit.Obj("Task" + (i + 1), panel.gameObject, 0f, -45f * i);
+					panel.tasks[i] = Kit.Obj("Text", slot).AddComponent<UnityEngine.UI.Text>();
+				}
+			});
+			Kit.Button("ButtonOk", start.gameObject, start, "OnButtonOk_Click");
+
+			var message = GameWindow<StartMessage>(windows, "StartMessage", null);
+			Kit.Text("Text", message.gameObject).text = "Go!";
+			Kit.Button("ButtonOk", message.gameObject, message, "OnButtonOk_Click");
+
+			var pause = GameWindow<PausePanel>(windows, "PausePanel", null);
+			Kit.Button("ButtonContinue", pause.gameObject, pause, "OnButtonContinue_Click");
+			Kit.Button("ButtonRestart", pause.gameObject, pause, "OnButtonRestart_Click");
+			Kit.Button("ButtonGuide", pause.gameObject, pause, "OnButtonGuide_Click");
+			Kit.Button("ButtonSettings", pause.gameObject, pause, "OnButtonSettings_Clicked");
+			Kit.Button("ButtonMap", pause.gameObject, pause, "OnButtonMap_Clicked");
+			Kit.Button("ButtonMenu", pause.gameObject, pause, "OnButtonMenu_Clicked");
+
+			FinishWindow(windows);
+			Settings(windows, wndManager);
+
+			var mode = Window<ModePanel>(windows, "ModePanel");
+			mode.normalMode = Toggle("ToggleNormal", mode.gameObject, mode, "OnMode_Toggle");
+			mode.relaxMode = Toggle("ToggleRelax", mode.gameObject, mode, "OnMode_Toggle");
+			Kit.Button("ButtonOk", mode.gameObject, mode, "OnButtonOk_Clicked");
+
+			var credits = Window<CreditsPanel>(windows, "CreditsPanel");
+			Kit.Button("ButtonOk", credits.gameObject, credits, "OnButtonOk_Clicked");
+
+			var confirm = GameWindow<ConfirmPanel>(windows, "ConfirmPanel", panel =>
+			{
+				Kit.Set(panel, "textTitle", Kit.Text("Title", panel.gameObject));
+				Kit.Set(panel, "textBody", Kit.Text("Body", panel.gameObject));
+			});
+			Kit.Button("ButtonYes", confirm.gameObject, confirm, "OnButtonClick_Yes");
+			Kit.Button("ButtonNo", confirm.gameObject, confirm, "OnButtonClick_No");
+
+			var guide = GameWindow<GuidePanel>(windows, "GuidePanel", panel =>
+			{
+				Kit.Set(panel, "_guides", Guides());
+				Kit.Set(panel, "_levelNumber", UIText("LevelNumber", panel.gameObject));
+				Kit.Set(panel, "_guideText", UIText("GuideText", panel.gameObject));
+				Kit.Set(panel, "_guideImage", Kit.Obj("GuideImage", panel.gameObject).AddComponent<UnityEngine.UI.Image>());
+				Kit.Set(panel, "_woodCount", UIText("Wood", panel.gameObject));
+				Kit.Set(panel, "_stoneCount", UIText("Stone", panel.gameObject));
+				Kit.Set(panel, "_foodCount", UIText("Food", panel.gameObject));
+				Kit.Set(panel, "_cristallCount", UIText("Gem", panel.gameObject));
+			});
+			Kit.Button("ButtonOk", guide.gameObject, guide, "OnButtonOk_Clicked");
+		}
+
+		// A window under the manager, hidden, with its show and hide clips; setup sets its fields before the blanks fill the rest.
+		static T GameWindow<T>(GameObject windows, string name, Action<T> setup) where T : wqWindowCustomClip
+		{
+			var go = Kit.Obj(name, windows, false);
+			Kit.Anim(go, "Show", "Hide");
+			var wnd = go.AddComponent<T>();
+			if (setup != null)
+			{
+				setup(wnd);
+			}
+			return Kit.Fill(wnd);
+		}
+
+		// The finish window: stars, earned trophies, and the buttons for fewer than three stars and for three.
+		static void FinishWindow(GameObject windows)
+		{
+			var finish = GameWindow<FinishPanel>(windows, "FinishPanel", panel =>
+			{
+				panel.stars = new GameObject[3];
+				for (int i = 0; i < panel.stars.Length; i++)
+				{
+					panel.stars[i] = Kit.Obj("Star" + (i + 1), panel.gameObject, false);
+				}
+				panel.trophiesGroup = Kit.Obj("Trophies", panel.gameObject);
+				var atlas = Kit.Obj("TrophiesAtlas", panel.gameObject).AddComponent<tk2dSpriteCollectionData>();
+				panel.trophies = new AchievementElement[3];
+				for (int i = 0; i < panel.trophies.Length; i++)
+				{
+					var trophy = Kit.Obj("Trophy" + (i + 1), panel.trophiesGroup, -160f + 160f * i, 0f).AddComponent<AchievementElement>();
+					trophy.trophieAtlas = atlas;
+					trophy.trophieSprite = trophy.gameObject.AddComponent<tk2dSprite>();
+					panel.trophies[i] = trophy;
+				}
+				panel.buttonGroupNormal = Kit.Obj("ButtonsNormal", panel.gameObject);
+				panel.buttonGroupExpert = Kit.Obj("ButtonsExpert", panel.gameObject);
+			});
+			foreach (var group in new[] { finish.buttonGroupNormal, finish.buttonGroupExpert })
+			{
+				Kit.Button("ButtonRestart", group, finish, "OnButtonRestart_Click");
+				Kit.Button("ButtonContinue", group, finish, "OnButtonContinue_Click");
+			}
+		}
+
+		// A guide page for each level.
+		static GuideData Guides()
+		{
+			var data = ScriptableObject.CreateInstance<GuideData>();
+			var guides = new List<LevelGuide>();
+			for (int level = 1; level <= 60; level++)
+			{
+				var guide = new LevelGuide();
+				var image = Sprite.Create(new Texture2D(4, 4), new Rect(0f, 0f, 4f, 4f), Vector2.zero);
+				image.name = "guide_level" + level.ToString("00");
+				Kit.Set(guide, "_levelImage", image);
+				guides.Add(guide);
+			}
+			Kit.Set(data, "_guides", guides);
+			return data;
+		}
+
+		static UnityEngine.UI.Text UIText(string name, GameObject parent)
+		{
+			return Kit.Obj(name, parent).AddComponent<UnityEngine.UI.Text>();
+		}
+
+		#endregion
 	}
 }

@@ -1,0 +1,371 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace TimeManagerEngine.Example
+{
+	public static partial class Scenes
+	{
+		// Two work points, left and right below the object.
+		static readonly Vector2[] TwoPoints = { new Vector2(-40f, -30f), new Vector2(40f, -30f) };
+
+		// Three work points: left, right and in front.
+		static readonly Vector2[] ThreePoints = { new Vector2(-50f, -30f), new Vector2(50f, -30f), new Vector2(0f, -60f) };
+
+		#region Level objects
+
+		// Every prefab of ObjectsManager, with its component.
+		static void ObjectPrefabs(ObjectsManager manager, tk2dSpriteCollectionData atlas)
+		{
+			manager.prefab_baseObject = MapPrefab<BaseMapObject>("BaseObject", atlas, TwoPoints).gameObject;
+
+			manager.prefab_worker = WorkerPrefab();
+			var fireman = UnitPrefab<Fireman, FiremanAnimationEvents>("Fireman", ResourceType.Res_Fireman,
+				Clip("honk", 1f, false, "OnHonkCompleted"), Clip("hit", 1f, true, "OnHitStarted", "OnHitCompleted"), Clip("throw", 1f, false, "OnThrowCompleted"));
+			fireman.bucket = Kit.Obj("Bucket", fireman.modelTransfrom.gameObject, false);
+			manager.prefab_fireman = fireman.gameObject;
+			var wizard = UnitPrefab<Wizard, WizardAnimationEvents>("Wizard", ResourceType.Res_Wizard, Clip("druidCast", 1f, false, "SpawnCastEffect", "CastEffectEnded"));
+			wizard.castClip = new AnimationClip { name = "druidCast", length = 1f };
+			wizard.effect_cast = Particles("EffectCast", wizard.gameObject, 1f);
+			manager.prefab_wizard = wizard.gameObject;
+			manager.prefab_humorist = UnitPrefab<Humorist, HumoristAnimationEvents>("Humorist", ResourceType.Res_Humorist, Clip("Work", 1f, true, "StunObject", "StunAnimFinished")).gameObject;
+
+			manager.prefabs_houses = Houses("House", atlas, ResourceType.Res_Worker);
+			manager.prefabs_wizardHouses = Houses("WizardHouse", atlas, ResourceType.Res_Wizard);
+			manager.prefabs_firemanHouses = Houses("FiremanHouse", atlas, ResourceType.Res_Fireman);
+			manager.prefabs_humoristHouses = Houses("HumoristHouse", atlas, ResourceType.Res_Humorist);
+
+			manager.prefab_hall = MapPrefab<Hall>("Hall", atlas, TwoPoints, hall =>
+			{
+				hall.icon_from = Icon("IconFrom", hall.tradePanel = Kit.Obj("TradePanel", hall.gameObject), atlas);
+				hall.icon_to = Icon("IconTo", hall.tradePanel, atlas);
+			}).gameObject;
+
+			manager.prefabs_mills = ProductionBuildings("Mill", atlas, ResourceType.Res_Food);
+			manager.prefabs_sawmills = ProductionBuildings("Sawmill", atlas, ResourceType.Res_Wood);
+			manager.prefabs_quarries = ProductionBuildings("Quarry", atlas, ResourceType.Res_Stone);
+			manager.prefabs_mines = ProductionBuildings("Mine", atlas, ResourceType.Res_Gem);
+
+			manager.prefab_obstacle = MapPrefab<Obstacle>("Obstacle", atlas, TwoPoints).gameObject;
+			manager.prefab_buildingArea = MapPrefab<BuildingArea>("BuildingArea", atlas, ThreePoints).gameObject;
+			manager.prefab_farm = MapPrefab<Farm>("Farm", atlas, TwoPoints).gameObject;
+			manager.prefab_deadTree = MapPrefab<DeadTree>("DeadTree", atlas, TwoPoints).gameObject;
+			manager.prefab_gardenTree = MapPrefab<GardenTree>("GardenTree", atlas, TwoPoints).gameObject;
+			manager.prefab_stoneHeadge = MapPrefab<Stoneheadge>("Stoneheadge", atlas, ThreePoints).gameObject;
+			manager.prefab_waterColumn = MapPrefab<WaterColumn>("WaterColumn", atlas, TwoPoints).gameObject;
+			manager.prefab_magicTree = MapPrefab<MagicTree>("MagicTree", atlas, ThreePoints).gameObject;
+			manager.prefab_bees = MapPrefab<Bees>("Bees", atlas, TwoPoints).gameObject;
+			manager.prefab_beehives = MapPrefab<Beehives>("Beehives", atlas, TwoPoints).gameObject;
+			manager.prefab_fishnet = MapPrefab<FishNet>("FishNet", atlas, TwoPoints).gameObject;
+			manager.prefab_tower = MapPrefab<Tower>("Tower", atlas, TwoPoints).gameObject;
+			manager.prefab_wharf = MapPrefab<Wharf>("Wharf", atlas, TwoPoints).gameObject;
+			manager.prefab_waterlily = MapPrefab<Obstacle>("Waterlily", atlas, TwoPoints).gameObject;
+			manager.prefab_portal = MapPrefab<Portal>("Portal", atlas, TwoPoints).gameObject;
+			manager.prefab_altar = MapPrefab<Altar>("Altar", atlas, TwoPoints).gameObject;
+			manager.prefab_castle = MapPrefab<Castle>("Castle", atlas, ThreePoints).gameObject;
+			manager.prefab_kraken = MapPrefab<Kraken>("Kraken", atlas, TwoPoints).gameObject;
+			manager.prefab_statue = MapPrefab<Statue>("Statue", atlas, TwoPoints).gameObject;
+			manager.prefab_cableway = MapPrefab<Cableway>("Cableway", atlas, TwoPoints).gameObject;
+			manager.prefab_fern = FernPrefab(atlas);
+			manager.prefab_key = MapPrefab<Obstacle>("Key", atlas, TwoPoints).gameObject;
+			manager.prefab_crown = MapPrefab<Obstacle>("Crown", atlas, TwoPoints).gameObject;
+
+			manager.prefab_aircraft = MapPrefab<Obstacle>("Aircraft", atlas, TwoPoints).gameObject;
+			manager.prefab_beacon = MapPrefab<Obstacle>("Beacon", atlas, TwoPoints).gameObject;
+			manager.prefab_bigwood = MapPrefab<Obstacle>("Bigwood", atlas, TwoPoints).gameObject;
+			manager.prefab_glider = MapPrefab<Obstacle>("Glider", atlas, TwoPoints).gameObject;
+			manager.prefab_gong = MapPrefab<Obstacle>("Gong", atlas, TwoPoints).gameObject;
+			manager.prefab_greatwall = MapPrefab<Obstacle>("Greatwall", atlas, TwoPoints).gameObject;
+			manager.prefab_helicopter = MapPrefab<Obstacle>("Helicopter", atlas, TwoPoints).gameObject;
+			manager.prefab_hermitage = MapPrefab<Obstacle>("Hermitage", atlas, TwoPoints).gameObject;
+			manager.prefab_hospital = MapPrefab<Obstacle>("Hospital", atlas, TwoPoints).gameObject;
+			manager.prefab_concertHall = MapPrefab<Obstacle>("ConcertHall", atlas, TwoPoints).gameObject;
+			manager.prefab_hourglass = MapPrefab<Obstacle>("Hourglass", atlas, TwoPoints).gameObject;
+			manager.prefab_iceboulder = MapPrefab<Obstacle>("Iceboulder", atlas, TwoPoints).gameObject;
+			manager.prefab_martialarts = MapPrefab<Obstacle>("Martialarts", atlas, TwoPoints).gameObject;
+			manager.prefab_offroad = MapPrefab<Obstacle>("Offroad", atlas, TwoPoints).gameObject;
+			manager.prefab_pandastatue = MapPrefab<Obstacle>("Pandastatue", atlas, TwoPoints).gameObject;
+			manager.prefab_redchest = MapPrefab<Obstacle>("Redchest", atlas, TwoPoints).gameObject;
+			manager.prefab_support = MapPrefab<Obstacle>("Support", atlas, TwoPoints).gameObject;
+			manager.prefab_shelter = MapPrefab<Obstacle>("Shelter", atlas, TwoPoints).gameObject;
+
+			manager.prefab_gremlin = EnemyPrefab<Gremlin>("Gremlin", atlas).gameObject;
+			manager.prefab_chest = EnemyPrefab<Chest>("Chest", atlas).gameObject;
+
+			manager.prefab_sleepyhead = MapPrefab<Sleepyhead>("Sleepyhead", atlas, TwoPoints, sleepyhead =>
+			{
+				sleepyhead.animator = Model(sleepyhead.modelPivot = Kit.Obj("ModelPivot", sleepyhead.gameObject).transform,
+					Clip("idle", 2f, true), Clip("death", 1f, false, "MammothDeath"));
+			}).gameObject;
+			manager.prefab_troll = MapPrefab<Troll>("Troll", atlas, TwoPoints).gameObject;
+		}
+
+		// A level object: its sprite, renderer, collider, click item and component T with work points under it.
+		static T MapPrefab<T>(string name, tk2dSpriteCollectionData atlas, Vector2[] workPoints, Action<T> setup = null) where T : BaseObject
+		{
+			var go = Kit.Obj(name);
+			var obj = MapObject<T>(go, atlas, 60f);
+			var mapObject = obj as BaseMapObject;
+			if (mapObject != null)
+			{
+				mapObject.workPoints = new List<WorkPoint>();
+				for (int i = 0; i < workPoints.Length; i++)
+				{
+					var point = Kit.Obj("WorkPoint" + (i + 1), go, workPoints[i].x, workPoints[i].y);
+					mapObject.workPoints.Add(new WorkPoint { visualPoint = point.transform });
+				}
+			}
+			if (setup != null)
+			{
+				setup(obj);
+			}
+			Kit.Fill(obj);
+			Engine.Prefab(go);
+			return obj;
+		}
+
+		// The components every clickable level object has.
+		static T MapObject<T>(GameObject go, tk2dSpriteCollectionData atlas, float radius) where T : BaseObject
+		{
+			var sprite = go.AddComponent<tk2dSprite>();
+			go.AddComponent<MeshRenderer>();
+			go.AddComponent<MeshCollider>().radius = radius;
+			var item = go.AddComponent<tk2dUIItem>();
+			var obj = go.AddComponent<T>();
+			obj.spriteObject = sprite;
+			obj.objectsAtlas = atlas;
+			obj.uiItem = item;
+			return obj;
+		}
+
+		// Levels 01..03 of a house kind; a house holds up to three workers, so it has three work points.
+		static List<GameObject> Houses(string name, tk2dSpriteCollectionData atlas, ResourceType workerType)
+		{
+			var houses = new List<GameObject>();
+			for (int level = 1; level <= 3; level++)
+			{
+				houses.Add(MapPrefab<House>(name + level.ToString("00"), atlas, ThreePoints, house =>
+				{
+					house.workerType = workerType;
+					house.iconUnit = new tk2dBaseSprite[3];
+					for (int i = 0; i < house.iconUnit.Length; i++)
+					{
+						var icon = Kit.Obj("IconUnit" + (i + 1), house.gameObject, -20f + 20f * i, 50f);
+						icon.AddComponent<MeshRenderer>();
+						house.iconUnit[i] = icon.AddComponent<tk2dSprite>();
+					}
+				}).gameObject);
+			}
+			return houses;
+		}
+
+		// Levels 01..03 of a production building with its product.
+		static List<GameObject> ProductionBuildings(string name, tk2dSpriteCollectionData atlas, ResourceType product)
+		{
+			var buildings = new List<GameObject>();
+			for (int level = 1; level <= 3; level++)
+			{
+				var building = MapPrefab<ProductionBuilding>(name + level.ToString("00"), atlas, ThreePoints);
+				building.product_type = product;
+				buildings.Add(building.gameObject);
+			}
+			return buildings;
+		}
+
+		// The fern that Obstacle puts over a fern obstacle: a Sleepyhead with an animator, idle particles and butterflies.
+		static GameObject FernPrefab(tk2dSpriteCollectionData atlas)
+		{
+			return MapPrefab<Sleepyhead>("Fern", atlas, TwoPoints, fern =>
+			{
+				fern.animator = Model(fern.modelPivot = Kit.Obj("ModelPivot", fern.gameObject).transform, Clip("idle", 2f, true), Clip("open", 0.7f));
+				fern.animator.AddTransition("IsOpened", "open");
+				Kit.Obj("IdleParticles", fern.gameObject).AddComponent<ParticleSystem>();
+				Kit.Obj("effButterflies", fern.animator.gameObject, false).AddComponent<ParticleSystem>();
+			}).gameObject;
+		}
+
+		static T EnemyPrefab<T>(string name, tk2dSpriteCollectionData atlas) where T : BaseMoveableObject
+		{
+			var go = Kit.Obj(name);
+			var enemy = MapObject<T>(go, atlas, 40f);
+			enemy.animator = Model(enemy.modelTransfrom = Kit.Obj("Model", go).transform, Clip("idle", 1f, true), Clip("Run", 1f, true));
+			enemy.modelShadow = Kit.Obj("Shadow", go);
+			Kit.Fill(enemy);
+			Engine.Prefab(go);
+			return enemy;
+		}
+
+		#endregion
+
+		#region Units
+
+		// A worker with its tools, bag and resource icon; its clips call the effects of the work.
+		static GameObject WorkerPrefab()
+		{
+			var worker = UnitPrefab<Worker, WorkerAnimationEvents>("Worker", ResourceType.Res_Worker,
+				Clip("Hammer", 1f, true, 0.5f, "Spawn_AxeEffect"), Clip("Hammer_2", 1f, true, 0.5f, "Spawn_HummerEffect"),
+				Clip("Pick", 1f, true, 0.5f, "Spawn_PickEffect"), Clip("take", 1f, true, 0.5f, "Spawn_TakeEffect"), Clip("Stun", 1f, true));
+			var model = worker.modelTransfrom.gameObject;
+			worker.pick = Kit.Obj("Pick", model);
+			worker.hammer = Kit.Obj("Hammer", model);
+			worker.axe = Kit.Obj("Axe", model);
+			worker.bag = Kit.Obj("Bag", model, false);
+			worker.pickEffectTransform = worker.pick.transform;
+			worker.hummerEffectTransform = worker.hammer.transform;
+			worker.axeEffectTransform = worker.axe.transform;
+			var icon = Kit.Obj("ResourceIcon", worker.gameObject, 0f, 60f);
+			worker.ico_res = icon.AddComponent<tk2dSprite>();
+			return worker.gameObject;
+		}
+
+		// A unit: the model with its animator (idle, Run and the given clips) and its animation events, the shadow and the effects.
+		// Units are not clicked: no sprite or click item.
+		static T UnitPrefab<T, TEvents>(string name, ResourceType unitType, params AnimatorClip[] clips) where T : Unit where TEvents : MonoBehaviour
+		{
+			var go = Kit.Obj(name);
+			var unit = go.AddComponent<T>();
+			unit.unitType = unitType;
+			var model = Kit.Obj("Model", go);
+			var all = new List<AnimatorClip> { Clip("idle", 1f, true), Clip("Run", 0.6f, true) };
+			all.AddRange(clips);
+			unit.animator = Model(unit.modelTransfrom = model.transform, all.ToArray());
+			var events = model.AddComponent<TEvents>();
+			var target = typeof(TEvents).GetField("target");
+			if (target != null)
+			{
+				target.SetValue(events, unit);
+			}
+			unit.modelShadow = Kit.Obj("Shadow", go);
+			unit.effect_stun = Kit.Obj("EffectStun", go, false);
+			unit.effect_speedBoost = Kit.Obj("EffectSpeedBoost", go, false);
+			unit.effect_speedBoost.AddComponent<TrailRenderer>();
+			unit.effect_slowDown = Kit.Obj("EffectSlowDown", go, false);
+			Engine.Prefab(go);
+			return unit;
+		}
+
+		// A clip of an animator state: its length, loop and events (method names spread over the clip).
+		class AnimatorClip
+		{
+			public string state;
+			public float length;
+			public bool loop;
+			public AnimationEvent[] events;
+		}
+
+		static AnimatorClip Clip(string state, float length, bool loop = false, params string[] events)
+		{
+			var list = new AnimationEvent[events.Length];
+			for (int i = 0; i < events.Length; i++)
+			{
+				list[i] = new AnimationEvent(length * (i + 1) / (events.Length + 1), events[i]);
+			}
+			return new AnimatorClip { state = state, length = length, loop = loop, events = list };
+		}
+
+		static AnimatorClip Clip(string state, float length, bool loop, float eventTime, string eventName)
+		{
+			return new AnimatorClip { state = state, length = length, loop = loop, events = new[] { new AnimationEvent(eventTime, eventName) } };
+		}
+
+		// The animator on the model object (the first clip is the default state).
+		static Animator Model(Transform model, params AnimatorClip[] clips)
+		{
+			var animator = model.gameObject.AddComponent<Animator>();
+			foreach (var clip in clips)
+			{
+				animator.AddClip(clip.state, clip.length, clip.loop, clip.events);
+			}
+			return animator;
+		}
+
+		#endregion
+
+		#region Effects
+
+		// EffectManager's prefabs, in the order of its list (EffectType).
+		static void EffectPrefabs(EffectManager effects, tk2dSpriteCollectionData atlas)
+		{
+			var finish = EffectPrefab<EffectFinishLevel>("EffectFinishLevel");
+			finish.particleSystems = new[] { Particles("Fireworks", finish.gameObject, 2f) };
+			effects.effectFinishLevel = finish.gameObject;
+			effects.effectBuildingEnd = DefaultEffect("EffectBuildingEnd", 1f);
+			var levelUp = EffectPrefab<EffectBuildingLevelUp>("EffectBuildingLevelUp");
+			levelUp.particleSys = Particles("Particles", levelUp.gameObject, 1f);
+			effects.effectBuildingLevelUp = levelUp.gameObject;
+			effects.effectBuildingLoop = DefaultEffect("EffectBuildingLoop", 1f);
+			effects.effectStoneDestruction = DefaultEffect("EffectStoneDestruction", 0.5f);
+			effects.effectWoodDestruction = DefaultEffect("EffectWoodDestruction", 0.5f);
+			effects.effectWorkSpark = DefaultEffect("EffectWorkSpark", 0.5f);
+			effects.effectFallDownResource = ResourceEffect("EffectFallDownResource", atlas);
+			effects.effectFlyUpResurces = ResourceEffect("EffectFlyUpResources", atlas);
+			effects.effectResourceGroup = EffectPrefab<EffectResourcesGroup>("EffectResourceGroup").gameObject;
+			effects.effectFarmGrow = DefaultEffect("EffectFarmGrow", 1f);
+
+			var itemFly = EffectPrefab<EffectItemFly>("EffectItemFly");
+			itemFly.starParticles = Particles("Stars", itemFly.gameObject, 1f);
+			var item = Kit.Obj("Item", itemFly.gameObject);
+			itemFly.obstacle = Kit.Fill(MapObject<Obstacle>(item, atlas, 0f));
+			itemFly.obstacle.workPoints = new List<WorkPoint>();
+			effects.effectItemFly = itemFly.gameObject;
+
+			var seed = EffectPrefab<EffectSeed>("EffectSeed");
+			seed.seedAtlas = atlas;
+			seed.seedSprite = Kit.Obj("Seed", seed.gameObject).AddComponent<tk2dSprite>();
+			seed.starParticles = Particles("Stars", seed.gameObject, 1f);
+			effects.effectSeed = seed.gameObject;
+			effects.effectCommonMagic = DefaultEffect("EffectCommonMagic", 1f);
+			effects.effectBoostAvailable = DefaultEffect("EffectBoostAvailable", 1f);
+			effects.effectButterflies = DefaultEffect("EffectButterflies", 2f);
+			effects.effectExplosion = DefaultEffect("EffectExplosion", 0.5f);
+		}
+
+		static T EffectPrefab<T>(string name) where T : EffectBase
+		{
+			var go = Kit.Obj(name);
+			Engine.Prefab(go);
+			return go.AddComponent<T>();
+		}
+
+		// An effect of one particle system that plays for the given time.
+		static GameObject DefaultEffect(string name, float duration)
+		{
+			var effect = EffectPrefab<EffectDefault>(name);
+			effect.particleSystems = new[] { Particles("Particles", effect.gameObject, duration) };
+			effect.animations = new Animation[0];
+			return effect.gameObject;
+		}
+
+		// A resource icon and amount that fly up or fall down.
+		static GameObject ResourceEffect(string name, tk2dSpriteCollectionData atlas)
+		{
+			var effect = EffectPrefab<EffectResource>(name);
+			effect.icon = Icon("Icon", effect.gameObject, atlas);
+			effect.value = Kit.Text("Value", effect.gameObject);
+			effect.particleSystems = new ParticleSystem[0];
+			effect.animations = new[] { Kit.Anim(effect.gameObject, "Fly") };
+			return effect.gameObject;
+		}
+
+		static ParticleSystem Particles(string name, GameObject parent, float duration)
+		{
+			var particles = Kit.Obj(name, parent).AddComponent<ParticleSystem>();
+			particles.duration = duration;
+			particles.playOnAwake = false;
+			return particles;
+		}
+
+		#endregion
+
+		// A resource icon: a sprite with its renderer.
+		static GameIconView Icon(string name, GameObject parent, tk2dSpriteCollectionData atlas)
+		{
+			var go = Kit.Obj(name, parent);
+			var icon = go.AddComponent<GameIconView>();
+			icon.iconSprite = go.AddComponent<tk2dSprite>();
+			go.AddComponent<MeshRenderer>();
+			icon.iconsAtlas = atlas;
+			return icon;
+		}
+	}
+}
