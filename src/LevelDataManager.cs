@@ -61,6 +61,9 @@ namespace TimeManagerEngine
 				EnemyManager.I.LoadData(LevelData.enemies);
 			}
 
+			// Game time waits for the start message's OK
+			AppTimer.I.gameTimeScale = 0f;
+
 			GameLogicManager.I.OnLevelStart();
 		}
 

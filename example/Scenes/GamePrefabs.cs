@@ -12,6 +12,56 @@ namespace TimeManagerEngine.Example
 		// Three work points: left, right and in front.
 		static readonly Vector2[] ThreePoints = { new Vector2(-50f, -30f), new Vector2(50f, -30f), new Vector2(0f, -60f) };
 
+		#region Assets
+
+		// The level's prefabs and atlas are assets: built on the first load and kept across scene loads (Engine.Reset forgets them).
+		static GameObject assets;
+		static tk2dSpriteCollectionData assetAtlas;
+		static ObjectsManager assetObjects;
+		static EffectManager assetEffects;
+		static GameObject assetEnvironment;
+		static GameObject assetWorkPanel;
+
+		static void GameAssets()
+		{
+			if (assets != null)
+			{
+				return;
+			}
+			assets = Engine.Prefab(Kit.Obj("GameAssets"));
+			assetAtlas = Kit.Obj("ObjectsAtlas", assets).AddComponent<tk2dSpriteCollectionData>();
+			// Holders of the prefab lists, never awoken: the scene's managers get copies of their fields.
+			assetObjects = Kit.Obj("ObjectsPrefabs", assets).AddComponent<ObjectsManager>();
+			ObjectPrefabs(assetObjects, assetAtlas);
+			assetEffects = Kit.Obj("EffectsPrefabs", assets).AddComponent<EffectManager>();
+			EffectPrefabs(assetEffects, assetAtlas);
+
+			assetEnvironment = Kit.Obj("EnvObject");
+			assetEnvironment.AddComponent<MeshRenderer>();
+			var env = assetEnvironment.AddComponent<BaseEnvObject>();
+			env.objectsEnvAtlas = assetAtlas;
+			env.spriteEnvObject = assetEnvironment.AddComponent<tk2dSprite>();
+			Engine.Prefab(assetEnvironment);
+
+			assetWorkPanel = Kit.Obj("WorkPanel");
+			Kit.Set(assetWorkPanel.AddComponent<WorkPanel>(), "timerLabel", Kit.Text("Timer", assetWorkPanel));
+			Engine.Prefab(assetWorkPanel);
+		}
+
+		// The prefab fields (GameObject and List<GameObject>) of a holder, set on the scene's manager.
+		static void CopyPrefabs<T>(T from, T to) where T : Component
+		{
+			foreach (var field in typeof(T).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+			{
+				if (field.FieldType == typeof(GameObject) || field.FieldType == typeof(List<GameObject>))
+				{
+					field.SetValue(to, field.GetValue(from));
+				}
+			}
+		}
+
+		#endregion
+
 		#region Level objects
 
 		// Every prefab of ObjectsManager, with its component.
@@ -135,6 +185,7 @@ namespace TimeManagerEngine.Example
 			obj.spriteObject = sprite;
 			obj.objectsAtlas = atlas;
 			obj.uiItem = item;
+			obj.fakeWorkPoint = new WorkPoint { visualPoint = Kit.Obj("FakeWorkPoint", go, 0f, -30f).transform };
 			return obj;
 		}
 

@@ -13,8 +13,10 @@ namespace TimeManagerEngine.Example
 			camera.AddComponent<tk2dCamera>();
 			camera.AddComponent<priritor_Kit.PinchToZoomCamera2DTK>();
 
+			GameAssets();
+			var atlas = assetAtlas;
+
 			var managers = Kit.Obj("Managers");
-			var atlas = Kit.Obj("ObjectsAtlas", managers).AddComponent<tk2dSpriteCollectionData>();
 			Kit.Make<ObjectsDataManager>("ObjectsDataManager", managers);
 			Kit.Make<GameLogicManager>("GameLogicManager", managers);
 			Kit.Make<ActionsQueueManager>("ActionsQueueManager", managers);
@@ -24,8 +26,7 @@ namespace TimeManagerEngine.Example
 			Kit.Make<AnimationsLibsManager>("AnimationsLibsManager", managers);
 			Kit.Make<EpicBuildingsController>("EpicBuildingsController", managers);
 			Kit.Make<TaskManager>("TaskManager", managers);
-			var effects = Kit.Obj("EffectManager", managers).AddComponent<EffectManager>();
-			EffectPrefabs(effects, atlas);
+			CopyPrefabs(assetEffects, Kit.Obj("EffectManager", managers).AddComponent<EffectManager>());
 
 			var level = Kit.Obj("Level");
 			var background = Kit.Obj("Background", level);
@@ -38,12 +39,12 @@ namespace TimeManagerEngine.Example
 			back.m_ParticlesPack04 = Kit.Obj("ParticlesPack04", background, false);
 			Kit.Make<PathGraph>("PathGraph", level);
 			var objects = Kit.Obj("ObjectsManager", level).AddComponent<ObjectsManager>();
-			ObjectPrefabs(objects, atlas);
+			CopyPrefabs(assetObjects, objects);
 			Kit.Fill(objects);
 			// A click on the ground drops the selection.
 			Kit.Button("Ground", background, objects, "OnBGColliderClicked");
 			var environment = Kit.Obj("EnvironmentManager", level).AddComponent<EnvironmentManager>();
-			environment.baseEnvObjectPrefab = EnvironmentPrefab(atlas);
+			environment.baseEnvObjectPrefab = assetEnvironment;
 			Kit.Make<ObjectsHighlighter>("ObjectsHighlighter", level);
 
 			var gui = Kit.Obj("GUI");
@@ -165,6 +166,7 @@ namespace TimeManagerEngine.Example
 				panel.giveValues = Kit.Text("GiveValue", panel.giveGroup);
 				panel.enoughColor = Color.white;
 				panel.notEnoughColor = new Color(1f, 0.2f, 0.2f);
+				manager.panels[count - 1] = panel;
 			}
 		}
 
@@ -190,11 +192,9 @@ namespace TimeManagerEngine.Example
 					panel.icon[i] = Icon("Icon" + (i + 1), panel.gameObject, atlas);
 					panel.textValue[i] = Kit.Text("Value" + (i + 1), panel.gameObject);
 				}
+				manager.noResourcesPanels[count - 1] = panel;
 			}
-
-			var work = Kit.Obj("WorkPanel");
-			Kit.Set(work.AddComponent<WorkPanel>(), "timerLabel", Kit.Text("Timer", work));
-			manager.workPanel = Engine.Prefab(work);
+			manager.workPanel = assetWorkPanel;
 		}
 
 		// The trophy that slides in when one is earned.
@@ -214,17 +214,6 @@ namespace TimeManagerEngine.Example
 			trophy.trophieSprite = trophy.gameObject.AddComponent<tk2dSprite>();
 			panel.trophieIcon = trophy;
 			return panel;
-		}
-
-		// An environment object: a sprite with its renderer.
-		static GameObject EnvironmentPrefab(tk2dSpriteCollectionData atlas)
-		{
-			var go = Kit.Obj("EnvObject");
-			go.AddComponent<MeshRenderer>();
-			var env = go.AddComponent<BaseEnvObject>();
-			env.objectsEnvAtlas = atlas;
-			env.spriteEnvObject = go.AddComponent<tk2dSprite>();
-			return Engine.Prefab(go);
 		}
 
 		#endregion
@@ -262,6 +251,8 @@ namespace TimeManagerEngine.Example
 
 			FinishWindow(windows);
 			Settings(windows, wndManager);
+			// The mode is chosen in the main menu: ModePanel's OK goes back to the main menu's windows.
+			windows.transform.Find("SettingsPanel/ButtonMode").gameObject.SetActive(false);
 
 			var mode = Window<ModePanel>(windows, "ModePanel");
 			mode.normalMode = Toggle("ToggleNormal", mode.gameObject, mode, "OnMode_Toggle");
@@ -270,6 +261,10 @@ namespace TimeManagerEngine.Example
 
 			var credits = Window<CreditsPanel>(windows, "CreditsPanel");
 			Kit.Button("ButtonOk", credits.gameObject, credits, "OnButtonOk_Clicked");
+
+			var terms = Window<wqWindowCustomClip>(windows, "TermsOfUsePanel");
+			Kit.Text("Text", terms.gameObject).text = LocalizationManager.GetLocalizedString("settings_txt_terms_of_use");
+			Kit.Button("ButtonOk", terms.gameObject, null, null).OnClick += () => wndManager.ChangeWndTo("SettingsPanel", true, Constants.SCREENS_CACHING, true);
 
 			var confirm = GameWindow<ConfirmPanel>(windows, "ConfirmPanel", panel =>
 			{
