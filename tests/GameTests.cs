@@ -7,7 +7,7 @@ namespace TimeManagerEngine.Tests
 	// Level 1 of the game scene, played from a new profile: the start, workers, the queue, building and the hints.
 	public class GameTests
 	{
-		// Ann's new profile, then the level scene as the map's play button loads it; the start panel is up.
+		// Ann's new profile, then the level scene loaded at once (the map's play button goes there through the Loader); the start panel is up.
 		internal static GameRun OpenLevel(int level = 1)
 		{
 			var run = new GameRun();

@@ -408,12 +408,12 @@ namespace TimeManagerEngine.Example
 
 		#endregion
 
-		// A resource icon: a sprite with its renderer.
+		// A resource icon: its sprite (added with it) and renderer.
 		static GameIconView Icon(string name, GameObject parent, tk2dSpriteCollectionData atlas)
 		{
 			var go = Kit.Obj(name, parent);
 			var icon = go.AddComponent<GameIconView>();
-			icon.iconSprite = go.AddComponent<tk2dSprite>();
+			icon.iconSprite = go.GetComponent<tk2dSprite>();
 			go.AddComponent<MeshRenderer>();
 			icon.iconsAtlas = atlas;
 			return icon;

@@ -140,13 +140,13 @@ namespace TimeManagerEngine.Example
 			Kit.Set(boostsGo.AddComponent<BoostsPanel>(), "boostItems", items);
 		}
 
-		// The hover hints, with one to four needed resources.
+		// The hover hints, with one to five kinds of needs (resources and workers).
 		static void InfoPanels(GameObject gui, tk2dSpriteCollectionData atlas)
 		{
 			var go = Kit.Obj("InfoPanels", gui);
 			var manager = go.AddComponent<InfoPanelManager>();
 			manager.panelsContainer = go.transform;
-			manager.panels = new InfoPanel[4];
+			manager.panels = new InfoPanel[5];
 			for (int count = 1; count <= manager.panels.Length; count++)
 			{
 				var panel = Kit.Obj("InfoPanel" + count, go, false).AddComponent<InfoPanel>();
