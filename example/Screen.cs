@@ -21,6 +21,8 @@ namespace TimeManagerEngine.Example
 				if (input != null) o.WriteLine("input " + Path(g) + ": " + (input.Text.Length > 0 ? input.Text : input.emptyDisplayText));
 				var bar = g.GetComponent<tk2dUIScrollbar>();
 				if (bar != null) o.WriteLine("slider " + g.name + ": " + Mathf.RoundToInt(bar.Value * 100));
+				var progress = g.GetComponent<tk2dUIProgressBar>();
+				if (progress != null) o.WriteLine("progress " + g.name + ": " + Mathf.RoundToInt(progress.Value * 100));
 				var text = g.GetComponent<UnityEngine.UI.Text>();
 				if (text != null && !string.IsNullOrEmpty(text.text)) o.WriteLine("text " + Path(g) + ": " + text.text.Replace("\n", " / "));
 			}
@@ -38,11 +40,28 @@ namespace TimeManagerEngine.Example
 						o.WriteLine("task " + (TaskType)tasks.taskType[i] + " " + tasks.taskHaveAmount[i] + "/" + tasks.taskAmount[i]);
 					}
 				}
+				foreach (var boost in live.Select(g => g.GetComponent<UIBoostItem>()).Where(b => b != null))
+				{
+					o.WriteLine("boost " + boost.boostType + ": " + BoostState(boost));
+				}
 				foreach (var obj in live.Select(g => g.GetComponent<BaseObject>()).Where(b => b != null))
 				{
+					if (obj is Unit)
+					{
+						o.WriteLine("unit " + obj.GetType().Name + " at " + Mathf.RoundToInt(obj.transform.position.x) + "," + Mathf.RoundToInt(obj.transform.position.y));
+						continue;
+					}
 					o.WriteLine("object #" + obj.ObjectID + " " + obj.ObjectType + " sprite " + (obj.spriteObject != null && obj.spriteObject.CurrentSprite != null ? obj.spriteObject.CurrentSprite.name : "-") + " state " + State(obj));
 				}
 			}
+		}
+
+		// What a boost's icon shows: its work time bar, its cooldown fill, grey when the level lacks it, else ready.
+		static string BoostState(UIBoostItem item)
+		{
+			if (item.workTimeProgressBar.gameObject.activeSelf) return "working " + Mathf.RoundToInt(item.workTimeProgressBar.Value * 100) + "%";
+			if (item.sprite_coolDownLine.gameObject.activeSelf) return "cooldown " + Mathf.RoundToInt((item.sprite_foreground.fillValue - item.fill_minVal) / (item.fill_maxVal - item.fill_minVal) * 100) + "%";
+			return item.sprite_background.color.r < 1f ? "greyed" : "ready";
 		}
 
 		static string State(BaseObject obj)

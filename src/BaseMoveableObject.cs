@@ -157,7 +157,7 @@ namespace TimeManagerEngine
 
 		IEnumerator CheckObstacleRemoved (Obstacle targetObstacle)
 		{
-			while (!targetObstacle.IsOpened) {
+			while (targetObstacle && !targetObstacle.IsOpened) {
 				yield return null;
 			}
 			isRunPaused = false;

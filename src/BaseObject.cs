@@ -30,6 +30,8 @@ namespace TimeManagerEngine
 
 		protected PathPoint objectPathPoint;
 
+		// Serialized: a prefab that is never Init-ed (the fern's mammoth) carries its type
+		[SerializeField]
 		private ObjectType objectType = ObjectType.Obj_None;
 		private int rewardMultiplier = 1;
 

@@ -159,6 +159,7 @@ namespace TimeManagerEngine
 						StopCoroutine(coroutine_RunToNextPoint);
 					
 					RunToSpawnPoint();
+					yield break;
 				}
 			}
 			

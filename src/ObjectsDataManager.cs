@@ -364,6 +364,10 @@ namespace TimeManagerEngine
 				{
 					s_type += "farm";
 				}
+				else if(GameConsts.IsAltar(obj))
+				{
+					return Act_Type_Raw.act_production_altar;
+				}
 				string sobj = obj.ToString ();
 				s_type += sobj.Substring (sobj.Length - 2, 2);
 			}

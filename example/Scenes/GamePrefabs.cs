@@ -70,26 +70,14 @@ namespace TimeManagerEngine.Example
 			manager.prefab_baseObject = MapPrefab<BaseMapObject>("BaseObject", atlas, TwoPoints).gameObject;
 
 			manager.prefab_worker = WorkerPrefab();
-			var fireman = UnitPrefab<Fireman, FiremanAnimationEvents>("Fireman", ResourceType.Res_Fireman,
-				Clip("honk", 1f, false, "OnHonkCompleted"), Clip("hit", 1f, true, "OnHitStarted", "OnHitCompleted"), Clip("throw", 1f, false, "OnThrowCompleted"));
-			fireman.bucket = Kit.Obj("Bucket", fireman.modelTransfrom.gameObject, false);
-			manager.prefab_fireman = fireman.gameObject;
-			var wizard = UnitPrefab<Wizard, WizardAnimationEvents>("Wizard", ResourceType.Res_Wizard, Clip("druidCast", 1f, false, "SpawnCastEffect", "CastEffectEnded"));
-			wizard.castClip = new AnimationClip { name = "druidCast", length = 1f };
-			wizard.effect_cast = Particles("EffectCast", wizard.gameObject, 1f);
-			manager.prefab_wizard = wizard.gameObject;
-			manager.prefab_humorist = UnitPrefab<Humorist, HumoristAnimationEvents>("Humorist", ResourceType.Res_Humorist, Clip("Work", 1f, true, "StunObject", "StunAnimFinished")).gameObject;
+			UnitPrefabs(manager, atlas);
 
 			manager.prefabs_houses = Houses("House", atlas, ResourceType.Res_Worker);
 			manager.prefabs_wizardHouses = Houses("WizardHouse", atlas, ResourceType.Res_Wizard);
 			manager.prefabs_firemanHouses = Houses("FiremanHouse", atlas, ResourceType.Res_Fireman);
 			manager.prefabs_humoristHouses = Houses("HumoristHouse", atlas, ResourceType.Res_Humorist);
 
-			manager.prefab_hall = MapPrefab<Hall>("Hall", atlas, TwoPoints, hall =>
-			{
-				hall.icon_from = Icon("IconFrom", hall.tradePanel = Kit.Obj("TradePanel", hall.gameObject), atlas);
-				hall.icon_to = Icon("IconTo", hall.tradePanel, atlas);
-			}).gameObject;
+			manager.prefab_hall = MapPrefab<Hall>("Hall", atlas, TwoPoints, hall => HallParts(hall, atlas)).gameObject;
 
 			manager.prefabs_mills = ProductionBuildings("Mill", atlas, ResourceType.Res_Food);
 			manager.prefabs_sawmills = ProductionBuildings("Sawmill", atlas, ResourceType.Res_Wood);
@@ -99,24 +87,20 @@ namespace TimeManagerEngine.Example
 			manager.prefab_obstacle = MapPrefab<Obstacle>("Obstacle", atlas, TwoPoints).gameObject;
 			manager.prefab_buildingArea = MapPrefab<BuildingArea>("BuildingArea", atlas, ThreePoints).gameObject;
 			manager.prefab_farm = MapPrefab<Farm>("Farm", atlas, TwoPoints).gameObject;
-			manager.prefab_deadTree = MapPrefab<DeadTree>("DeadTree", atlas, TwoPoints).gameObject;
-			manager.prefab_gardenTree = MapPrefab<GardenTree>("GardenTree", atlas, TwoPoints).gameObject;
-			manager.prefab_stoneHeadge = MapPrefab<Stoneheadge>("Stoneheadge", atlas, ThreePoints).gameObject;
-			manager.prefab_waterColumn = MapPrefab<WaterColumn>("WaterColumn", atlas, TwoPoints).gameObject;
-			manager.prefab_magicTree = MapPrefab<MagicTree>("MagicTree", atlas, ThreePoints).gameObject;
+			manager.prefab_deadTree = MapPrefab<DeadTree>("DeadTree", atlas, TwoPoints, DeadTreeParts).gameObject;
+			manager.prefab_stoneHeadge = MapPrefab<Stoneheadge>("Stoneheadge", atlas, ThreePoints, StoneheadgeParts).gameObject;
+			manager.prefab_magicTree = MapPrefab<MagicTree>("MagicTree", atlas, ThreePoints, MagicTreeParts).gameObject;
 			manager.prefab_bees = MapPrefab<Bees>("Bees", atlas, TwoPoints).gameObject;
 			manager.prefab_beehives = MapPrefab<Beehives>("Beehives", atlas, TwoPoints).gameObject;
 			manager.prefab_fishnet = MapPrefab<FishNet>("FishNet", atlas, TwoPoints).gameObject;
-			manager.prefab_tower = MapPrefab<Tower>("Tower", atlas, TwoPoints).gameObject;
-			manager.prefab_wharf = MapPrefab<Wharf>("Wharf", atlas, TwoPoints).gameObject;
+			manager.prefab_tower = MapPrefab<Tower>("Tower", atlas, TwoPoints, TowerParts).gameObject;
+			manager.prefab_wharf = MapPrefab<Wharf>("Wharf", atlas, TwoPoints, WharfParts).gameObject;
 			manager.prefab_waterlily = MapPrefab<Obstacle>("Waterlily", atlas, TwoPoints).gameObject;
 			manager.prefab_portal = MapPrefab<Portal>("Portal", atlas, TwoPoints).gameObject;
 			manager.prefab_altar = MapPrefab<Altar>("Altar", atlas, TwoPoints).gameObject;
 			manager.prefab_castle = MapPrefab<Castle>("Castle", atlas, ThreePoints).gameObject;
-			manager.prefab_kraken = MapPrefab<Kraken>("Kraken", atlas, TwoPoints).gameObject;
-			manager.prefab_statue = MapPrefab<Statue>("Statue", atlas, TwoPoints).gameObject;
-			manager.prefab_cableway = MapPrefab<Cableway>("Cableway", atlas, TwoPoints).gameObject;
-			manager.prefab_fern = FernPrefab(atlas);
+			manager.prefab_statue = MapPrefab<Statue>("Statue", atlas, TwoPoints, StatueParts).gameObject;
+			manager.prefab_cableway = MapPrefab<Cableway>("Cableway", atlas, TwoPoints, CablewayParts).gameObject;
 			manager.prefab_key = MapPrefab<Obstacle>("Key", atlas, TwoPoints).gameObject;
 			manager.prefab_crown = MapPrefab<Obstacle>("Crown", atlas, TwoPoints).gameObject;
 
@@ -139,14 +123,8 @@ namespace TimeManagerEngine.Example
 			manager.prefab_support = MapPrefab<Obstacle>("Support", atlas, TwoPoints).gameObject;
 			manager.prefab_shelter = MapPrefab<Obstacle>("Shelter", atlas, TwoPoints).gameObject;
 
-			manager.prefab_gremlin = EnemyPrefab<Gremlin>("Gremlin", atlas).gameObject;
-			manager.prefab_chest = EnemyPrefab<Chest>("Chest", atlas).gameObject;
+			EnemyPrefabs(manager, atlas);
 
-			manager.prefab_sleepyhead = MapPrefab<Sleepyhead>("Sleepyhead", atlas, TwoPoints, sleepyhead =>
-			{
-				sleepyhead.animator = Model(sleepyhead.modelPivot = Kit.Obj("ModelPivot", sleepyhead.gameObject).transform,
-					Clip("idle", 2f, true), Clip("death", 1f, false, "MammothDeath"));
-			}).gameObject;
 			manager.prefab_troll = MapPrefab<Troll>("Troll", atlas, TwoPoints).gameObject;
 		}
 
@@ -155,6 +133,7 @@ namespace TimeManagerEngine.Example
 		{
 			var go = Kit.Obj(name);
 			var obj = MapObject<T>(go, atlas, 60f);
+			go.AddComponent<HighlightingObject>();
 			var mapObject = obj as BaseMapObject;
 			if (mapObject != null)
 			{
@@ -205,6 +184,7 @@ namespace TimeManagerEngine.Example
 						icon.AddComponent<MeshRenderer>();
 						house.iconUnit[i] = icon.AddComponent<tk2dSprite>();
 					}
+					HouseParts(house);
 				}).gameObject);
 			}
 			return houses;
@@ -216,34 +196,11 @@ namespace TimeManagerEngine.Example
 			var buildings = new List<GameObject>();
 			for (int level = 1; level <= 3; level++)
 			{
-				var building = MapPrefab<ProductionBuilding>(name + level.ToString("00"), atlas, ThreePoints);
+				var building = MapPrefab<ProductionBuilding>(name + level.ToString("00"), atlas, ThreePoints, ProductionParts);
 				building.product_type = product;
 				buildings.Add(building.gameObject);
 			}
 			return buildings;
-		}
-
-		// The fern that Obstacle puts over a fern obstacle: a Sleepyhead with an animator, idle particles and butterflies.
-		static GameObject FernPrefab(tk2dSpriteCollectionData atlas)
-		{
-			return MapPrefab<Sleepyhead>("Fern", atlas, TwoPoints, fern =>
-			{
-				fern.animator = Model(fern.modelPivot = Kit.Obj("ModelPivot", fern.gameObject).transform, Clip("idle", 2f, true), Clip("open", 0.7f));
-				fern.animator.AddTransition("IsOpened", "open");
-				Kit.Obj("IdleParticles", fern.gameObject).AddComponent<ParticleSystem>();
-				Kit.Obj("effButterflies", fern.animator.gameObject, false).AddComponent<ParticleSystem>();
-			}).gameObject;
-		}
-
-		static T EnemyPrefab<T>(string name, tk2dSpriteCollectionData atlas) where T : BaseMoveableObject
-		{
-			var go = Kit.Obj(name);
-			var enemy = MapObject<T>(go, atlas, 40f);
-			enemy.animator = Model(enemy.modelTransfrom = Kit.Obj("Model", go).transform, Clip("idle", 1f, true), Clip("Run", 1f, true));
-			enemy.modelShadow = Kit.Obj("Shadow", go);
-			Kit.Fill(enemy);
-			Engine.Prefab(go);
-			return enemy;
 		}
 
 		#endregion

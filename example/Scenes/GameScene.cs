@@ -23,8 +23,7 @@ namespace TimeManagerEngine.Example
 			Kit.Make<PathesUtility>("PathesUtility", managers);
 			Kit.Make<BoostsManager>("BoostsManager", managers);
 			Kit.Make<EnemyManager>("EnemyManager", managers);
-			Kit.Make<AnimationsLibsManager>("AnimationsLibsManager", managers);
-			Kit.Make<EpicBuildingsController>("EpicBuildingsController", managers);
+			SpecialManagers(managers);
 			Kit.Make<TaskManager>("TaskManager", managers);
 			CopyPrefabs(assetEffects, Kit.Obj("EffectManager", managers).AddComponent<EffectManager>());
 
@@ -98,6 +97,8 @@ namespace TimeManagerEngine.Example
 			{
 				timer.stars[i] = Kit.Obj("Star" + (i + 1), timerGo, -100f + 100f * i, 0f);
 				timer.starsAnims[i] = Kit.Anim(timer.stars[i], "star_alert");
+				// Placeholder art: a star reads "*".
+				Kit.Text("Label", timer.stars[i]).text = "*";
 			}
 
 			var tasksGo = Kit.Obj("TasksPanel", gui);
@@ -121,23 +122,6 @@ namespace TimeManagerEngine.Example
 
 			InfoPanels(gui, atlas);
 			ActionPanels(gui, atlas);
-		}
-
-		// The three boosts: time freeze, movement speed and work speed.
-		static void BoostItems(GameObject bottom)
-		{
-			var boostsGo = Kit.Obj("BoostsPanel", bottom);
-			var items = new List<UIBoostItem>();
-			foreach (var type in new[] { BoostsManager.BoostType.FreezeTime, BoostsManager.BoostType.MovementSpeed, BoostsManager.BoostType.WorkSpeed })
-			{
-				var button = Kit.Button("Boost" + type, boostsGo, null, null);
-				var item = button.gameObject.AddComponent<UIBoostItem>();
-				item.boostType = type;
-				button.sendMessageTarget = button.gameObject;
-				button.SendMessageOnClickMethodName = "OnClick";
-				items.Add(Kit.Fill(item));
-			}
-			Kit.Set(boostsGo.AddComponent<BoostsPanel>(), "boostItems", items);
 		}
 
 		// The hover hints, with one to five kinds of needs (resources and workers).
@@ -310,6 +294,7 @@ namespace TimeManagerEngine.Example
 				for (int i = 0; i < panel.stars.Length; i++)
 				{
 					panel.stars[i] = Kit.Obj("Star" + (i + 1), panel.gameObject, false);
+					Kit.Text("Label", panel.stars[i]).text = "*";
 				}
 				panel.trophiesGroup = Kit.Obj("Trophies", panel.gameObject);
 				var atlas = Kit.Obj("TrophiesAtlas", panel.gameObject).AddComponent<tk2dSpriteCollectionData>();
