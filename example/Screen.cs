@@ -25,6 +25,8 @@ namespace TimeManagerEngine.Example
 				if (progress != null) o.WriteLine("progress " + g.name + ": " + Mathf.RoundToInt(progress.Value * 100));
 				var text = g.GetComponent<UnityEngine.UI.Text>();
 				if (text != null && !string.IsNullOrEmpty(text.text)) o.WriteLine("text " + Path(g) + ": " + text.text.Replace("\n", " / "));
+				var trophy = g.GetComponent<AchievementElement>();
+				if (trophy != null && g.GetComponent<tk2dUIItem>() == null && TrophyOnScreen(g)) o.WriteLine("trophy " + Path(g) + ": " + trophy.trophieSprite.CurrentSprite.name);
 			}
 			var buttons = Finder.Items().Select(t => t.item != null ? Label(t.item) : t.button.name + (t.button.interactable ? "" : " (disabled)"));
 			o.WriteLine("buttons: " + string.Join(", ", buttons));
@@ -62,6 +64,13 @@ namespace TimeManagerEngine.Example
 			if (item.workTimeProgressBar.gameObject.activeSelf) return "working " + Mathf.RoundToInt(item.workTimeProgressBar.Value * 100) + "%";
 			if (item.sprite_coolDownLine.gameObject.activeSelf) return "cooldown " + Mathf.RoundToInt((item.sprite_foreground.fillValue - item.fill_minVal) / (item.fill_maxVal - item.fill_minVal) * 100) + "%";
 			return item.sprite_background.color.r < 1f ? "greyed" : "ready";
+		}
+
+		// The game's trophy popup counts as on screen while it plays: show, stay, hide.
+		static bool TrophyOnScreen(GameObject g)
+		{
+			var popup = g.GetComponentInParent<GameAchievementPanel>();
+			return popup == null || popup.IsAnimate;
 		}
 
 		static string State(BaseObject obj)

@@ -55,7 +55,7 @@ namespace TimeManagerEngine.Example
 
 			var trophies = Kit.Obj("AchievementManager", managers).AddComponent<AchievementManager>();
 			trophies.panel = AchievementPanel(gui);
-			Kit.Make<TutorialsManager>("TutorialsManager", managers);
+			Tutorials(Kit.Make<TutorialsManager>("TutorialsManager", managers));
 			Kit.Make<LevelDataManager>("LevelDataManager", managers);
 		}
 
