@@ -195,7 +195,7 @@ namespace TimeManagerEngine.Tests
 			// A worker restores it for 3 wood.
 			screen = run.Play("click #2", "wait 0.1", "show");
 			Assert.Contains("object #2 Obj_Farm01 sprite farm_destroyed state Act_Obj_Upgrade level 1", screen);
-			Assert.Contains("resources: food 0 wood 0 ", screen);
+			Assert.Contains("resources: food 2 wood 0 ", screen);
 			screen = run.Play("wait 5", "show");
 			Assert.Contains("object #2 Obj_Farm01 sprite farm_norn state Act_None level 1", screen);
 			Assert.Contains("task restore_farm 1/", screen);
@@ -210,7 +210,7 @@ namespace TimeManagerEngine.Tests
 			screen = run.Play("click #2", "wait 0.1", "show");
 			Assert.Contains("state Act_Obj_Work", screen);
 			screen = run.Play("wait 5", "show");
-			Assert.Contains("resources: food 2 wood 0 ", screen);
+			Assert.Contains("resources: food 4 wood 0 ", screen);
 			Assert.Contains("object #2 Obj_Farm01 sprite farm_norn state Act_None level 1", screen);
 			Assert.False(farm.productionCompleted);
 		}

@@ -94,6 +94,17 @@ namespace TimeManagerEngine.Tests
 		}
 
 		[Fact]
+		public void RestoringTheTreeOfLevel6EarnsFirstSeed()
+		{
+			// Level 6 asks for a restored tree: its task earns FirstSeed there (and SecondSeed on level 12).
+			using var run = GameTests.PlayLevel(6);
+			run.Play("click #8");
+			UntilPopup(run, "first_seed", 15f);
+			Assert.True(Earned(AchievementType.FirstSeed));
+			Assert.False(Earned(AchievementType.SecondSeed));
+		}
+
+		[Fact]
 		public void ActivatingAPortalEarnsWizard()
 		{
 			// Level 37: a wizard activates the portal #4 and its twin.

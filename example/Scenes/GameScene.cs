@@ -234,21 +234,7 @@ namespace TimeManagerEngine.Example
 			Kit.Button("ButtonMenu", pause.gameObject, pause, "OnButtonMenu_Clicked");
 
 			FinishWindow(windows);
-			Settings(windows, wndManager);
-			// The mode is chosen in the main menu: ModePanel's OK goes back to the main menu's windows.
-			windows.transform.Find("SettingsPanel/ButtonMode").gameObject.SetActive(false);
-
-			var mode = Window<ModePanel>(windows, "ModePanel");
-			mode.normalMode = Toggle("ToggleNormal", mode.gameObject, mode, "OnMode_Toggle");
-			mode.relaxMode = Toggle("ToggleRelax", mode.gameObject, mode, "OnMode_Toggle");
-			Kit.Button("ButtonOk", mode.gameObject, mode, "OnButtonOk_Clicked");
-
-			var credits = Window<CreditsPanel>(windows, "CreditsPanel");
-			Kit.Button("ButtonOk", credits.gameObject, credits, "OnButtonOk_Clicked");
-
-			var terms = Window<wqWindowCustomClip>(windows, "TermsOfUsePanel");
-			Kit.Text("Text", terms.gameObject).text = LocalizationManager.GetLocalizedString("settings_txt_terms_of_use");
-			Kit.Button("ButtonOk", terms.gameObject, null, null).OnClick += () => wndManager.ChangeWndTo("SettingsPanel", true, Constants.SCREENS_CACHING, true);
+			Settings(windows, wndManager, false);
 
 			var confirm = GameWindow<ConfirmPanel>(windows, "ConfirmPanel", panel =>
 			{

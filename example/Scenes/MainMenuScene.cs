@@ -67,15 +67,7 @@ namespace TimeManagerEngine.Example
 			Kit.Button("ButtonGuide", extras.gameObject, menu, "OpenExtrasGuideScene", true);
 
 			Achievements(windows);
-			Settings(windows, wndManager);
-
-			var mode = Window<ModePanel>(windows, "ModePanel");
-			mode.normalMode = Toggle("ToggleNormal", mode.gameObject, mode, "OnMode_Toggle");
-			mode.relaxMode = Toggle("ToggleRelax", mode.gameObject, mode, "OnMode_Toggle");
-			Kit.Button("ButtonOk", mode.gameObject, mode, "OnButtonOk_Clicked");
-
-			var credits = Window<CreditsPanel>(windows, "CreditsPanel");
-			Kit.Button("ButtonOk", credits.gameObject, credits, "OnButtonOk_Clicked");
+			Settings(windows, wndManager, true);
 
 			var confirm = Window<ConfirmPanel>(windows, "ConfirmPanel");
 			Kit.Button("ButtonYes", confirm.gameObject, confirm, "OnButtonClick_Yes");
@@ -83,10 +75,6 @@ namespace TimeManagerEngine.Example
 
 			var message = Window<MessagePanel>(windows, "MessagePanel");
 			Kit.Button("ButtonOk", message.gameObject, message, "OnButtonClick_Ok");
-
-			var terms = Window<wqWindowCustomClip>(windows, "TermsOfUsePanel");
-			Kit.Text("Text", terms.gameObject).text = LocalizationManager.GetLocalizedString("settings_txt_terms_of_use");
-			Kit.Button("ButtonOk", terms.gameObject, null, null).OnClick += () => wndManager.ChangeWndTo("SettingsPanel", true, Constants.SCREENS_CACHING, true);
 		}
 
 		// A window object under the manager, hidden, with its show and hide clips.
@@ -130,7 +118,9 @@ namespace TimeManagerEngine.Example
 			}
 		}
 
-		static void Settings(GameObject windows, wqWindowManager wndManager)
+		// The settings window and the mode, credits and terms-of-use windows it opens. The mode is chosen in the
+		// main menu only: ModePanel's OK goes back to the main menu's windows.
+		public static void Settings(GameObject windows, wqWindowManager wndManager, bool withMode)
 		{
 			var settings = Window<SettingsPanel>(windows, "SettingsPanel");
 			var go = settings.gameObject;
@@ -146,7 +136,19 @@ namespace TimeManagerEngine.Example
 			Kit.Button("ButtonDecline", go, settings, "OnButtonDecline_Clicked");
 			Kit.Button("ButtonCredits", go, settings, "OnButtonCredits_Clicked");
 			Kit.Button("ButtonTermsOfUse", go, settings, "OnButtonTOU_Clicked");
-			Kit.Button("ButtonMode", go, settings, "OnButtonMode_Clicked");
+			Kit.Button("ButtonMode", go, settings, "OnButtonMode_Clicked").gameObject.SetActive(withMode);
+
+			var mode = Window<ModePanel>(windows, "ModePanel");
+			mode.normalMode = Toggle("ToggleNormal", mode.gameObject, mode, "OnMode_Toggle");
+			mode.relaxMode = Toggle("ToggleRelax", mode.gameObject, mode, "OnMode_Toggle");
+			Kit.Button("ButtonOk", mode.gameObject, mode, "OnButtonOk_Clicked");
+
+			var credits = Window<CreditsPanel>(windows, "CreditsPanel");
+			Kit.Button("ButtonOk", credits.gameObject, credits, "OnButtonOk_Clicked");
+
+			var terms = Window<wqWindowCustomClip>(windows, "TermsOfUsePanel");
+			Kit.Text("Text", terms.gameObject).text = LocalizationManager.GetLocalizedString("settings_txt_terms_of_use");
+			Kit.Button("ButtonOk", terms.gameObject, null, null).OnClick += () => wndManager.ChangeWndTo("SettingsPanel", true, Constants.SCREENS_CACHING, true);
 		}
 
 		// A slider with its less and more buttons.

@@ -79,7 +79,7 @@ namespace TimeManagerEngine.Example
 			}
 
 			Achievements(windows);
-			MapSettings(windows, wndManager);
+			Settings(windows, wndManager, false);
 			return manager;
 		}
 
@@ -102,33 +102,6 @@ namespace TimeManagerEngine.Example
 				button.stars[i] = Kit.Obj("Star" + (i + 1), button.starsGroup);
 			}
 			button.road = Kit.Obj("Road", go);
-		}
-
-		// The map's settings: volumes, mutes, the screen toggles, credits and terms of use (the mode is chosen in the main menu).
-		static void MapSettings(GameObject windows, wqWindowManager wndManager)
-		{
-			var settings = Kit.Obj("SettingsPanel", windows, false);
-			Kit.Anim(settings, "Show", "Hide");
-			var panel = settings.AddComponent<SettingsPanel>();
-			panel.soundButton = Kit.Button("ButtonSound", settings, panel, "OnButtonSound_Clicked", true).GetComponent<tk2dSpriteButton>();
-			panel.musicButton = Kit.Button("ButtonMusic", settings, panel, "OnButtonMusic_Clicked", true).GetComponent<tk2dSpriteButton>();
-			panel.soundSlider = Slider("Sound", settings, panel, "OnSliderSound_ValueChanged");
-			panel.musicSlider = Slider("Music", settings, panel, "OnSliderMusic_ValueChanged");
-			panel.fullScreenToggle = Toggle("ToggleFullscreen", settings, panel, "OnToggleFullscreen_Toggle");
-			panel.systemCursorToggle = Toggle("ToggleSystemCursor", settings, panel, "OnToggleSystemCursor_Changed");
-			panel.m_ShowCreditsEvent = new UnityEngine.Events.UnityEvent();
-			panel.m_ShowCreditsEvent.AddListener(() => wndManager.ShowWnd("CreditsPanel", true, Constants.SCREENS_CACHING, true));
-			Kit.Button("ButtonOk", settings, panel, "OnButtonOk_Clicked");
-			Kit.Button("ButtonDecline", settings, panel, "OnButtonDecline_Clicked");
-			Kit.Button("ButtonCredits", settings, panel, "OnButtonCredits_Clicked");
-			Kit.Button("ButtonTermsOfUse", settings, panel, "OnButtonTOU_Clicked");
-
-			var credits = Window<CreditsPanel>(windows, "CreditsPanel");
-			Kit.Button("ButtonOk", credits.gameObject, credits, "OnButtonOk_Clicked");
-
-			var terms = Window<wqWindowCustomClip>(windows, "TermsOfUsePanel");
-			Kit.Text("Text", terms.gameObject).text = LocalizationManager.GetLocalizedString("settings_txt_terms_of_use");
-			Kit.Button("ButtonOk", terms.gameObject, null, null).OnClick += () => wndManager.ChangeWndTo("SettingsPanel", true, Constants.SCREENS_CACHING, true);
 		}
 	}
 }
