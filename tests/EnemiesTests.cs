@@ -23,16 +23,6 @@ namespace TimeManagerEngine.Tests
 			return UnityEngine.Object.FindObjectsOfType<AudioSource>().Any(a => a.isPlaying && a.clip != null && a.clip.name == clip);
 		}
 
-		// Plays frame by frame until the test holds, for at most the given game time.
-		static void WaitUntil(GameRun run, Func<bool> test, float seconds)
-		{
-			for (int frame = 0; frame < seconds * 30f && !test(); frame++)
-			{
-				run.Play("wait 0");
-			}
-			Assert.True(test());
-		}
-
 		[Fact]
 		public void AGremlinComesOnceItsStoneIsGoneRunsByTheMillTakesItsFoodAndLeavesWithIt()
 		{
@@ -45,25 +35,25 @@ namespace TimeManagerEngine.Tests
 
 			// Its delay runs from the stone's removal.
 			run.Play("click #6");
-			WaitUntil(run, () => GameTests.Level(6) == null, 5f);
+			run.Until(() => GameTests.Level(6) == null, 5f);
 			run.Play("wait 4.5");
 			Assert.Null(TheGremlin());
-			WaitUntil(run, () => TheGremlin() != null, 1f);
+			run.Until(() => TheGremlin() != null, 1f);
 			var gremlin = TheGremlin();
 			Assert.Contains("object #20 kObject_Enemy_Gremlin sprite kobject_enemy_gremlin state Act_None", run.Play("show"));
 			Assert.Equal(new Vector2(360f, -40f), (Vector2)gremlin.transform.position);
 
 			// The mill's food lies on its way; it picks it up and carries it.
 			var food = ObjectsManager.I.objectsList.Single(o => o != null && (o as Obstacle)?.creator == ObjectType.Obj_Mill01);
-			WaitUntil(run, () => gremlin.IsHaveResource && !food.gameObject.activeSelf, 6f);
+			run.Until(() => gremlin.IsHaveResource && !food.gameObject.activeSelf, 6f);
 			Assert.Equal(gremlin.transform, food.transform.parent);
 			Assert.True(gremlin.m_ResourceIcon.gameObject.activeSelf);
 			Assert.Equal("res_food", gremlin.m_ResourceIcon.CurrentSprite.name);
 
 			// On to the path's end (point 7), back to its spawn, then it leaves with the food.
-			WaitUntil(run, () => Mathf.Approximately(gremlin.transform.position.x, -180f), 3f);
-			WaitUntil(run, () => gremlin == null || Mathf.Approximately(gremlin.transform.position.x, 360f), 4f);
-			WaitUntil(run, () => gremlin == null, 4f);
+			run.Until(() => Mathf.Approximately(gremlin.transform.position.x, -180f), 3f);
+			run.Until(() => gremlin == null || Mathf.Approximately(gremlin.transform.position.x, 360f), 4f);
+			run.Until(() => gremlin == null, 4f);
 			Assert.True(food == null);
 			Assert.Equal(1, left);
 			Assert.Equal(3, Player.I.ResourcesHave.food);
@@ -76,7 +66,7 @@ namespace TimeManagerEngine.Tests
 			using var run = GameTests.PlayLevel(52);
 			int left = 0;
 			EnemyManager.I.gremlinWasDestroied_event += () => left++;
-			WaitUntil(run, () => TheGremlin() != null && TheGremlin().IsHaveResource && !TheGremlin().animator.CurrentState.Equals("PickUp"), 25f);
+			run.Until(() => TheGremlin() != null && TheGremlin().IsHaveResource && !TheGremlin().animator.CurrentState.Equals("PickUp"), 25f);
 			var gremlin = TheGremlin();
 			Assert.Equal(0, Player.I.ResourcesHave.stone);
 
@@ -89,15 +79,15 @@ namespace TimeManagerEngine.Tests
 			Vector3 stopped = gremlin.transform.position;
 
 			// The fireman reaches it and plays "hit"; it drops the stone to the player and runs back to its spawn.
-			WaitUntil(run, () => fireman.animator.CurrentState == "hit", 3f);
+			run.Until(() => fireman.animator.CurrentState == "hit", 3f);
 			Assert.Equal(stopped, gremlin.transform.position);
-			WaitUntil(run, () => gremlin.animator.CurrentState == "ReturnToSpawn", 3f);
+			run.Until(() => gremlin.animator.CurrentState == "ReturnToSpawn", 3f);
 			Assert.Equal(3, Player.I.ResourcesHave.stone);
 			Assert.False(gremlin.IsHaveResource);
 			Assert.False(gremlin.uiItem.gameObject.activeSelf);
 
 			// Once it is gone, the scare counts for the gremlin trophy.
-			WaitUntil(run, () => gremlin == null && !fireman.gameObject.activeSelf, 6f);
+			run.Until(() => gremlin == null && !fireman.gameObject.activeSelf, 6f);
 			Assert.Equal(1, left);
 			Assert.Equal(1, Player.I.achievements[(int)AchievementType.MusicLover]);
 			Assert.True(fireman.isAtHome);
@@ -107,7 +97,7 @@ namespace TimeManagerEngine.Tests
 		public void WithoutAFiremanAGremlinClickShowsTheNotEnoughPanel()
 		{
 			using var run = GameTests.PlayLevel(53);
-			WaitUntil(run, () => TheGremlin() != null, 11f);
+			run.Until(() => TheGremlin() != null, 11f);
 			string screen = run.Play("click #20", "show");
 			Assert.Contains("text GUI/ActionPanels/NoResourcesPanel1/Value1: 1", screen);
 			Assert.Contains("object #20 kObject_Enemy_Gremlin sprite kobject_enemy_gremlin state Act_None", screen);
@@ -120,7 +110,7 @@ namespace TimeManagerEngine.Tests
 			using var run = GameTests.PlayLevel(51);
 			int died = 0;
 			EnemyManager.I.chestDestoyed += () => died++;
-			WaitUntil(run, () => TheChest() != null, 5f);
+			run.Until(() => TheChest() != null, 5f);
 			var chest = TheChest();
 			Assert.True(Playing("sound_chest_laugh"));
 
@@ -160,7 +150,7 @@ namespace TimeManagerEngine.Tests
 			using var run = GameTests.PlayLevel(12);
 			Gremlin created = null;
 			EnemyManager.I.gremlinWasCreated_event += g => created = g;
-			WaitUntil(run, () => created != null, 13f);
+			run.Until(() => created != null, 13f);
 			Assert.Equal(20, created.ObjectID);
 
 			Player.I.CurrentLevel = 13;
@@ -168,7 +158,7 @@ namespace TimeManagerEngine.Tests
 			run.Play("wait 2", "click ButtonOk", "wait 1.5", "click ButtonOk");
 			Chest chest = null;
 			EnemyManager.I.chestCreated_event += c => chest = c;
-			WaitUntil(run, () => chest != null, 6f);
+			run.Until(() => chest != null, 6f);
 			Assert.Equal(ObjectType.kObject_Enemy_Chest, chest.ObjectType);
 		}
 	}

@@ -29,6 +29,16 @@ namespace TimeManagerEngine.Tests
 			return output.ToString();
 		}
 
+		// Plays frame by frame until the condition holds, at most the given game seconds.
+		public void Until(Func<bool> condition, float seconds)
+		{
+			for (int frame = 0; frame < seconds * 30f && !condition(); frame++)
+			{
+				Game.Wait(0);
+			}
+			Assert.True(condition());
+		}
+
 		// Starts the program anew on the same data folder.
 		public void Restart(bool cheats = false)
 		{

@@ -29,21 +29,11 @@ namespace TimeManagerEngine.Tests
 			return UnityEngine.Object.FindObjectOfType<EffectFinishLevel>();
 		}
 
-		// Waits in steps of a tenth of a second until the condition holds, at most the given game seconds.
-		static void WaitUntil(GameRun run, Func<bool> condition, float seconds)
-		{
-			for (int i = 0; i < seconds * 10 && !condition(); i++)
-			{
-				run.Play("wait 0.1");
-			}
-			Assert.True(condition());
-		}
-
 		// Level 1's tasks done by one worker: both fallen trees, the food, then the house; returns when the finish effect starts.
 		static void FinishLevel1(GameRun run)
 		{
 			run.Play("click #2", "click #8", "click #5", "wait 16", "click #6");
-			WaitUntil(run, () => FinishEffect() != null, 10f);
+			run.Until(() => FinishEffect() != null, 10f);
 		}
 
 		[Fact]
@@ -57,7 +47,7 @@ namespace TimeManagerEngine.Tests
 
 			// Gathered: the food pile's 3 food solve the task.
 			run.Play("click #5");
-			WaitUntil(run, () => Player.I.ResourcesHave.food == 3, 6f);
+			run.Until(() => Player.I.ResourcesHave.food == 3, 6f);
 			Assert.Equal("task_solved", Obj("Task3").GetComponentInChildren<tk2dSprite>().CurrentSprite.name);
 			Assert.True(SoundPlaying(AudioClipId.sound_task_completed));
 			Assert.True(Obj("Task3").transform.Find("EndEffect").GetComponent<ParticleSystem>().isPlaying);
@@ -66,13 +56,13 @@ namespace TimeManagerEngine.Tests
 
 			// Removed: one fallen tree of two.
 			run.Play("click #2");
-			WaitUntil(run, () => TaskManager.I.taskHaveAmount[0] == 1, 6f);
+			run.Until(() => TaskManager.I.taskHaveAmount[0] == 1, 6f);
 			Assert.Contains("text GUI/TasksPanel/Task1/Text: Clear fallen trees (1)", run.Play("show"));
 
 			// Built: the house, with the wood of that tree.
-			WaitUntil(run, () => Player.I.ResourcesHave.wood == 5, 3f);
+			run.Until(() => Player.I.ResourcesHave.wood == 5, 3f);
 			run.Play("click #6");
-			WaitUntil(run, () => TaskManager.I.taskHaveAmount[1] == 1, 8f);
+			run.Until(() => TaskManager.I.taskHaveAmount[1] == 1, 8f);
 			Assert.Equal("task_solved", Obj("Task2").GetComponentInChildren<tk2dSprite>().CurrentSprite.name);
 			Assert.Contains("text GUI/TasksPanel/Task1/Text: Clear fallen trees (1)", run.Play("wait 1.5", "show"));
 		}
@@ -110,9 +100,9 @@ namespace TimeManagerEngine.Tests
 			Assert.InRange(LevelTime(), time, time + 0.2f);
 
 			// Five seconds before, the star shakes; at the time it hides with its effect.
-			WaitUntil(run, () => Obj("Star1").GetComponent<Animation>().isPlaying, 30f);
+			run.Until(() => Obj("Star1").GetComponent<Animation>().isPlaying, 30f);
 			Assert.InRange(LevelTime(), 15f, 15.5f);
-			WaitUntil(run, () => !Obj("Star1").activeSelf, 6f);
+			run.Until(() => !Obj("Star1").activeSelf, 6f);
 			Assert.True(Obj("HideEffect").GetComponent<ParticleSystem>().isPlaying);
 			Assert.Equal(2, Player.I.currStarsAmount);
 			screen = run.Play("show");
@@ -153,7 +143,7 @@ namespace TimeManagerEngine.Tests
 			Assert.Equal(2, Player.I.MaxAvailableLevel);
 			Assert.Contains("windows: \n", run.Play("show"));
 
-			WaitUntil(run, () => Obj("FinishPanel").activeSelf, 6f);
+			run.Until(() => Obj("FinishPanel").activeSelf, 6f);
 			string screen = run.Play("wait 1.5", "show");
 			Assert.Contains("windows: FinishPanel", screen);
 			for (int i = 1; i <= 3; i++)
@@ -174,7 +164,7 @@ namespace TimeManagerEngine.Tests
 			TaskManager.I.endCodtitionAmount03 = 10;
 			run.Play("click ButtonOk", "wait 1.5", "click ButtonOk", "wait 0.5");
 			FinishLevel1(run);
-			WaitUntil(run, () => Obj("FinishPanel").activeSelf, 6f);
+			run.Until(() => Obj("FinishPanel").activeSelf, 6f);
 			screen = run.Play("wait 1.5", "show");
 			Assert.Contains("text GUI/Windows/FinishPanel/Star2/Label: *", screen);
 			Assert.DoesNotContain("FinishPanel/Star3", screen);
@@ -193,7 +183,7 @@ namespace TimeManagerEngine.Tests
 				Application.LoadLevel("Game_temp");
 				run.Play("wait 2", "click ButtonOk", "wait 1.5", "click ButtonOk", "wait 0.5");
 				TaskManager.I.Edt_ForceWin();
-				WaitUntil(run, () => Obj("FinishPanel").activeSelf, 8f);
+				run.Until(() => Obj("FinishPanel").activeSelf, 8f);
 				run.Play("click ButtonContinue", "wait 3");
 				return Application.loadedLevelName;
 			}
@@ -223,7 +213,7 @@ namespace TimeManagerEngine.Tests
 			run.Play("click ButtonNext", "wait 1.2", "click ButtonNext", "wait 1.2", "click ButtonNext", "wait 1.2", "click ButtonNext", "wait 4");
 			run.Play("click ButtonPlay", "wait 4", "click ButtonOk", "wait 1.5", "click ButtonOk", "wait 0.5");
 			FinishLevel1(run);
-			WaitUntil(run, () => Obj("FinishPanel").activeSelf, 6f);
+			run.Until(() => Obj("FinishPanel").activeSelf, 6f);
 			string screen = run.Play("wait 1.5", "click ButtonContinue", "wait 3", "show");
 			Assert.Contains("== scene MetaMap", screen);
 			Assert.Contains("Level1 [spot_5]", screen);

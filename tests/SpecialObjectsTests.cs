@@ -14,16 +14,6 @@ namespace TimeManagerEngine.Tests
 			return GameTests.Level(id);
 		}
 
-		// Plays tenths of a second until the condition holds (at most the given game seconds).
-		static void Until(GameRun run, Func<bool> condition, float seconds)
-		{
-			for (float t = 0f; t < seconds && !condition(); t += 0.1f)
-			{
-				run.Play("wait 0.1");
-			}
-			Assert.True(condition());
-		}
-
 		static IEnumerable<Unit> UnitsOut()
 		{
 			return ObjectsManager.I.housesList.SelectMany(h => h.workers).Where(u => u.gameObject.activeSelf);
@@ -87,8 +77,8 @@ namespace TimeManagerEngine.Tests
 			Assert.Equal(resourcesLeft, Resources());
 			Assert.Equal(0, TaskHave(task));
 
-			Until(run, () => TaskHave(task) == 1, 10f);
-			Until(run, () => obj.spriteObject.CurrentSprite.name == restored, 1f);
+			run.Until(() => TaskHave(task) == 1, 10f);
+			run.Until(() => obj.spriteObject.CurrentSprite.name == restored, 1f);
 			AssertRestoredLook(obj);
 			if (obj is Wharf)
 			{
@@ -114,12 +104,12 @@ namespace TimeManagerEngine.Tests
 
 			run.Play("click #4", "wait 0.3");
 			Assert.IsType<Wizard>(UnitsOut().Single());
-			Until(run, () => near.isActivated, 8f);
+			run.Until(() => near.isActivated, 8f);
 			Assert.True(far.isActivated);
 			Assert.Equal("obj_portal_1_0", near.spriteObject.CurrentSprite.name);
 			Assert.Equal("obj_portal_1_0", far.spriteObject.CurrentSprite.name);
 			Assert.Equal(1, TaskHave(TaskType.enable_portal));
-			Until(run, () => !UnitsOut().Any(), 3f);
+			run.Until(() => !UnitsOut().Any(), 3f);
 
 			// The worker steps into the near portal and comes out of the far one: never between them.
 			run.Play("click #11");
@@ -132,7 +122,7 @@ namespace TimeManagerEngine.Tests
 			}
 			Assert.Contains(xs, x => x > 440f);
 			Assert.DoesNotContain(xs, x => x > 200f && x < 400f);
-			Until(run, () => worker.isAtHome, 4f);
+			run.Until(() => worker.isAtHome, 4f);
 			Assert.Equal(13, Player.I.ResourcesHave.wood);
 		}
 
@@ -150,7 +140,7 @@ namespace TimeManagerEngine.Tests
 			run.Play("click #4", "wait 0.3");
 			Assert.IsType<Worker>(UnitsOut().Single());
 			Assert.Equal("6 6 8 2", Resources());
-			Until(run, () => near.isRestore, 8f);
+			run.Until(() => near.isRestore, 8f);
 			Assert.True(far.isRestore);
 			Assert.Equal("station_1", near.spriteObject.CurrentSprite.name);
 			Assert.Equal("station_2", far.spriteObject.CurrentSprite.name);
@@ -162,14 +152,14 @@ namespace TimeManagerEngine.Tests
 			// The worker waits hidden at the near station until the cabin reaches the far one, then walks on.
 			run.Play("click #11");
 			var worker = UnitsOut().Single();
-			Until(run, () => !worker.modelTransfrom.gameObject.activeSelf, 4f);
+			run.Until(() => !worker.modelTransfrom.gameObject.activeSelf, 4f);
 			Assert.True(worker.transform.position.x < 200f);
-			Until(run, () => worker.modelTransfrom.gameObject.activeSelf, 5f);
+			run.Until(() => worker.modelTransfrom.gameObject.activeSelf, 5f);
 			Assert.InRange(worker.transform.position.x, far.transform.position.x, far.transform.position.x + 50f);
 			Assert.True(Vector3.Distance(near.Cabin.transform.position, far.CabinRightStation.position) < 30f);
 
 			// It takes the wood and rides back home.
-			Until(run, () => worker.isAtHome, 12f);
+			run.Until(() => worker.isAtHome, 12f);
 			Assert.Equal(9, Player.I.ResourcesHave.wood);
 		}
 
@@ -187,14 +177,14 @@ namespace TimeManagerEngine.Tests
 			run.Play("click #4", "wait 0.3");
 			Assert.IsType<Wizard>(UnitsOut().Single());
 			Assert.Equal("6 10 7 1", Resources());
-			Until(run, () => altar.isRestored, 8f);
+			run.Until(() => altar.isRestored, 8f);
 			Assert.Equal("altar", altar.spriteObject.CurrentSprite.name);
 			Assert.Equal(1, TaskHave(TaskType.restore_altar));
 
 			// The config's 10 seconds, then the item flies out.
 			run.Play("wait 9.5");
 			Assert.Null(altar.product);
-			Until(run, () => altar.product != null, 3f);
+			run.Until(() => altar.product != null, 3f);
 			var product = (Obstacle)altar.product;
 			Assert.Equal(ObjectType.Obj_Altar, product.creator);
 			Assert.Contains(product.ObjectType, new[] { ObjectType.Res_Food, ObjectType.Res_Wood, ObjectType.Res_Stone, ObjectType.Res_Gem });
@@ -204,7 +194,7 @@ namespace TimeManagerEngine.Tests
 			Assert.Equal(1, reward.food + reward.wood + reward.stone + reward.gem);
 			run.Play("click #" + product.ObjectID);
 			var worker = UnitsOut().Single();
-			Until(run, () => worker.isAtHome, 6f);
+			run.Until(() => worker.isAtHome, 6f);
 			Assert.Null(Level(product.ObjectID));
 			for (int r = 0; r < 4; r++)
 			{
@@ -227,13 +217,13 @@ namespace TimeManagerEngine.Tests
 			run.Play("click #8", "wait 0.3");
 			Assert.IsType<Worker>(UnitsOut().Single());
 			Assert.Equal("4 7 7 2", Resources());
-			Until(run, () => epic.spriteObject.CurrentSprite.name == sprite + "_2", 10f);
+			run.Until(() => epic.spriteObject.CurrentSprite.name == sprite + "_2", 10f);
 			Assert.Equal(0, TaskHave(task));
 			Assert.NotNull(Level(8));
 			Assert.True(epic.uiItem.IsClickable);
 
 			run.Play("click #8");
-			Until(run, () => epic.spriteObject.CurrentSprite.name == sprite + "_3", 10f);
+			run.Until(() => epic.spriteObject.CurrentSprite.name == sprite + "_3", 10f);
 			Assert.Equal(1, TaskHave(task));
 			Assert.Equal("2 4 4 2", Resources());
 

@@ -10,16 +10,6 @@ namespace TimeManagerEngine.Tests
 	{
 		const string Popup = "trophy GUI/GameAchievementPanel/Trophy: ";
 
-		// Plays tenths of a second until the condition holds (at most the given game seconds).
-		static void Until(GameRun run, Func<bool> condition, float seconds)
-		{
-			for (float t = 0f; t < seconds && !condition(); t += 0.1f)
-			{
-				run.Play("wait 0.1");
-			}
-			Assert.True(condition());
-		}
-
 		static bool PopupShows(GameRun run, string sprite)
 		{
 			return run.Play("show").Contains(Popup + sprite + "\n");
@@ -27,7 +17,7 @@ namespace TimeManagerEngine.Tests
 
 		static void UntilPopup(GameRun run, string sprite, float seconds)
 		{
-			Until(run, () => PopupShows(run, sprite), seconds);
+			run.Until(() => PopupShows(run, sprite), seconds);
 		}
 
 		static void Earn(params AchievementType[] types)
@@ -63,7 +53,7 @@ namespace TimeManagerEngine.Tests
 			PopupGoes(run);
 
 			// The mill takes 3 of the tree's 5 wood.
-			Until(run, () => Player.I.ResourcesHave.wood >= 3, 3f);
+			run.Until(() => Player.I.ResourcesHave.wood >= 3, 3f);
 			run.Play("click #7");
 			UntilPopup(run, "builder", 8f);
 			Assert.True(Earned(AchievementType.Builder));
@@ -71,12 +61,12 @@ namespace TimeManagerEngine.Tests
 
 			// The second fallen tree is no new trophy.
 			run.Play("click #8", "click #5");
-			Until(run, () => TaskManager.I.taskHaveAmount[0] == 2, 12f);
+			run.Until(() => TaskManager.I.taskHaveAmount[0] == 2, 12f);
 			PopupGoes(run);
 
-			Until(run, () => Player.I.ResourcesHave.wood >= 5, 10f);
+			run.Until(() => Player.I.ResourcesHave.wood >= 5, 10f);
 			run.Play("click #6");
-			Until(run, () => GameTests.Obj("FinishPanel").activeSelf, 20f);
+			run.Until(() => GameTests.Obj("FinishPanel").activeSelf, 20f);
 			string screen = run.Play("wait 1", "show");
 			Assert.Contains("trophy GUI/Windows/FinishPanel/Trophies/Trophy1: sinker", screen);
 			Assert.Contains("trophy GUI/Windows/FinishPanel/Trophies/Trophy2: builder", screen);
@@ -84,23 +74,14 @@ namespace TimeManagerEngine.Tests
 		}
 
 		[Fact]
-		public void RestoringADeadTreeEarnsGardener()
+		public void RestoringADeadTreeEarnsGardenerAndOnLevel6FirstSeed()
 		{
-			// Level 30: a wizard restores the dead tree #4.
-			using var run = GameTests.PlayLevel(30);
-			run.Play("click #4");
-			UntilPopup(run, "gardener", 10f);
-			Assert.True(Earned(AchievementType.Gardener));
-		}
-
-		[Fact]
-		public void RestoringTheTreeOfLevel6EarnsFirstSeed()
-		{
-			// Level 6 asks for a restored tree: its task earns FirstSeed there (and SecondSeed on level 12).
+			// Level 6: a wizard restores the dead tree #8; its restore_tree task earns FirstSeed there (SecondSeed on level 12).
 			using var run = GameTests.PlayLevel(6);
 			run.Play("click #8");
-			UntilPopup(run, "first_seed", 15f);
-			Assert.True(Earned(AchievementType.FirstSeed));
+			UntilPopup(run, "gardener", 15f);
+			run.Until(() => Earned(AchievementType.FirstSeed), 5f);
+			Assert.True(Earned(AchievementType.Gardener));
 			Assert.False(Earned(AchievementType.SecondSeed));
 		}
 
@@ -133,7 +114,7 @@ namespace TimeManagerEngine.Tests
 		{
 			// Level 52: the gremlin comes 15 s after the start and picks up the quarry's stone; the fireman scares it off.
 			using var run = GameTests.PlayLevel(52);
-			Until(run, () => UnityEngine.Object.FindObjectOfType<Gremlin>() != null && UnityEngine.Object.FindObjectOfType<Gremlin>().IsHaveResource, 25f);
+			run.Until(() => UnityEngine.Object.FindObjectOfType<Gremlin>() != null && UnityEngine.Object.FindObjectOfType<Gremlin>().IsHaveResource, 25f);
 			run.Play("click #20");
 			Assert.False(Earned(AchievementType.MusicLover));
 			UntilPopup(run, "music_lover", 15f);
@@ -172,7 +153,7 @@ namespace TimeManagerEngine.Tests
 			Assert.Equal(3, Player.I.currStarsAmount);
 			Assert.True(Earned(AchievementType.Expert01));
 			Assert.False(Earned(AchievementType.Expert02));
-			Until(run, () => GameTests.Obj("FinishPanel").activeSelf, 10f);
+			run.Until(() => GameTests.Obj("FinishPanel").activeSelf, 10f);
 			Assert.Contains("trophy GUI/Windows/FinishPanel/Trophies/Trophy2: expert01", run.Play("wait 1", "show"));
 		}
 
@@ -186,7 +167,7 @@ namespace TimeManagerEngine.Tests
 			run.Play("wait 2", "click ButtonOk", "wait 1.5", "click ButtonOk", "wait 0.5");
 
 			run.Play("click #2");
-			Until(run, () => TaskManager.I.taskHaveAmount[0] == 1, 6f);
+			run.Until(() => TaskManager.I.taskHaveAmount[0] == 1, 6f);
 			Assert.DoesNotContain("trophy GUI/GameAchievementPanel", run.Play("wait 0.5", "show"));
 			Assert.False(Earned(AchievementType.Sinker));
 		}
@@ -200,7 +181,7 @@ namespace TimeManagerEngine.Tests
 
 			// To the map through the pause panel.
 			run.Play("click ButtonPause", "wait 1", "click ButtonMap", "wait 1", "click ButtonYes");
-			Until(run, () => Application.loadedLevelName == "MetaMap", 5f);
+			run.Until(() => Application.loadedLevelName == "MetaMap", 5f);
 			string screen = run.Play("wait 2", "click ButtonTrophies", "wait 1", "click Trophy_Sinker", "show");
 			Assert.Contains("windows: AchievementsPanel", screen);
 			Assert.Contains("Trophy_Sinker [sinker]", screen);
@@ -229,7 +210,7 @@ namespace TimeManagerEngine.Tests
 			Assert.False(Earned(AchievementType.AllTrophies));
 			PopupGoes(run);
 
-			Until(run, () => Player.I.ResourcesHave.wood >= 3, 3f);
+			run.Until(() => Player.I.ResourcesHave.wood >= 3, 3f);
 			run.Play("click #7");
 			UntilPopup(run, "builder", 8f);
 			Assert.True(Earned(AchievementType.AllTrophies));

@@ -9,16 +9,6 @@ namespace TimeManagerEngine.Tests
 	// The tutorials of levels 2, 3, 7, 9, 10, 12 and 13, played from a new profile, and the game's tutorial switch.
 	public class TutorialsTests
 	{
-		// Plays frame by frame until the test holds, for at most the given game time.
-		static void WaitUntil(GameRun run, Func<bool> test, float seconds)
-		{
-			for (int frame = 0; frame < seconds * 30f && !test(); frame++)
-			{
-				run.Play("wait 0");
-			}
-			Assert.True(test());
-		}
-
 		static TutorialImplementation Tutorial()
 		{
 			return UnityEngine.Object.FindObjectOfType<TutorialImplementation>();
@@ -63,37 +53,37 @@ namespace TimeManagerEngine.Tests
 			run.Play("click TutorialButton");
 			Assert.Equal(ActionType.Act_Obst_Remove, Level(2).currentAction_passive);
 			Assert.Equal("", Step());
-			WaitUntil(run, () => Step() == "Step2", 5f);
-			WaitUntil(run, () => Player.I.ResourcesHave.wood == 5, 2f);
+			run.Until(() => Step() == "Step2", 5f);
+			run.Until(() => Player.I.ResourcesHave.wood == 5, 2f);
 			run.Play("click TutorialButton");
 			Assert.Equal(ActionType.Act_Res_Take, Level(3).currentAction_passive);
-			WaitUntil(run, () => Step() == "Step3", 5f);
+			run.Until(() => Step() == "Step3", 5f);
 			Assert.Equal(3, Player.I.ResourcesHave.food);
 
 			// The house area, then both stones.
 			run.Play("click TutorialButton");
-			WaitUntil(run, () => Step() == "Step4", 10f);
+			run.Until(() => Step() == "Step4", 10f);
 			Assert.Equal(ObjectType.Obj_House01, Level(6).ObjectType);
 			run.Play("click TutorialButton", "click TutorialButton#2");
 			Assert.Equal(ActionType.Act_Res_Take, Level(4).currentAction_passive);
 			Assert.Equal(ActionType.Act_Res_Take, Level(5).currentAction_passive);
 			Assert.Equal("", Step());
-			WaitUntil(run, () => Step() == "Step5", 6f);
+			run.Until(() => Step() == "Step5", 6f);
 
 			// The sawmill; its wood once it is made; the upgrade of the house once the wood is in.
 			run.Play("click TutorialButton");
-			WaitUntil(run, () => Step() == "Step6", 12f);
+			run.Until(() => Step() == "Step6", 12f);
 			Assert.Equal(ObjectType.Obj_Sawmill01, Level(7).ObjectType);
 			run.Play("click TutorialButton");
-			WaitUntil(run, () => Step() == "Step7", 12f);
+			run.Until(() => Step() == "Step7", 12f);
 			var wood = ((ProductionBuilding)Level(7)).product;
 			run.Play("click TutorialButton");
 			Assert.Equal(ActionType.Act_Res_Take, wood.currentAction_passive);
-			WaitUntil(run, () => Step() == "Step8", 6f);
+			run.Until(() => Step() == "Step8", 6f);
 			Assert.Equal(5, Player.I.ResourcesHave.wood);
 			run.Play("click TutorialButton");
 			Assert.Equal(ActionType.Act_Obj_Upgrade, Level(1).currentAction_passive);
-			WaitUntil(run, () => Step() == null, 10f);
+			run.Until(() => Step() == null, 10f);
 			Assert.Equal(ObjectType.Obj_House02, Level(1).ObjectType);
 			Assert.False(Obj("UIBlocker").activeSelf);
 		}
@@ -106,7 +96,7 @@ namespace TimeManagerEngine.Tests
 			run.Play("click TutorialButton");
 			Assert.Equal(ActionType.Act_Obst_Remove, Level(2).currentAction_passive);
 			Assert.Equal("Step2", Step());
-			WaitUntil(run, () => AppTimer.I.gameTimeScale == 0f, 1f);
+			run.Until(() => AppTimer.I.gameTimeScale == 0f, 1f);
 
 			run.Play("click TutorialButton");
 			Assert.True(InQueue(4));
@@ -158,8 +148,8 @@ namespace TimeManagerEngine.Tests
 			Assert.Equal(ActionType.Act_Res_Take, Level(2).currentAction_passive);
 			Assert.Equal("", Step());
 			Assert.False(Obj("UIBlocker").activeSelf);
-			WaitUntil(run, () => Step() == null, 8f);
-			WaitUntil(run, () => Player.I.ResourcesHave.food == 4, 2f);
+			run.Until(() => Step() == null, 8f);
+			run.Until(() => Player.I.ResourcesHave.food == 4, 2f);
 		}
 
 		[Fact]
@@ -168,18 +158,18 @@ namespace TimeManagerEngine.Tests
 			using var run = PlayLevel(12);
 			Assert.Equal("Step1", Step());
 			Assert.False(Obj("TutorialArrow").activeSelf);
-			WaitUntil(run, () => UnityEngine.Object.FindObjectOfType<Gremlin>() != null, 13f);
+			run.Until(() => UnityEngine.Object.FindObjectOfType<Gremlin>() != null, 13f);
 			var gremlin = UnityEngine.Object.FindObjectOfType<Gremlin>();
 			var arrow = Obj("TutorialArrow");
 			Assert.True(arrow.activeSelf);
 			Assert.Equal(gremlin.transform, arrow.transform.parent);
 
-			WaitUntil(run, () => Step() == "Step2", 2.5f);
+			run.Until(() => Step() == "Step2", 2.5f);
 			run.Play("click TutorialButton");
 			Assert.Equal(ActionType.Act_Obj_Demolish, gremlin.currentAction_passive);
 			Assert.Equal("Step3", Step());
-			WaitUntil(run, () => Step() == null, 15f);
-			WaitUntil(run, () => gremlin == null, 2f);
+			run.Until(() => Step() == null, 15f);
+			run.Until(() => gremlin == null, 2f);
 		}
 
 		[Fact]
@@ -189,11 +179,11 @@ namespace TimeManagerEngine.Tests
 			Assert.Equal("Step1", Step());
 			run.Play("click TutorialButton");
 			Assert.Equal("", Step());
-			WaitUntil(run, () => UnityEngine.Object.FindObjectOfType<Chest>() != null, 6f);
+			run.Until(() => UnityEngine.Object.FindObjectOfType<Chest>() != null, 6f);
 			var chest = UnityEngine.Object.FindObjectOfType<Chest>();
 			Assert.Equal(chest.transform, Obj("TutorialArrow").transform.parent);
 
-			WaitUntil(run, () => Step() == "Step2", 2.5f);
+			run.Until(() => Step() == "Step2", 2.5f);
 			run.Play("click TutorialButton");
 			Assert.Equal("Blink", chest.animator.CurrentState);
 			Assert.Equal("Step3", Step());
@@ -211,7 +201,7 @@ namespace TimeManagerEngine.Tests
 			Application.LoadLevel("Game_temp");
 			run.Play("wait 2", "click ButtonOk", "wait 1.5", "click ButtonOk", "wait 0.5");
 			Assert.Equal("", Step());
-			WaitUntil(run, () => Step() == "Step2", 8f);
+			run.Until(() => Step() == "Step2", 8f);
 		}
 
 		[Fact]
