@@ -33,11 +33,6 @@ namespace TimeManagerEngine
 
 		public void AddAction(ActionType action, BaseObject target)
 		{
-			if (target == null || action == ActionType.Act_None || queue.Any(a => a.Is(action, target)))
-			{
-				return;
-			}
-
 			queue.Add(new QueuedAction(action, target));
 			StartQueuedActions();
 		}
@@ -114,7 +109,7 @@ namespace TimeManagerEngine
 		{
 			BaseObject target = queuedAction.target;
 			ResourcesAmount cost = GameLogicManager.I.GetResourcesAmountForAction(queuedAction.action, target);
-			if (cost == null || !Player.I.ResourcesHave.IsEnoughResources(cost))
+			if (!Player.I.ResourcesHave.IsEnoughResources(cost))
 			{
 				return false;
 			}
@@ -202,7 +197,7 @@ namespace TimeManagerEngine
 
 		private void ReleaseTarget(BaseObject target)
 		{
-			if (!ReferenceEquals(target, null) && !inProgress.Any(a => ReferenceEquals(a.target, target)))
+			if (!inProgress.Any(a => ReferenceEquals(a.target, target)))
 			{
 				target.currentAction_passive = ActionType.Act_None;
 			}

@@ -5,14 +5,10 @@ namespace TimeManagerEngine
 	{
 		public tk2dSpriteAnimation waterlilyAnimation;
 
+		// Only the waterlily asks
 		public tk2dSpriteAnimation GetSpriteAnimationForObj(BaseObject obj)
 		{
-			if (obj != null && obj.IsWaterlily)
-			{
-				return waterlilyAnimation;
-			}
-
-			return null;
+			return waterlilyAnimation;
 		}
 	}
 }

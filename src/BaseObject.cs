@@ -33,7 +33,6 @@ namespace TimeManagerEngine
 		// Serialized: a prefab that is never Init-ed (the fern's mammoth) carries its type
 		[SerializeField]
 		private ObjectType objectType = ObjectType.Obj_None;
-		private int rewardMultiplier = 1;
 
 		#endregion
 
@@ -43,11 +42,7 @@ namespace TimeManagerEngine
 
 		public int ObjectID { get; set; }
 
-		public int RewardMultiplier
-		{
-			get { return rewardMultiplier; }
-			set { rewardMultiplier = value; }
-		}
+		public int RewardMultiplier { get; set; } = 1;
 
 		// Setting it moves the object from the old point's objects to the new one's
 		public PathPoint ObjectPathPoint
@@ -61,11 +56,7 @@ namespace TimeManagerEngine
 				}
 
 				objectPathPoint = value;
-
-				if (objectPathPoint != null && !objectPathPoint.PointObjects.Contains(this))
-				{
-					objectPathPoint.PointObjects.Add(this);
-				}
+				objectPathPoint.PointObjects.Add(this);
 
 				OnPathPointChanged();
 			}
@@ -115,17 +106,10 @@ namespace TimeManagerEngine
 			objectType = objType;
 			currentAction_passive = ActionType.Act_None;
 
+			// an object may have no sprite
 			if (spriteObject != null)
 			{
-				string spriteName = GetSpriteName(objType, additionalInfo_1, additionalInfo_2);
-				if (objectsAtlas != null)
-				{
-					spriteObject.SetSprite(objectsAtlas, spriteName);
-				}
-				else
-				{
-					spriteObject.SetSprite(spriteName);
-				}
+				spriteObject.SetSprite(objectsAtlas, GetSpriteName(objType, additionalInfo_1, additionalInfo_2));
 			}
 		}
 

@@ -58,12 +58,12 @@ namespace TimeManagerEngine
 
 		public float MovementSpeedCoeff
 		{
-			get { return IsWorking(BoostType.MovementSpeed) ? MovementSpeedBoost : 1f; }
+			get { return boosts[BoostType.MovementSpeed].isWorking ? MovementSpeedBoost : 1f; }
 		}
 
 		public float WorkSpeedCoeff
 		{
-			get { return IsWorking(BoostType.WorkSpeed) ? WorkSpeedBoost : 1f; }
+			get { return boosts[BoostType.WorkSpeed].isWorking ? WorkSpeedBoost : 1f; }
 		}
 
 		// The boosts the level's start condition lists are available and ready
@@ -74,15 +74,15 @@ namespace TimeManagerEngine
 			{
 				Boost boost = new Boost();
 				boost.type = type;
-				boost.isAvailable = availableBoosts != null && availableBoosts.Contains((int)type);
+				boost.isAvailable = availableBoosts.Contains((int)type);
 				boosts.Add(type, boost);
 			}
 		}
 
 		public void UseBoost(BoostType type)
 		{
-			Boost boost;
-			if (boosts == null || !boosts.TryGetValue(type, out boost) || !boost.isReadyToUse)
+			Boost boost = boosts[type];
+			if (!boost.isReadyToUse)
 			{
 				return;
 			}
@@ -95,19 +95,8 @@ namespace TimeManagerEngine
 			}
 		}
 
-		private bool IsWorking(BoostType type)
-		{
-			Boost boost;
-			return boosts != null && boosts.TryGetValue(type, out boost) && boost.isWorking;
-		}
-
 		private void Update()
 		{
-			if (boosts == null)
-			{
-				return;
-			}
-
 			float dTime = wqGlobalSingletonBehaviour<AppTimer>.I.gameDTime;
 			foreach (Boost boost in boosts.Values)
 			{

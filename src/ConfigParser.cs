@@ -1,8 +1,8 @@
 namespace TimeManagerEngine
 {
-	// Reads the balance config: a header line, then one line per action, tab-separated.
+	// Reads the balance config: a header line, then one line per action, tab-separated; "#" starts a comment line.
 	// Columns: name, time, the costs (food, wood, stone, gem, worker, fireman, wizard, humorist)
-	// and the rewards (the same names prefixed with "give_"); a missing column counts 0.
+	// and the rewards (the same names prefixed with "give_").
 	public static class ConfigParser
 	{
 		const string givePrefix = "give_";
@@ -14,10 +14,9 @@ namespace TimeManagerEngine
 			data.gives = new ODActionResourcesData();
 
 			string[] header = null;
-			foreach (var rawLine in text.Split('\n'))
+			foreach (var line in text.Split('\n'))
 			{
-				var line = rawLine.TrimEnd('\r');
-				if (line.Trim().Length == 0 || line.StartsWith("#"))
+				if (line.Length == 0 || line.StartsWith("#"))
 				{
 					continue;
 				}
@@ -31,10 +30,10 @@ namespace TimeManagerEngine
 
 				var cost = new ODActionResources();
 				var give = new ODActionResources();
-				for (int i = 0; i < header.Length && i < cells.Length; i++)
+				for (int i = 0; i < header.Length; i++)
 				{
-					var column = header[i].Trim();
-					var cell = cells[i].Trim();
+					var column = header[i];
+					var cell = cells[i];
 					if (column == "name")
 					{
 						cost.name = cell;
@@ -49,7 +48,6 @@ namespace TimeManagerEngine
 						SetValue(cost, column, cell);
 					}
 				}
-				give.time = cost.time;
 
 				data.costs.actions_resources.Add(cost);
 				data.gives.actions_resources.Add(give);
@@ -59,11 +57,7 @@ namespace TimeManagerEngine
 
 		static void SetValue(ODActionResources res, string column, string cell)
 		{
-			int value;
-			if (!int.TryParse(cell, out value))
-			{
-				return;
-			}
+			int value = int.Parse(cell);
 			switch (column)
 			{
 				case "time": res.time = value; break;

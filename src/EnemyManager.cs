@@ -38,13 +38,6 @@ namespace TimeManagerEngine
 		private readonly Dictionary<LDEnemyInfo, float> waitedTime = new Dictionary<LDEnemyInfo, float>();
 		private readonly HashSet<BaseMoveableObject> destroyedEnemies = new HashSet<BaseMoveableObject>();
 
-		public void ClearAll()
-		{
-			levelEnemies.Clear();
-			waitedTime.Clear();
-			destroyedEnemies.Clear();
-		}
-
 		public void LoadData(List<LDEnemyInfo> enemies)
 		{
 			levelEnemies.AddRange(enemies);
@@ -115,7 +108,7 @@ namespace TimeManagerEngine
 		// Tells the game once that an enemy is gone; a gremlin scared off by a fireman counts for its trophy
 		public void HandleEnemyDestroyed(BaseMoveableObject enemy, bool isScaredOff)
 		{
-			if (ReferenceEquals(enemy, null) || !destroyedEnemies.Add(enemy))
+			if (!destroyedEnemies.Add(enemy))
 			{
 				return;
 			}

@@ -6,10 +6,10 @@ namespace TimeManagerEngine
 	// Small helpers on sequences.
 	public static class EnumerableExtensions
 	{
-		// Calls action on every element (of a copy, so action may change the source).
+		// Calls action on every element.
 		public static void Do<T>(this IEnumerable<T> source, Action<T> action)
 		{
-			foreach (var item in source.ToList())
+			foreach (var item in source)
 			{
 				action(item);
 			}
@@ -34,13 +34,8 @@ namespace TimeManagerEngine
 			return sorted;
 		}
 
-		// A random element, or the default value for an empty list.
 		public static T RandomElement<T>(this IList<T> source)
 		{
-			if (source.Count == 0)
-			{
-				return default(T);
-			}
 			return source[UnityEngine.Random.Range(0, source.Count)];
 		}
 	}

@@ -18,20 +18,12 @@ namespace TimeManagerEngine
 		// The current stage shows the last texture
 		public bool LastSprite
 		{
-			get { return currentBuilding == null || currentLevel >= currentBuilding.Sprites.Count - 1; }
+			get { return currentLevel == currentBuilding.Sprites.Count - 1; }
 		}
 
 		void Awake()
 		{
 			Instance = this;
-		}
-
-		void OnDestroy()
-		{
-			if (Instance == this)
-			{
-				Instance = null;
-			}
 		}
 
 		// Starts the stages of an epic building of this type
@@ -49,12 +41,7 @@ namespace TimeManagerEngine
 		// Goes on to the next stage and returns its texture
 		public Texture GetSpriteByLevel()
 		{
-			if (currentBuilding == null || currentBuilding.Sprites.Count == 0)
-			{
-				return null;
-			}
-
-			currentLevel = Mathf.Min(currentLevel + 1, currentBuilding.Sprites.Count - 1);
+			currentLevel++;
 			return currentBuilding.Sprites[currentLevel];
 		}
 
@@ -62,7 +49,7 @@ namespace TimeManagerEngine
 		public GameObject GetAdditionalGameObject(ObjectType type)
 		{
 			EpicBuildingCopy building = FindBuilding(type);
-			if (building == null || building.AdditionalObjects == null || currentLevel >= building.AdditionalObjects.Count)
+			if (building.AdditionalObjects == null || currentLevel >= building.AdditionalObjects.Count)
 			{
 				return null;
 			}
@@ -72,11 +59,6 @@ namespace TimeManagerEngine
 
 		private EpicBuildingCopy FindBuilding(ObjectType type)
 		{
-			if (epicBuildingList == null || epicBuildingList.EpicBuildings == null)
-			{
-				return null;
-			}
-
 			return epicBuildingList.EpicBuildings.FirstOrDefault(x => x.ObjectType == type);
 		}
 	}

@@ -1,11 +1,7 @@
 namespace TimeManagerEngine
 {
-	// The four farms, in the order of Obj_Farm01..Obj_Farm04.
+	// The farm's kind, 0..3 in the order of Obj_Farm01..Obj_Farm04; no kind is named.
 	public enum FarmType
 	{
-		Farm01 = 0,
-		Farm02,
-		Farm03,
-		Farm04,
 	}
 }

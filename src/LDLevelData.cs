@@ -13,17 +13,5 @@ namespace TimeManagerEngine
 		public List<LDObject> objects { get; set; }
 		public List<LDEnvObject> env_objects { get; set; }
 		public List<LDEnemyInfo> enemies { get; set; }
-
-		public LDLevelData()
-		{
-			start_condition = new LDStartCondition();
-			end_condition = new LDEndCondition();
-			tasks = new List<LDTask>();
-			path_points = new List<LDPathPoint>();
-			path_joints = new List<LDPathJoint>();
-			objects = new List<LDObject>();
-			env_objects = new List<LDEnvObject>();
-			enemies = new List<LDEnemyInfo>();
-		}
 	}
 }

@@ -7,8 +7,6 @@ namespace TimeManagerEngine
 	// Loads the current level from StreamingAssets/Levels/<n>.json into the game's managers
 	public class LevelDataManager : wqLocalSingletonBehaviour<LevelDataManager>
 	{
-		private const int LevelsCount = 60;
-
 		private int levelNumber;
 
 		public LDLevelData LevelData { get; private set; }
@@ -17,7 +15,7 @@ namespace TimeManagerEngine
 
 		void Start()
 		{
-			LoadLevel(Mathf.Clamp(Player.I.CurrentLevel, 1, LevelsCount));
+			LoadLevel(Player.I.CurrentLevel);
 		}
 
 		private void LoadLevel(int level)
@@ -25,41 +23,19 @@ namespace TimeManagerEngine
 			levelNumber = level;
 
 			string path = Path.Combine(Application.streamingAssetsPath, "Levels", level + ".json");
-			if (!File.Exists(path))
-			{
-				Debug.LogError("Level file not found: " + path);
-				return;
-			}
-
 			LevelData = JsonConvert.DeserializeObject<LDLevelData>(File.ReadAllText(path));
-
-			ObjectsManager.I.ClearAll();
-			PathGraph.I.ClearAll();
-			TaskManager.I.ClearAll();
 
 			PathGraph.I.LoadData(LevelData.path_points, LevelData.path_joints);
 			TaskManager.I.LoadData(LevelData.start_condition, LevelData.end_condition, LevelData.tasks);
 
-			if (wqLocalSingletonBehaviour<BoostsManager>.Inited)
-			{
-				BoostsManager.I.LoadData(LevelData.start_condition.availableBoosts);
-			}
+			BoostsManager.I.LoadData(LevelData.start_condition.availableBoosts);
 
 			SetStartResources(LevelData.start_condition);
 
 			ObjectsManager.I.LoadData(LevelData.objects);
 
-			if (wqLocalSingletonBehaviour<EnvironmentManager>.Inited)
-			{
-				EnvironmentManager.I.ClearAll();
-				EnvironmentManager.I.LoadData(LevelData.env_objects);
-			}
-
-			if (wqLocalSingletonBehaviour<EnemyManager>.Inited)
-			{
-				EnemyManager.I.ClearAll();
-				EnemyManager.I.LoadData(LevelData.enemies);
-			}
+			EnvironmentManager.I.LoadData(LevelData.env_objects);
+			EnemyManager.I.LoadData(LevelData.enemies);
 
 			// Game time waits for the start message's OK
 			AppTimer.I.gameTimeScale = 0f;
@@ -95,11 +71,6 @@ namespace TimeManagerEngine
 		// Whether the level lets this building (and level of it) be built, by the start condition's highest level of its kind
 		public bool IsBuildingPresent(ObjectType type)
 		{
-			if (LevelData == null)
-			{
-				return false;
-			}
-
 			LDStartCondition condition = LevelData.start_condition;
 			int highestLevel;
 
@@ -129,7 +100,7 @@ namespace TimeManagerEngine
 		// The next level becomes current; the scene loaded next plays it
 		public void NextLevel()
 		{
-			Player.I.CurrentLevel = Mathf.Min(levelNumber + 1, LevelsCount);
+			Player.I.CurrentLevel = levelNumber + 1;
 		}
 
 		// The same level stays current; the scene reload plays it again

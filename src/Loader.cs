@@ -3,20 +3,14 @@ using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	// The Loader scene's script: shows the logo a moment, then loads the scene the player goes to.
+	// The Loader scene's script: lets the logo show a moment, then loads the scene the player goes to.
 	public class Loader : MonoBehaviour
 	{
-		public GameObject logo;
-		public float logoTime = 2f;
+		const float LogoTime = 2f;
 
 		IEnumerator Start()
 		{
-			if (logo != null)
-			{
-				logo.SetActive(true);
-			}
-
-			yield return new WaitForSeconds(logoTime);
+			yield return new WaitForSeconds(LogoTime);
 
 			Application.LoadLevel(Player.I.NextScene);
 		}

@@ -14,10 +14,6 @@ namespace TimeManagerEngine
 		// The text of the key, or the key itself when it has none.
 		public static string GetLocalizedString(string key)
 		{
-			if (string.IsNullOrEmpty(key))
-			{
-				return string.Empty;
-			}
 			if (strings == null)
 			{
 				strings = Load();
@@ -30,23 +26,13 @@ namespace TimeManagerEngine
 		{
 			var result = new Dictionary<string, string>();
 			var filepath = Path.Combine(Application.streamingAssetsPath, stringsPath);
-			if (!File.Exists(filepath))
-			{
-				Debug.LogError("LocalizationManager: no file " + filepath);
-				return result;
-			}
-
 			foreach (var line in File.ReadAllLines(filepath))
 			{
-				if (line.Length == 0 || line.StartsWith("#"))
+				if (line.StartsWith("#"))
 				{
 					continue;
 				}
 				int tab = line.IndexOf('\t');
-				if (tab <= 0)
-				{
-					continue;
-				}
 				result[line.Substring(0, tab)] = line.Substring(tab + 1).Replace("\\n", "\n");
 			}
 			return result;

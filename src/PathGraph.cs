@@ -11,12 +11,6 @@ namespace TimeManagerEngine
 
 		#region Loading
 
-		public void ClearAll()
-		{
-			points.Clear();
-			joints.Clear();
-		}
-
 		public void LoadData(List<LDPathPoint> pathPoints, List<LDPathJoint> pathJoints)
 		{
 			foreach (LDPathPoint ldPoint in pathPoints)
@@ -33,20 +27,8 @@ namespace TimeManagerEngine
 			{
 				PathPoint first = GetPathPointById(ldJoint.point_id01);
 				PathPoint second = GetPathPointById(ldJoint.point_id02);
-				if (first == null || second == null || first == second)
-				{
-					Debug.LogError("Path joint " + ldJoint.id + " joins unknown points " + ldJoint.point_id01 + " and " + ldJoint.point_id02);
-					continue;
-				}
-
-				if (!joints[first].Contains(second))
-				{
-					joints[first].Add(second);
-				}
-				if (!joints[second].Contains(first))
-				{
-					joints[second].Add(first);
-				}
+				joints[first].Add(second);
+				joints[second].Add(first);
 			}
 		}
 
@@ -56,8 +38,7 @@ namespace TimeManagerEngine
 
 		public PathPoint GetPathPointById(int id)
 		{
-			PathPoint point;
-			return points.TryGetValue(id, out point) ? point : null;
+			return points[id];
 		}
 
 		// Shortest way by distance; length PNT_NO_WAY and no points when there is none
@@ -65,11 +46,6 @@ namespace TimeManagerEngine
 		{
 			PathInfo result = new PathInfo();
 			result.length = PathPointToFind.PNT_NO_WAY;
-
-			if (from == null || to == null)
-			{
-				return result;
-			}
 
 			// Already there: a way of two equal points keeps the callers' first and last points apart
 			if (from == to)
@@ -106,13 +82,7 @@ namespace TimeManagerEngine
 
 				visited.Add(current.pathPoint);
 
-				List<PathPoint> neighbours;
-				if (!joints.TryGetValue(current.pathPoint, out neighbours))
-				{
-					continue;
-				}
-
-				foreach (PathPoint next in neighbours)
+				foreach (PathPoint next in joints[current.pathPoint])
 				{
 					if (visited.Contains(next) || !IsJointOpen(current.pathPoint, next))
 					{
@@ -144,7 +114,7 @@ namespace TimeManagerEngine
 			}
 
 			PathPointToFind end;
-			if (!found.TryGetValue(to, out end) || end.length >= PathPointToFind.PNT_NO_WAY)
+			if (!found.TryGetValue(to, out end))
 			{
 				return result;
 			}
@@ -165,7 +135,7 @@ namespace TimeManagerEngine
 		// An unremoved obstacle blocks its point; a fern does not, walkers wait at it until it opens
 		private static bool IsBlocked(PathPoint point)
 		{
-			return point.PointObjects.Any(o => o != null && o.IsObstacle && !o.IsFern);
+			return point.PointObjects.Any(o => o.IsObstacle && !o.IsFern);
 		}
 
 		// A joint between two portals or two cableway stations is open once both ends work
@@ -186,12 +156,12 @@ namespace TimeManagerEngine
 
 		private static bool HasPortal(PathPoint point)
 		{
-			return point.PointObjects.Any(o => o != null && o.IsPortal);
+			return point.PointObjects.Any(o => o.IsPortal);
 		}
 
 		private static bool HasCableway(PathPoint point)
 		{
-			return point.PointObjects.Any(o => o != null && o.IsCableway);
+			return point.PointObjects.Any(o => o.IsCableway);
 		}
 
 		private static float Distance(PathPoint first, PathPoint second)

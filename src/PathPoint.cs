@@ -17,17 +17,17 @@ namespace TimeManagerEngine
 		// An obstacle that was not removed yet stands on the point
 		public bool IsObstaclePoint
 		{
-			get { return pointObjects.Any(o => o != null && o.IsObstacle); }
+			get { return pointObjects.Any(o => o.IsObstacle); }
 		}
 
 		public bool IsActivatedPortalPoint
 		{
-			get { return pointObjects.Any(o => o != null && o.IsPortal && o is Portal && (o as Portal).isActivated); }
+			get { return pointObjects.Any(o => o is Portal && ((Portal)o).isActivated); }
 		}
 
 		public bool IsRepairedCablewayPoint
 		{
-			get { return pointObjects.Any(o => o != null && o.IsCableway && o is Cableway && (o as Cableway).isRestore); }
+			get { return pointObjects.Any(o => o is Cableway && ((Cableway)o).isRestore); }
 		}
 	}
 }

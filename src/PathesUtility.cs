@@ -21,7 +21,7 @@ namespace TimeManagerEngine
 				highlightCoroutine = null;
 			}
 
-			if (obj == null || obj.ObjectPathPoint == null)
+			if (obj == null)
 			{
 				return;
 			}
@@ -47,19 +47,14 @@ namespace TimeManagerEngine
 
 			foreach (PathInfo path in pathes.Keys)
 			{
-				foreach (PathPoint point in path.points)
+				// the object's own point is where the way ends
+				foreach (PathPoint point in path.points.Where(p => p != obj.ObjectPathPoint))
 				{
-					if (point == obj.ObjectPathPoint || !point.IsObstaclePoint)
-					{
-						continue;
-					}
-
 					foreach (BaseObject pointObject in point.PointObjects)
 					{
-						BaseMapObject obstacle = pointObject as BaseMapObject;
-						if (obstacle != null && obstacle != obj && obstacle.IsObstacle && !obstacles.Contains(obstacle))
+						if (pointObject.IsObstacle && !obstacles.Contains(pointObject))
 						{
-							obstacles.Add(obstacle);
+							obstacles.Add((BaseMapObject)pointObject);
 						}
 					}
 				}

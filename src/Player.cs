@@ -33,15 +33,7 @@ namespace TimeManagerEngine
 
 		PlayerProfileEntry Profile
 		{
-			get
-			{
-				var data = Data;
-				if (data.selectedId >= 0 && data.selectedId < data.ids.Count)
-				{
-					return data.ids[data.selectedId];
-				}
-				return guestProfile;
-			}
+			get { return Data.selectedId >= 0 ? Data.ids[Data.selectedId] : guestProfile; }
 		}
 
 		// The profiles' names.
@@ -53,45 +45,28 @@ namespace TimeManagerEngine
 		// The selected profile's name, null when there is none.
 		public string SelectedId
 		{
-			get
-			{
-				var data = Data;
-				return data.selectedId >= 0 && data.selectedId < data.ids.Count ? data.ids[data.selectedId].name : null;
-			}
+			get { return Data.selectedId >= 0 ? Data.ids[Data.selectedId].name : null; }
 		}
 
 		// Adds a profile and selects it.
 		public void AddPlayer(string playerName)
 		{
-			if (!Data.ids.Exists(entry => entry.name == playerName))
-			{
-				Data.ids.Add(new PlayerProfileEntry { name = playerName });
-			}
+			Data.ids.Add(new PlayerProfileEntry { name = playerName });
 			SelectPlayer(playerName);
 		}
 
 		public void SelectPlayer(string playerName)
 		{
-			int index = Data.ids.FindIndex(entry => entry.name == playerName);
-			if (index < 0)
-			{
-				return;
-			}
-			Data.selectedId = index;
+			Data.selectedId = Data.ids.FindIndex(entry => entry.name == playerName);
 			Save();
 			RaiseSelectedIdChanged();
 		}
 
-		// Deletes the selected profile; the first one left is selected.
+		// Deletes the selected profile (one is always left); the first one is selected.
 		public void DeletePlayer()
 		{
-			var data = Data;
-			if (data.selectedId < 0 || data.selectedId >= data.ids.Count)
-			{
-				return;
-			}
-			data.ids.RemoveAt(data.selectedId);
-			data.selectedId = data.ids.Count > 0 ? 0 : -1;
+			Data.ids.RemoveAt(Data.selectedId);
+			Data.selectedId = 0;
 			Save();
 			RaiseSelectedIdChanged();
 		}
@@ -103,14 +78,14 @@ namespace TimeManagerEngine
 		public int CurrentLevel
 		{
 			get { return Profile.currentLevel; }
-			set { Profile.currentLevel = Mathf.Clamp(value, 1, PlayerProfileEntry.LevelsCount); }
+			set { Profile.currentLevel = Mathf.Min(value, PlayerProfileEntry.LevelsCount); }
 		}
 
 		// The furthest level open to the player; it never goes back.
 		public int MaxAvailableLevel
 		{
 			get { return Profile.maxAvailableLevel; }
-			set { Profile.maxAvailableLevel = Mathf.Clamp(Mathf.Max(value, Profile.maxAvailableLevel), 1, PlayerProfileEntry.LevelsCount); }
+			set { Profile.maxAvailableLevel = Mathf.Min(Mathf.Max(value, Profile.maxAvailableLevel), PlayerProfileEntry.LevelsCount); }
 		}
 
 		public int[] levelStars
@@ -145,10 +120,6 @@ namespace TimeManagerEngine
 			get { return Profile.tutorialEnabled; }
 			set
 			{
-				if (Profile.tutorialEnabled == value)
-				{
-					return;
-				}
 				Profile.tutorialEnabled = value;
 				if (event_tutorial_enabled_changed != null)
 				{
@@ -173,7 +144,6 @@ namespace TimeManagerEngine
 			get { return Data.isMuteSound ? 0 : Data.soundVolume; }
 			set
 			{
-				value = Mathf.Clamp(value, 0, 100);
 				if (Data.isMuteSound && value == 0)
 				{
 					return;
@@ -190,7 +160,6 @@ namespace TimeManagerEngine
 			get { return Data.isMuteMusic ? 0 : Data.musicVolume; }
 			set
 			{
-				value = Mathf.Clamp(value, 0, 100);
 				if (Data.isMuteMusic && value == 0)
 				{
 					return;
@@ -266,28 +235,11 @@ namespace TimeManagerEngine
 
 		void ShowResourcesEffect(ResourcesAmount res, Vector3 position, EffectType type)
 		{
-			var effects = EffectManager.I;
-			if (effects == null || effects.effectResourceGroup == null)
-			{
-				return;
-			}
-			var group = effects.CreateEffect(EffectType.kEffect_ResourceGroup, false) as EffectResourcesGroup;
-			if (group != null)
-			{
-				group.Play(new ResourcesAmount(res), position, type);
-			}
+			var group = (EffectResourcesGroup)EffectManager.I.CreateEffect(EffectType.kEffect_ResourceGroup, false);
+			group.Play(new ResourcesAmount(res), position, type);
 		}
 
 		#endregion
-
-		public override void DoAwake()
-		{
-			base.DoAwake();
-			if (PlayerProfile.I == null)
-			{
-				gameObject.AddComponent<PlayerProfile>();
-			}
-		}
 
 		public void Save()
 		{

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Xml.Serialization;
 using UnityEngine;
@@ -12,13 +11,14 @@ namespace TimeManagerEngine
 
 		PlayerProfileData loadedData;
 
+		// Read from the file on first use; new data when there is no file yet.
 		public PlayerProfileData data
 		{
 			get
 			{
 				if (loadedData == null)
 				{
-					Load();
+					loadedData = File.Exists(FilePath) ? Load() : new PlayerProfileData();
 				}
 				return loadedData;
 			}
@@ -29,56 +29,22 @@ namespace TimeManagerEngine
 			get { return Path.Combine(Application.persistentDataPath, fileName); }
 		}
 
-		public override void DoAwake()
-		{
-			base.DoAwake();
-			if (loadedData == null)
-			{
-				Load();
-			}
-		}
-
 		public void Save()
 		{
-			try
+			var serializer = new XmlSerializer(typeof(PlayerProfileData));
+			using (var writer = new StreamWriter(FilePath))
 			{
-				var folder = Path.GetDirectoryName(Path.GetFullPath(FilePath));
-				Directory.CreateDirectory(folder);
-				var serializer = new XmlSerializer(typeof(PlayerProfileData));
-				using (var writer = new StreamWriter(FilePath))
-				{
-					serializer.Serialize(writer, data);
-				}
-			}
-			catch (Exception e)
-			{
-				Debug.LogError("PlayerProfile: can't save " + FilePath + ": " + e.Message);
+				serializer.Serialize(writer, data);
 			}
 		}
 
-		void Load()
+		PlayerProfileData Load()
 		{
-			loadedData = null;
-			if (File.Exists(FilePath))
+			var serializer = new XmlSerializer(typeof(PlayerProfileData));
+			using (var reader = new StreamReader(FilePath))
 			{
-				try
-				{
-					var serializer = new XmlSerializer(typeof(PlayerProfileData));
-					using (var reader = new StreamReader(FilePath))
-					{
-						loadedData = serializer.Deserialize(reader) as PlayerProfileData;
-					}
-				}
-				catch (Exception e)
-				{
-					Debug.LogError("PlayerProfile: can't read " + FilePath + ": " + e.Message);
-				}
+				return (PlayerProfileData)serializer.Deserialize(reader);
 			}
-			if (loadedData == null)
-			{
-				loadedData = new PlayerProfileData();
-			}
-			loadedData.Normalize();
 		}
 	}
 }

@@ -16,22 +16,5 @@ namespace TimeManagerEngine
 		public bool fullscreen = true;
 		public bool systemCursor = true;
 		public bool isGameBought;
-
-		// Mends what an older or edited save may lack.
-		public void Normalize()
-		{
-			if (ids == null)
-			{
-				ids = new List<PlayerProfileEntry>();
-			}
-			ids.RemoveAll(entry => entry == null || string.IsNullOrEmpty(entry.name));
-			ids.ForEach(entry => entry.Normalize());
-			if (selectedId < 0 || selectedId >= ids.Count)
-			{
-				selectedId = ids.Count > 0 ? 0 : -1;
-			}
-			soundVolume = System.Math.Max(0, System.Math.Min(soundVolume, 100));
-			musicVolume = System.Math.Max(0, System.Math.Min(musicVolume, 100));
-		}
 	}
 }

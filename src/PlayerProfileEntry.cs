@@ -17,26 +17,5 @@ namespace TimeManagerEngine
 		// A GameMode value.
 		public int currentMode;
 		public bool tutorialEnabled = true;
-
-		// Mends what an older or edited save may lack.
-		public void Normalize()
-		{
-			levelStars = Fit(levelStars, LevelsCount);
-			levelUnlock = Fit(levelUnlock, LevelsCount);
-			comicsShowed = Fit(comicsShowed, ComicsCount);
-			achievements = Fit(achievements, AchievementsCount);
-			maxAvailableLevel = System.Math.Max(1, System.Math.Min(maxAvailableLevel, LevelsCount));
-			currentLevel = System.Math.Max(1, System.Math.Min(currentLevel, LevelsCount));
-		}
-
-		static int[] Fit(int[] values, int length)
-		{
-			var result = new int[length];
-			if (values != null)
-			{
-				System.Array.Copy(values, result, System.Math.Min(values.Length, length));
-			}
-			return result;
-		}
 	}
 }

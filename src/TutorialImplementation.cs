@@ -12,7 +12,6 @@ namespace TimeManagerEngine
 
 		protected virtual void Awake()
 		{
-			steps.Clear();
 			foreach (Transform child in transform)
 			{
 				steps.Add(child.gameObject);
@@ -23,7 +22,7 @@ namespace TimeManagerEngine
 		// Blocks the map and shows the first step
 		public virtual void Launch()
 		{
-			SetUIBlocker(true);
+			wqLocalSingletonBehaviour<GameGUIManager>.I.UIBlockerSetActive(true);
 			Next();
 		}
 
@@ -45,7 +44,7 @@ namespace TimeManagerEngine
 
 		protected virtual void HideCurrent()
 		{
-			if (curTutorialIndex >= 0 && curTutorialIndex < steps.Count && steps[curTutorialIndex] != null)
+			if (curTutorialIndex >= 0 && curTutorialIndex < steps.Count)
 			{
 				steps[curTutorialIndex].SetActive(false);
 			}
@@ -60,13 +59,8 @@ namespace TimeManagerEngine
 
 			foreach (RaycastHit hit in Physics.RaycastAll(origin, btn.transform.forward))
 			{
-				if (hit.collider == null)
-				{
-					continue;
-				}
-
 				BaseObject obj = hit.collider.gameObject.GetComponentInParent<BaseObject>();
-				if (obj == null || obj.uiItem == null)
+				if (obj == null)
 				{
 					continue;
 				}
@@ -88,16 +82,8 @@ namespace TimeManagerEngine
 
 		private void Finish()
 		{
-			SetUIBlocker(false);
+			wqLocalSingletonBehaviour<GameGUIManager>.I.UIBlockerSetActive(false);
 			Destroy(gameObject);
-		}
-
-		private static void SetUIBlocker(bool val)
-		{
-			if (wqLocalSingletonBehaviour<GameGUIManager>.Inited)
-			{
-				wqLocalSingletonBehaviour<GameGUIManager>.I.UIBlockerSetActive(val);
-			}
 		}
 	}
 }

@@ -47,11 +47,8 @@ namespace TimeManagerEngine
 
 		public virtual void OnDestroy()
 		{
-			if (ReferenceEquals(instance, this))
-			{
-				DoDestroy();
-				instance = null;
-			}
+			DoDestroy();
+			instance = null;
 		}
 	}
 }

@@ -1,14 +1,10 @@
 using System;
-using UnityEngine;
 
 namespace TimeManagerEngine
 {
 	// A window: plays its show and hide clips and calls the hooks around them.
 	public class wqWindowCustomClip : wqCustomClip
 	{
-		public string showClipName = "Show";
-		public string hideClipName = "Hide";
-
 		// Activates the window, calls OnStartShow, plays the show clip (when animated), then calls OnFinishShow.
 		public void Show(bool animated)
 		{
@@ -17,7 +13,7 @@ namespace TimeManagerEngine
 			OnStartShow();
 			if (animated)
 			{
-				Play(showClipName, OnFinishShow);
+				Play("Show", OnFinishShow);
 			}
 			else
 			{
@@ -25,26 +21,18 @@ namespace TimeManagerEngine
 			}
 		}
 
-		// Calls OnStartHide, plays the hide clip (when animated), then calls OnFinishHide and hidden.
+		// Calls OnStartHide, plays the hide clip (when animated), then calls hidden.
 		public void Hide(bool animated, Action hidden)
 		{
 			Stop();
 			OnStartHide();
-			Action finish = () =>
-			{
-				OnFinishHide();
-				if (hidden != null)
-				{
-					hidden();
-				}
-			};
 			if (animated)
 			{
-				Play(hideClipName, finish);
+				Play("Hide", hidden);
 			}
 			else
 			{
-				finish();
+				hidden();
 			}
 		}
 
@@ -57,10 +45,6 @@ namespace TimeManagerEngine
 		}
 
 		protected virtual void OnStartHide()
-		{
-		}
-
-		protected virtual void OnFinishHide()
 		{
 		}
 	}

@@ -3,11 +3,10 @@ using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	// Shows and hides windows by id: the id is the name of the window's object or prefab.
+	// Shows and hides windows by id: the id is the name of a window prefab or of a window placed under this manager.
 	// The shown windows that go into the container are stacked; the last one is the top window.
 	public class wqWindowManager : MonoBehaviour
 	{
-		// Window prefabs, or windows placed under this manager.
 		[SerializeField] List<GameObject> windows = new List<GameObject>();
 
 		Dictionary<string, wqWindowCustomClip> created = new Dictionary<string, wqWindowCustomClip>();
@@ -15,30 +14,12 @@ namespace TimeManagerEngine
 		List<wqWindowCustomClip> opened = new List<wqWindowCustomClip>();
 		List<wqWindowCustomClip> container = new List<wqWindowCustomClip>();
 
-		void Awake()
-		{
-			// placed windows start hidden
-			foreach (var go in windows)
-			{
-				if (go != null && IsPlaced(go))
-				{
-					go.SetActive(false);
-				}
-			}
-		}
-
 		// Shows the window; caching keeps its object when it is hidden, toContainer stacks it as the top window.
 		public void ShowWnd(string wndId, bool animated = true, bool caching = false, bool toContainer = true)
 		{
 			ForgetClosed();
 
 			var wnd = GetWindow(wndId);
-			if (wnd == null)
-			{
-				Debug.LogError("wqWindowManager: no window " + wndId);
-				return;
-			}
-
 			if (caching)
 			{
 				kept.Add(wnd);
@@ -62,7 +43,7 @@ namespace TimeManagerEngine
 		{
 			ForgetClosed();
 
-			if (wnd == null || !opened.Contains(wnd))
+			if (!opened.Contains(wnd))
 			{
 				return;
 			}
@@ -100,8 +81,6 @@ namespace TimeManagerEngine
 
 		public void HideAll(bool animated = false)
 		{
-			ForgetClosed();
-
 			foreach (var wnd in opened.ToArray())
 			{
 				HideWnd(wnd, animated, false);
@@ -115,53 +94,36 @@ namespace TimeManagerEngine
 			return container.Count == 0;
 		}
 
+		// A placed window is kept; a prefab's copy is made under the manager.
 		wqWindowCustomClip GetWindow(string wndId)
 		{
 			wqWindowCustomClip wnd;
-			if (created.TryGetValue(wndId, out wnd) && wnd != null)
+			if (created.TryGetValue(wndId, out wnd))
 			{
 				return wnd;
 			}
 
-			GameObject source = windows.Find(go => go != null && go.name == wndId);
-			GameObject wndObject;
-			if (source == null)
+			GameObject prefab = windows.Find(go => go.name == wndId);
+			if (prefab != null)
 			{
-				var child = FindChild(transform, wndId);
-				if (child == null)
-				{
-					return null;
-				}
-				wndObject = child.gameObject;
-				source = wndObject;
-			}
-			else if (IsPlaced(source))
-			{
-				wndObject = source;
+				GameObject wndObject = Instantiate(prefab, transform) as GameObject;
+				wndObject.name = wndId;
+				wnd = wndObject.GetComponent<wqWindowCustomClip>();
 			}
 			else
 			{
-				wndObject = Instantiate(source, transform) as GameObject;
-				wndObject.name = wndId;
-			}
-
-			wnd = wndObject.GetComponent<wqWindowCustomClip>();
-			if (wnd == null)
-			{
-				return null;
-			}
-
-			if (wndObject == source)
-			{
+				wnd = transform.Find(wndId).GetComponent<wqWindowCustomClip>();
 				kept.Add(wnd);
 			}
+
 			created[wndId] = wnd;
 			return wnd;
 		}
 
 		void OnWindowHidden(wqWindowCustomClip wnd)
 		{
-			if (wnd == null || opened.Contains(wnd))
+			// shown again meanwhile
+			if (opened.Contains(wnd))
 			{
 				return;
 			}
@@ -177,40 +139,11 @@ namespace TimeManagerEngine
 			}
 		}
 
-		// Forgets the windows closed by other means (their object deactivated or destroyed).
+		// Forgets the windows that closed themselves by deactivating.
 		void ForgetClosed()
 		{
-			opened.RemoveAll(w => w == null || !w.gameObject.activeSelf);
-			container.RemoveAll(w => w == null || !w.gameObject.activeSelf);
-		}
-
-		bool IsPlaced(GameObject go)
-		{
-			for (var t = go.transform; t != null; t = t.parent)
-			{
-				if (t == transform)
-				{
-					return true;
-				}
-			}
-			return false;
-		}
-
-		static Transform FindChild(Transform parent, string childName)
-		{
-			foreach (Transform child in parent)
-			{
-				if (child.name == childName)
-				{
-					return child;
-				}
-				var found = FindChild(child, childName);
-				if (found != null)
-				{
-					return found;
-				}
-			}
-			return null;
+			opened.RemoveAll(w => !w.gameObject.activeSelf);
+			container.RemoveAll(w => !w.gameObject.activeSelf);
 		}
 	}
 }

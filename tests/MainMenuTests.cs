@@ -52,6 +52,8 @@ namespace TimeManagerEngine.Tests
 			screen = run.Play("click Player1", "wait 1", "show");
 			Assert.Contains("PlayersPanel/Player2: Bob", screen);
 			Assert.Contains("Welcome, Ann", screen);
+			Assert.True(GameTests.Obj("Player1").transform.Find("Border").gameObject.activeSelf);
+			Assert.False(GameTests.Obj("Player2").transform.Find("Border").gameObject.activeSelf);
 			screen = run.Play("click ButtonDelete", "wait 1", "click ButtonYes", "wait 1", "show");
 			Assert.DoesNotContain("Player1: Ann", screen);
 			Assert.Contains("Player1: Bob", screen);

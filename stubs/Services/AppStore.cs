@@ -13,12 +13,6 @@ namespace Services
 		// Tests only: the store answers as if the full game were paid for.
 		public static bool AnswersPaid;
 
-		// Answers like MetaMapManager.OnGetProductsData: whether the products could be had, and which.
-		public static void RequestProducts(Action<bool, HashSet<string>> done)
-		{
-			done(AnswersPaid, Products());
-		}
-
 		// Answers like MetaMapManager.OnGameBought.
 		public static void Buy(Action<bool> done)
 		{

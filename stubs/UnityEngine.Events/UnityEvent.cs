@@ -39,11 +39,6 @@ namespace UnityEngine.Events
 				{
 					m = t.GetMethod(call.methodName, flags | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 				}
-				if (m == null)
-				{
-					Debug.LogError("UnityEvent: no method " + call.methodName + " on " + call.target.name);
-					continue;
-				}
 				try
 				{
 					m.Invoke(call.target, null);
@@ -65,11 +60,6 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction call)
 		{
 			listeners.Add(call);
-		}
-
-		public void RemoveListener(UnityAction call)
-		{
-			listeners.Remove(call);
 		}
 
 		/// <summary>Persistent listeners first, then the ones added in code.</summary>

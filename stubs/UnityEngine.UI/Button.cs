@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Button: onClick, and a click the host can simulate.
+// Stand-in for UnityEngine.UI.Button: onClick (the host invokes it for a click).
 using System;
 using UnityEngine.Events;
 
@@ -17,16 +17,6 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick
 		{
 			get { return m_OnClick; }
-			set { m_OnClick = value; }
-		}
-
-		/// <summary>Host: a click, as the pointer makes one (nothing unless interactable, enabled and active).</summary>
-		public void SimulateClick()
-		{
-			if (IsInteractable())
-			{
-				m_OnClick.Invoke();
-			}
 		}
 	}
 }

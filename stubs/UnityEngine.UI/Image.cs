@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI.Image (the sprite only).
 namespace UnityEngine.UI
 {
-	public class Image : Graphic
+	public class Image : MonoBehaviour
 	{
 		[SerializeField]
 		Sprite m_Sprite;

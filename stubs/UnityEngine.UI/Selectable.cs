@@ -11,11 +11,5 @@ namespace UnityEngine.UI
 			get { return m_Interactable; }
 			set { m_Interactable = value; }
 		}
-
-		/// <summary>Interactable, enabled and on an active object.</summary>
-		public virtual bool IsInteractable()
-		{
-			return m_Interactable && isActiveAndEnabled;
-		}
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI.Text (the string only).
 namespace UnityEngine.UI
 {
-	public class Text : Graphic
+	public class Text : MonoBehaviour
 	{
 		[SerializeField]
 		string m_Text = "";

@@ -21,7 +21,6 @@ namespace UnityEngine
 
 		/// <summary>The default clip.</summary>
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 
 		[SerializeField]
 		List<Entry> clips = new List<Entry>();
@@ -33,12 +32,6 @@ namespace UnityEngine
 		{
 			clips.RemoveAll(e => e.name == newName);
 			clips.Add(new Entry { name = newName, clip = clip });
-		}
-
-		public AnimationClip GetClip(string name)
-		{
-			Entry e = clips.Find(x => x.name == name);
-			return e == null ? null : e.clip;
 		}
 
 		/// <summary>Plays `clip`, or else the first one added.</summary>
@@ -56,13 +49,13 @@ namespace UnityEngine
 
 		public bool Play(string animation)
 		{
-			AnimationClip c = GetClip(animation);
-			if (c == null)
+			Entry e = clips.Find(x => x.name == animation);
+			if (e == null)
 			{
 				Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
 				return false;
 			}
-			playing = c;
+			playing = e.clip;
 			time = 0f;
 			return true;
 		}
@@ -73,14 +66,6 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying { get { return playing != null; } }
-
-		internal override void EngineEnable()
-		{
-			if (playAutomatically && clip != null)
-			{
-				Play();
-			}
-		}
 
 		internal override void EngineDisable()
 		{

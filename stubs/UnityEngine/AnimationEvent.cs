@@ -8,11 +8,8 @@ namespace UnityEngine
 	{
 		public float time;
 		public string functionName;
-		public string stringParameter;
-		public float floatParameter;
-		public int intParameter;
-		public Object objectReferenceParameter;
 
+		/// <summary>For Instantiate's copies.</summary>
 		public AnimationEvent()
 		{
 		}

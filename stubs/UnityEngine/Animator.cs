@@ -82,11 +82,6 @@ namespace UnityEngine
 			Play(stateName, -1, float.NegativeInfinity);
 		}
 
-		public void Play(string stateName, int layer)
-		{
-			Play(stateName, layer, float.NegativeInfinity);
-		}
-
 		/// <summary>Without a normalizedTime the state playing is not restarted. Ignored while the object is inactive.</summary>
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
@@ -116,17 +111,12 @@ namespace UnityEngine
 			Play(stateNameHash, -1, float.NegativeInfinity);
 		}
 
-		public void Play(int stateNameHash, int layer)
-		{
-			Play(stateNameHash, layer, float.NegativeInfinity);
-		}
-
-		/// <summary>By the full path hash ("Base Layer.name") or the short name hash.</summary>
+		/// <summary>By the full path hash ("Base Layer.name").</summary>
 		public void Play(int stateNameHash, int layer, float normalizedTime)
 		{
 			foreach (State s in states)
 			{
-				if (StringToHash("Base Layer." + s.name) == stateNameHash || StringToHash(s.name) == stateNameHash)
+				if (StringToHash("Base Layer." + s.name) == stateNameHash)
 				{
 					Play(s.name, layer, normalizedTime);
 					return;
@@ -178,9 +168,8 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
-			State s = Find(current);
-			float length = Length(s);
-			return new AnimatorStateInfo(current, current == null ? 0f : time / length, length, s != null && s.loop, speed);
+			float length = Length(Find(current));
+			return new AnimatorStateInfo(current, current == null ? 0f : time / length);
 		}
 
 		State Find(string name)

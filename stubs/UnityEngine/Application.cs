@@ -8,19 +8,8 @@ namespace UnityEngine
 	{
 		static string dataPath = Path.Combine(Path.GetTempPath(), "TimeManagerEngine");
 
-		public static RuntimePlatform platform
-		{
-			get
-			{
-				if (OperatingSystem.IsWindows())
-				{
-					return RuntimePlatform.WindowsPlayer;
-				}
-				return OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
-			}
-		}
-
-		public static bool isEditor { get { return false; } }
+		/// <summary>A desktop player.</summary>
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
 		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 

@@ -19,8 +19,6 @@ namespace UnityEngine
 		bool m_Loop;
 		[SerializeField]
 		float m_Volume = 1f;
-		[SerializeField]
-		bool m_PlayOnAwake = true;
 
 		bool playing;
 		bool paused;
@@ -42,12 +40,6 @@ namespace UnityEngine
 		{
 			get { return m_Volume; }
 			set { m_Volume = Mathf.Clamp01(value); }
-		}
-
-		public bool playOnAwake
-		{
-			get { return m_PlayOnAwake; }
-			set { m_PlayOnAwake = value; }
 		}
 
 		public bool isPlaying { get { return playing && !paused; } }
@@ -79,12 +71,10 @@ namespace UnityEngine
 			paused = false;
 		}
 
+		/// <summary>As Unity's default playOnAwake: the clip plays when the source is enabled.</summary>
 		internal override void EngineEnable()
 		{
-			if (m_PlayOnAwake)
-			{
-				Play();
-			}
+			Play();
 		}
 
 		internal override void EngineDisable()
@@ -101,7 +91,7 @@ namespace UnityEngine
 			position += dt;
 			if (position >= m_Clip.length)
 			{
-				if (m_Loop && m_Clip.length > 0f)
+				if (m_Loop)
 				{
 					position %= m_Clip.length;
 				}

@@ -20,8 +20,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return enableCalled; } }
-
 		internal override bool IsEnabled { get { return m_Enabled; } }
 	}
 }

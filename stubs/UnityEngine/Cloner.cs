@@ -3,38 +3,22 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
 	internal static class Cloner
 	{
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-		const int MaxDepth = 10;
 
-		/// <summary>Clones a GameObject hierarchy (or a component's, returning the copy of the component, or another Object); the copies wake at once.</summary>
-		internal static Object Instantiate(Object original, Transform parent, bool worldSpace, (Vector3 position, Quaternion rotation)? place)
+		/// <summary>Clones a GameObject hierarchy; the copies wake at once.</summary>
+		internal static GameObject Instantiate(GameObject source, Transform parent, (Vector3 position, Quaternion rotation)? place)
 		{
-			if (!Object.Alive(original))
-			{
-				throw new ArgumentException("The Object you want to instantiate is null.");
-			}
-			GameObject source = original is Component c ? c.go : original as GameObject;
 			var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-			if (source == null)
-			{
-				Object copy = (Object)CreateInstance(original.GetType());
-				map[original] = copy;
-				CopyFields(original, copy, map, 0);
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
-
 			var pairs = new List<(Component from, Component to)>();
 			GameObject root = CloneNode(source, null, map, pairs);
 			foreach (var pair in pairs)
 			{
-				CopyFields(pair.from, pair.to, map, 0);
+				CopyFields(pair.from, pair.to, map);
 			}
 			root.name = source.name + "(Clone)";
 
@@ -49,13 +33,13 @@ namespace UnityEngine
 				t.position = place.Value.position;
 				t.rotation = place.Value.rotation;
 			}
-			else if (worldSpace || (parent == null && source.transform.parentTransform != null))
+			else if (parent == null && source.transform.parentTransform != null)
 			{
 				t.position = source.transform.position;
 				t.rotation = source.transform.rotation;
 			}
 			Engine.WakeTree(root);
-			return map[original];
+			return root;
 		}
 
 		static GameObject CloneNode(GameObject source, Transform parent, Dictionary<Object, Object> map, List<(Component, Component)> pairs)
@@ -75,11 +59,12 @@ namespace UnityEngine
 			}
 			foreach (Component c in source.components)
 			{
-				if (c is Transform || c.isDestroyed)
+				if (c is Transform)
 				{
 					continue;
 				}
-				var cc = (Component)CreateInstance(c.GetType());
+				// A new instance: its field initialisers run.
+				var cc = (Component)Activator.CreateInstance(c.GetType(), true);
 				copy.Attach(cc);
 				map[c] = cc;
 				pairs.Add((c, cc));
@@ -91,18 +76,8 @@ namespace UnityEngine
 			return copy;
 		}
 
-		/// <summary>A new instance with its field initialisers run.</summary>
-		static object CreateInstance(Type type)
-		{
-			if (type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-			{
-				return Activator.CreateInstance(type, true);
-			}
-			return RuntimeHelpers.GetUninitializedObject(type);
-		}
-
 		/// <summary>Copies the serialized fields: public or [SerializeField], not static, readonly or [NonSerialized], of a serializable type.</summary>
-		static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth)
+		static void CopyFields(object from, object to, Dictionary<Object, Object> map)
 		{
 			for (Type t = from.GetType(); t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 			{
@@ -112,7 +87,7 @@ namespace UnityEngine
 					{
 						continue;
 					}
-					f.SetValue(to, CopyValue(f.GetValue(from), map, depth));
+					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
 			}
 		}
@@ -140,7 +115,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Objects inside the copied hierarchy are mapped to their copies; plain serializable values are copied deeply.</summary>
-		static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
+		static object CopyValue(object value, Dictionary<Object, Object> map)
 		{
 			if (value == null)
 			{
@@ -155,16 +130,12 @@ namespace UnityEngine
 			{
 				return value;
 			}
-			if (depth >= MaxDepth)
-			{
-				return null;
-			}
 			if (value is Array array)
 			{
 				Array a = Array.CreateInstance(type.GetElementType(), array.Length);
 				for (int i = 0; i < array.Length; i++)
 				{
-					a.SetValue(CopyValue(array.GetValue(i), map, depth + 1), i);
+					a.SetValue(CopyValue(array.GetValue(i), map), i);
 				}
 				return a;
 			}
@@ -173,12 +144,12 @@ namespace UnityEngine
 				var l = (IList)Activator.CreateInstance(type);
 				foreach (object item in list)
 				{
-					l.Add(CopyValue(item, map, depth + 1));
+					l.Add(CopyValue(item, map));
 				}
 				return l;
 			}
-			object result = type.IsValueType ? value : CreateInstance(type);
-			CopyFields(value, result, map, depth + 1);
+			object result = type.IsValueType ? value : Activator.CreateInstance(type, true);
+			CopyFields(value, result, map);
 			return result;
 		}
 	}

@@ -8,10 +8,6 @@ namespace UnityEngine
 		public bool isTrigger;
 	}
 
-	public class BoxCollider2D : Collider2D
-	{
-	}
-
 	public class CircleCollider2D : Collider2D
 	{
 	}

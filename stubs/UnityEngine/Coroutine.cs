@@ -1,14 +1,10 @@
-// Stand-in for UnityEngine.Coroutine, YieldInstruction and the wait instructions.
+// Stand-in for UnityEngine.Coroutine and the wait instructions.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal enum Wait { Frame, Seconds, EndOfFrame, Routine }
 
@@ -27,7 +23,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 
@@ -37,11 +33,11 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction
+	public sealed class WaitForEndOfFrame
 	{
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction
+	public sealed class WaitForFixedUpdate
 	{
 	}
 }

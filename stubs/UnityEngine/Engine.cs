@@ -39,25 +39,17 @@ namespace UnityEngine
 		/// <summary>Loads the first scene now.</summary>
 		public static void Start(string firstScene)
 		{
-			if (scenes.FindIndex(s => s.name == firstScene) < 0)
-			{
-				throw new ArgumentException("No scene " + firstScene);
-			}
 			LoadScene(firstScene);
 		}
 
 		internal static string SceneNameAt(int index)
 		{
-			return index >= 0 && index < scenes.Count ? scenes[index].name : "#" + index;
+			return scenes[index].name;
 		}
 
+		/// <summary>The host registers every scene the scripts load.</summary>
 		internal static void RequestScene(string name)
 		{
-			if (scenes.FindIndex(s => s.name == name) < 0)
-			{
-				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
-				return;
-			}
 			pendingScene = name;
 		}
 

@@ -140,29 +140,21 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				DestroyGameObject(go);
+				return;
 			}
-			else if (obj is Transform)
+			// The scripts destroy GameObjects and components only.
+			var c = (Component)obj;
+			Sleep(c);
+			if (c is MonoBehaviour mb)
 			{
-				Debug.LogError("Destroying the transform component is not allowed.");
+				StopCoroutines(mb, r => true);
 			}
-			else if (obj is Component c)
+			if (c.awoken)
 			{
-				Sleep(c);
-				if (c is MonoBehaviour mb)
-				{
-					StopCoroutines(mb, r => true);
-				}
-				if (c.awoken)
-				{
-					c.EngineDestroy();
-				}
-				c.go.components.RemoveAll(x => ReferenceEquals(x, c));
-				c.isDestroyed = true;
+				c.EngineDestroy();
 			}
-			else
-			{
-				obj.isDestroyed = true;
-			}
+			c.go.components.RemoveAll(x => ReferenceEquals(x, c));
+			c.isDestroyed = true;
 		}
 
 		/// <summary>OnDisable for the active ones, OnDestroy for the awoken ones, then the hierarchy is gone.</summary>

@@ -11,24 +11,12 @@ namespace UnityEngine
 		internal bool isAsset;
 		internal bool keepOnLoad;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
 			transform = new Transform();
 			Attach(transform);
 			Engine.Register(this);
-		}
-
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type type in components)
-			{
-				AddComponent(type);
-			}
 		}
 
 		public Transform transform { get; }
@@ -100,12 +88,9 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+				if (GetComponent(req.m_Type0) == null)
 				{
-					if (t != null && GetComponent(t) == null)
-					{
-						AddComponent(t);
-					}
+					AddComponent(req.m_Type0);
 				}
 			}
 			var c = (Component)Activator.CreateInstance(componentType, true);
@@ -151,41 +136,27 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
+		/// <summary>Depth first, self included; active objects only.</summary>
 		public T GetComponentInChildren<T>()
 		{
-			return GetComponentInChildren<T>(false);
-		}
-
-		/// <summary>Depth first, self included; only active objects unless includeInactive.</summary>
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			T[] all = GetComponentsInChildren<T>(includeInactive);
-			return all.Length > 0 ? all[0] : default(T);
-		}
-
-		public T[] GetComponentsInChildren<T>()
-		{
-			return GetComponentsInChildren<T>(false);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			var found = new List<T>();
-			CollectInChildren(found, includeInactive);
-			return found.ToArray();
-		}
-
-		void CollectInChildren<T>(List<T> found, bool includeInactive)
-		{
-			if (!includeInactive && !activeInHierarchy)
+			if (!activeInHierarchy)
 			{
-				return;
+				return default(T);
 			}
-			found.AddRange(GetComponents<T>());
+			T found = GetComponent<T>();
+			if (found != null)
+			{
+				return found;
+			}
 			foreach (Transform child in transform.children)
 			{
-				child.go.CollectInChildren(found, includeInactive);
+				found = child.go.GetComponentInChildren<T>();
+				if (found != null)
+				{
+					return found;
+				}
 			}
+			return default(T);
 		}
 
 		/// <summary>Self first, then up the parents; active objects only.</summary>
@@ -205,32 +176,9 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponentsInParent<T>()
-		{
-			var found = new List<T>();
-			for (Transform t = transform; t != null; t = t.parentTransform)
-			{
-				if (t.go.activeInHierarchy)
-				{
-					found.AddRange(t.go.GetComponents<T>());
-				}
-			}
-			return found.ToArray();
-		}
-
 		#endregion
 
 		#region Messages
-
-		public void SendMessage(string methodName)
-		{
-			Messages.Send(this, methodName, false, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			Messages.Send(this, methodName, true, value, SendMessageOptions.RequireReceiver);
-		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{

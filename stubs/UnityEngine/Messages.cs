@@ -42,7 +42,7 @@ namespace UnityEngine
 				foreach (MethodInfo m in list)
 				{
 					ParameterInfo[] ps = m.GetParameters();
-					if (ps.Length == 1 && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value)))
+					if (ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(value))
 					{
 						return m;
 					}
@@ -109,7 +109,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>An animation event: the method of that name on the object's MonoBehaviours, given the event's parameter its type asks for.</summary>
+		/// <summary>An animation event: the parameterless method of that name on the object's MonoBehaviours.</summary>
 		internal static void SendAnimationEvent(GameObject go, AnimationEvent e)
 		{
 			bool received = false;
@@ -119,27 +119,15 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				foreach (MethodInfo m in Candidates(c.GetType(), e.functionName))
+				MethodInfo m = FindMethod(c.GetType(), e.functionName, false, null);
+				if (m == null)
 				{
-					ParameterInfo[] ps = m.GetParameters();
-					object[] args = null;
-					if (ps.Length == 1)
-					{
-						Type p = ps[0].ParameterType;
-						object arg = p == typeof(AnimationEvent) ? e : p == typeof(string) ? e.stringParameter : p == typeof(float) ? e.floatParameter
-							: p == typeof(int) ? e.intParameter : p.IsEnum ? Enum.ToObject(p, e.intParameter) : (object)e.objectReferenceParameter;
-						if (arg != null && !p.IsInstanceOfType(arg))
-						{
-							continue;
-						}
-						args = new[] { arg };
-					}
-					received = true;
-					if (Call(c, m, args) is IEnumerator routine)
-					{
-						mb.StartCoroutine(routine);
-					}
-					break;
+					continue;
+				}
+				received = true;
+				if (Call(c, m, null) is IEnumerator routine)
+				{
+					mb.StartCoroutine(routine);
 				}
 			}
 			if (!received)

@@ -34,18 +34,13 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			return StartCoroutine(methodName, null);
-		}
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo m = value == null ? Messages.FindMethod(GetType(), methodName, false, null) : Messages.FindMethod(GetType(), methodName, true, value);
+			MethodInfo m = Messages.FindMethod(GetType(), methodName, false, null);
 			if (m == null)
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			var routine = Messages.Call(this, m, m.GetParameters().Length == 1 ? new[] { value } : null) as IEnumerator;
+			var routine = Messages.Call(this, m, null) as IEnumerator;
 			return Engine.StartCoroutine(this, routine, methodName);
 		}
 

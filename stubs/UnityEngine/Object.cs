@@ -29,11 +29,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int GetInstanceID()
-		{
-			return instanceId;
-		}
-
 		internal static bool Alive(Object o)
 		{
 			return (object)o != null && !o.isDestroyed;
@@ -81,54 +76,20 @@ namespace UnityEngine
 
 		#region Instantiate
 
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Instantiate(original, null, false, null);
-		}
-
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			return Cloner.Instantiate(original, parent, false, null);
-		}
-
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-		{
-			return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Cloner.Instantiate(original, null, true, (position, rotation));
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-		{
-			return Cloner.Instantiate(original, parent, true, (position, rotation));
-		}
-
+		// The scripts instantiate GameObjects only.
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return (T)Instantiate((Object)original);
+			return (T)(Object)Cloner.Instantiate((GameObject)(Object)original, null, null);
 		}
 
 		public static T Instantiate<T>(T original, Transform parent) where T : Object
 		{
-			return (T)Instantiate((Object)original, parent);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-		{
-			return (T)Instantiate((Object)original, parent, worldPositionStays);
+			return (T)(Object)Cloner.Instantiate((GameObject)(Object)original, parent, null);
 		}
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return (T)Instantiate((Object)original, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)Instantiate((Object)original, position, rotation, parent);
+			return (T)(Object)Cloner.Instantiate((GameObject)(Object)original, null, (position, rotation));
 		}
 
 		#endregion
@@ -151,18 +112,10 @@ namespace UnityEngine
 			Engine.DestroyNow(obj);
 		}
 
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			Engine.DestroyNow(obj);
-		}
-
+		// The scripts keep GameObjects only.
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target is Component c ? c.go : target as GameObject;
-			if (Alive(go))
-			{
-				go.keepOnLoad = true;
-			}
+			((GameObject)target).keepOnLoad = true;
 		}
 
 		/// <summary>Active scene objects only, in creation order.</summary>
@@ -178,11 +131,6 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object
 		{
 			return (T)FindObjectOfType(typeof(T));
-		}
-
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			return new List<Object>(Engine.FindAll(type)).ToArray();
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object

@@ -39,45 +39,24 @@ namespace UnityEngine
 
 		public void Play()
 		{
-			Play(true);
-		}
-
-		public void Play(bool withChildren)
-		{
-			foreach (ParticleSystem ps in Systems(withChildren))
-			{
-				ps.playing = true;
-				ps.time = 0f;
-			}
+			playing = true;
+			time = 0f;
 		}
 
 		public void Stop()
 		{
-			Stop(true);
-		}
-
-		public void Stop(bool withChildren)
-		{
-			foreach (ParticleSystem ps in Systems(withChildren))
-			{
-				ps.playing = false;
-			}
+			playing = false;
 		}
 
 		public void Clear()
 		{
 		}
 
-		ParticleSystem[] Systems(bool withChildren)
-		{
-			return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
-		}
-
 		internal override void EngineEnable()
 		{
 			if (m_PlayOnAwake)
 			{
-				Play(false);
+				Play();
 			}
 		}
 

@@ -7,8 +7,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
 	}
 
 	public static class Physics
@@ -24,18 +22,13 @@ namespace UnityEngine
 				var col = (Collider)c;
 				if (Distance2D(col.transform.position, origin) <= col.radius)
 				{
-					hits.Add(new RaycastHit { collider = col, point = new Vector3(origin.x, origin.y, col.transform.position.z), distance = System.Math.Abs(col.transform.position.z - origin.z) });
+					hits.Add(new RaycastHit { collider = col });
 				}
 			}
 			return hits.ToArray();
 		}
 
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
-		{
-			return RaycastAll(origin, direction);
-		}
-
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
 		{
 			return RaycastAll(origin, direction);
 		}

@@ -13,7 +13,7 @@ namespace UnityEngine
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, FileName); } }
 
-		/// <summary>Reads the file of the current persistentDataPath (one "key\tvalue" a line, escaped).</summary>
+		/// <summary>Reads the file of the current persistentDataPath (one "key\tvalue" a line).</summary>
 		internal static void Load()
 		{
 			values.Clear();
@@ -27,7 +27,7 @@ namespace UnityEngine
 				int tab = line.IndexOf('\t');
 				if (tab > 0)
 				{
-					values[Unescape(line.Substring(0, tab))] = Unescape(line.Substring(tab + 1));
+					values[line.Substring(0, tab)] = line.Substring(tab + 1);
 				}
 			}
 		}
@@ -38,7 +38,7 @@ namespace UnityEngine
 			var lines = new List<string>();
 			foreach (var pair in values)
 			{
-				lines.Add(Escape(pair.Key) + "\t" + Escape(pair.Value));
+				lines.Add(pair.Key + "\t" + pair.Value);
 			}
 			File.WriteAllLines(FilePath, lines);
 		}
@@ -59,41 +59,11 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static bool HasKey(string key) { return Get(key) != null; }
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static string GetString(string key) { return GetString(key, ""); }
-
 		public static int GetInt(string key, int defaultValue)
 		{
 			return int.TryParse(Get(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : defaultValue;
 		}
 
-		public static string GetString(string key, string defaultValue)
-		{
-			return Get(key) ?? defaultValue;
-		}
-
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-
-		static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
-
-		static string Unescape(string s)
-		{
-			var sb = new System.Text.StringBuilder();
-			for (int i = 0; i < s.Length; i++)
-			{
-				if (s[i] == '\\' && i + 1 < s.Length)
-				{
-					char c = s[++i];
-					sb.Append(c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c);
-				}
-				else
-				{
-					sb.Append(s[i]);
-				}
-			}
-			return sb.ToString();
-		}
 	}
 }

@@ -21,17 +21,10 @@ namespace UnityEngine
 			{
 				if (m_Material == null)
 				{
-					m_Material = new Material((Shader)null);
+					m_Material = new Material();
 				}
 				return m_Material;
 			}
-			set { m_Material = value; }
-		}
-
-		public Material sharedMaterial
-		{
-			get { return m_Material; }
-			set { m_Material = value; }
 		}
 	}
 
@@ -41,8 +34,6 @@ namespace UnityEngine
 
 	public sealed class SpriteRenderer : Renderer
 	{
-		public Sprite sprite { get; set; }
-		public Color color { get; set; } = Color.white;
 	}
 
 	public sealed class TrailRenderer : Renderer

@@ -3,8 +3,8 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		public int width { get; set; }
+		public int height { get; set; }
 	}
 
 	public class Texture2D : Texture
@@ -47,10 +47,5 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
-		public RenderTexture(int width, int height, int depth)
-		{
-			this.width = width;
-			this.height = height;
-		}
 	}
 }

@@ -40,31 +40,9 @@ namespace UnityEngine
 
 		public int childCount { get { return children.Count; } }
 
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
-
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
-		}
-
 		/// <summary>Keeps the world position, rotation and scale unless worldPositionStays is false; may wake or sleep the object.</summary>
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
-			if ((object)parent != null && parent.isDestroyed)
-			{
-				parent = null;
-			}
-			for (Transform t = parent; t != null; t = t.parentTransform)
-			{
-				if (ReferenceEquals(t, this))
-				{
-					Debug.LogError("Can't make a transform its own descendant.");
-					return;
-				}
-			}
 			Vector3 worldPosition = position;
 			Quaternion worldRotation = rotation;
 			Vector3 worldScale = lossyScale;
@@ -132,21 +110,13 @@ namespace UnityEngine
 			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
+		/// <summary>The scripts only set it.</summary>
 		public Vector3 localEulerAngles
 		{
-			get { return localRotation.eulerAngles; }
 			set { localRotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{

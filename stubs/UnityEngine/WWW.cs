@@ -6,34 +6,18 @@ using System.Text;
 namespace UnityEngine
 {
 	[Obsolete("Use UnityWebRequest")]
-	public class WWW : IDisposable
+	public class WWW
 	{
 		public WWW(string url)
 		{
-			this.url = url;
 			string path = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
-			if (path.Length > 2 && path[0] == '/' && path[2] == ':')
-			{
-				path = path.Substring(1);
-			}
-			if (path.Contains("://"))
-			{
-				error = "Cannot connect to destination host";
-			}
-			else if (!File.Exists(path))
-			{
-				error = "Couldn't open file " + path;
-			}
-			else
+			if (File.Exists(path))
 			{
 				bytes = File.ReadAllBytes(path);
 			}
 		}
 
-		public string url { get; }
-		public string error { get; }
-		public byte[] bytes { get; } = new byte[0];
-		public bool isDone { get { return true; } }
+		readonly byte[] bytes = new byte[0];
 
 		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
 
@@ -45,10 +29,6 @@ namespace UnityEngine
 				t.LoadImage(bytes);
 				return t;
 			}
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 }

@@ -54,23 +54,4 @@ public class tk2dBaseSprite : MonoBehaviour
 	public void ForceCreateCollider()
 	{
 	}
-
-	public virtual void Build()
-	{
-	}
-
-	#region tk2dRuntime.ISpriteCollectionForceBuild
-	// The interface is declared in src/, which builds on these stubs, so it can't be named here; these are its members.
-
-	public bool UsesSpriteCollection(tk2dSpriteCollectionData spriteCollection)
-	{
-		return collection == spriteCollection;
-	}
-
-	public void ForceBuild()
-	{
-		Build();
-	}
-
-	#endregion
 }

@@ -3,7 +3,7 @@ public class tk2dFilledSprite : tk2dBaseSprite
 {
 	public float fillValue = 1f;
 
-	public override void Build()
+	public void Build()
 	{
 	}
 }

@@ -11,9 +11,4 @@ public class tk2dSpriteAnimationClip
 public class tk2dSpriteAnimation : MonoBehaviour
 {
 	public tk2dSpriteAnimationClip[] clips = new tk2dSpriteAnimationClip[0];
-
-	public tk2dSpriteAnimationClip GetClipByName(string name)
-	{
-		return Array.Find(clips, c => c != null && c.name == name);
-	}
 }

@@ -12,31 +12,24 @@ public class tk2dSpriteCollectionData : MonoBehaviour
 	#region Sprite names
 
 	// Ids are shared by every collection, so a sprite id always maps back to its name; id 0 is the blank sprite "".
-	static readonly object registryLock = new object();
 	static readonly Dictionary<string, int> ids = new Dictionary<string, int> { { "", 0 } };
 	static readonly List<tk2dSpriteDefinition> definitions = new List<tk2dSpriteDefinition> { new tk2dSpriteDefinition { name = "" } };
 
 	public static int IdOf(string spriteName)
 	{
-		lock (registryLock)
+		int id;
+		if (!ids.TryGetValue(spriteName, out id))
 		{
-			int id;
-			if (!ids.TryGetValue(spriteName, out id))
-			{
-				id = definitions.Count;
-				ids.Add(spriteName, id);
-				definitions.Add(new tk2dSpriteDefinition { name = spriteName });
-			}
-			return id;
+			id = definitions.Count;
+			ids.Add(spriteName, id);
+			definitions.Add(new tk2dSpriteDefinition { name = spriteName });
 		}
+		return id;
 	}
 
 	public static tk2dSpriteDefinition DefinitionOf(int spriteId)
 	{
-		lock (registryLock)
-		{
-			return spriteId >= 0 && spriteId < definitions.Count ? definitions[spriteId] : definitions[0];
-		}
+		return definitions[spriteId];
 	}
 
 	#endregion

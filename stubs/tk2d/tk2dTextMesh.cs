@@ -22,19 +22,4 @@ public class tk2dTextMesh : MonoBehaviour
 	public void Commit()
 	{
 	}
-
-	#region tk2dRuntime.ISpriteCollectionForceBuild
-	// The interface is declared in src/, which builds on these stubs, so it can't be named here; these are its members.
-
-	public bool UsesSpriteCollection(tk2dSpriteCollectionData spriteCollection)
-	{
-		return false;
-	}
-
-	public void ForceBuild()
-	{
-		Commit();
-	}
-
-	#endregion
 }

@@ -17,10 +17,6 @@ public class tk2dUIToggleButton : tk2dUIBaseItemControl
 
 	void OnEnable()
 	{
-		if (uiItem == null)
-		{
-			uiItem = GetComponent<tk2dUIItem>();
-		}
 		if (uiItem != null)
 		{
 			uiItem.OnClick += ButtonToggle;
