@@ -17,11 +17,6 @@ namespace TimeManagerEngine.Tests
 			return Engine.AllObjects.Any(g => g.activeInHierarchy && g.name.StartsWith("EffectBoostAvailable"));
 		}
 
-		static bool ReadySoundPlays()
-		{
-			return AudioManager.I.GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip != null && s.clip.name == "sound_bonus_ready");
-		}
-
 		[Fact]
 		public void OnlyTheLevelsBoostsShowAndOneItLacksIsGreyedAndCannotBeUsed()
 		{
@@ -31,7 +26,6 @@ namespace TimeManagerEngine.Tests
 			Assert.Contains("boost MovementSpeed: ready", screen);
 			Assert.Contains("boost WorkSpeed: ready", screen);
 			Assert.DoesNotContain("boost FreezeTime", screen);
-			Assert.DoesNotContain("BoostFreezeTime", screen);
 			Assert.Contains("BoostMovementSpeed, BoostWorkSpeed", screen);
 			Assert.False(ReadyEffectShows());
 
@@ -119,13 +113,13 @@ namespace TimeManagerEngine.Tests
 			Assert.Contains("boost MovementSpeed: cooldown 50%", screen);
 			run.Play("wait 22.4");
 			Assert.False(ReadyEffectShows());
-			Assert.False(ReadySoundPlays());
+			Assert.False(GameTests.SoundPlaying(AudioClipId.sound_bonus_ready));
 
 			// Ready again: its effect and sound, and a click starts it anew.
 			screen = run.Play("wait 0.2", "show");
 			Assert.Contains("boost MovementSpeed: ready", screen);
 			Assert.True(ReadyEffectShows());
-			Assert.True(ReadySoundPlays());
+			Assert.True(GameTests.SoundPlaying(AudioClipId.sound_bonus_ready));
 			screen = run.Play("click BoostMovementSpeed", "show");
 			Assert.Equal(2, used);
 			Assert.Contains("boost MovementSpeed: working 100%", screen);

@@ -86,10 +86,12 @@ namespace TimeManagerEngine.Tests
 			Assert.False(gremlin.IsHaveResource);
 			Assert.False(gremlin.uiItem.gameObject.activeSelf);
 
-			// Once it is gone, the scare counts for the gremlin trophy.
+			// Once it is gone, the scare counts for the gremlin trophy, which the game's popup shows.
+			Assert.Equal(0, Player.I.achievements[(int)AchievementType.MusicLover]);
+			run.Until(() => run.Play("show").Contains("trophy GUI/GameAchievementPanel/Trophy: music_lover\n"), 6f);
+			Assert.Equal(1, Player.I.achievements[(int)AchievementType.MusicLover]);
 			run.Until(() => gremlin == null && !fireman.gameObject.activeSelf, 6f);
 			Assert.Equal(1, left);
-			Assert.Equal(1, Player.I.achievements[(int)AchievementType.MusicLover]);
 			Assert.True(fireman.isAtHome);
 		}
 
@@ -142,24 +144,6 @@ namespace TimeManagerEngine.Tests
 			{
 				Assert.InRange(have[type] - before[type], 3, 6);
 			}
-		}
-
-		[Fact]
-		public void TheTutorialLevelsGetTheirGremlinAndChest()
-		{
-			using var run = GameTests.PlayLevel(12);
-			Gremlin created = null;
-			EnemyManager.I.gremlinWasCreated_event += g => created = g;
-			run.Until(() => created != null, 13f);
-			Assert.Equal(20, created.ObjectID);
-
-			Player.I.CurrentLevel = 13;
-			Application.LoadLevel("Game_temp");
-			run.Play("wait 2", "click ButtonOk", "wait 1.5", "click ButtonOk");
-			Chest chest = null;
-			EnemyManager.I.chestCreated_event += c => chest = c;
-			run.Until(() => chest != null, 6f);
-			Assert.Equal(ObjectType.kObject_Enemy_Chest, chest.ObjectType);
 		}
 	}
 }

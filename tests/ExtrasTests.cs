@@ -10,13 +10,6 @@ namespace TimeManagerEngine.Tests
 	// The extras scenes, opened from the main menu's extras window.
 	public class ExtrasTests
 	{
-		static GameRun NewPlayer()
-		{
-			var run = new GameRun();
-			run.Play("wait 4", "type Ann", "click ButtonOk", "wait 1");
-			return run;
-		}
-
 		static string Picture()
 		{
 			return Engine.AllObjects.Single(g => g.activeInHierarchy && g.name.StartsWith("Art")).name;
@@ -25,7 +18,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void ArtShowsOnePictureAtATime()
 		{
-			using var run = NewPlayer();
+			using var run = GameTests.NewPlayer();
 			string screen = run.Play("click ButtonExtras", "wait 1", "click ButtonArt", "wait 4", "show");
 			Assert.Equal("ExtrasArt", Application.loadedLevelName);
 			Assert.Equal("Art1", Picture());
@@ -47,7 +40,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void MusicPlaysTheChosenTrack()
 		{
-			using var run = NewPlayer();
+			using var run = GameTests.NewPlayer();
 			run.Play("click ButtonExtras", "wait 1", "click ButtonMusic", "wait 4");
 			Assert.Equal("ExtrasMusic", Application.loadedLevelName);
 			var music = (AudioSource)Kit.Get(AudioManager.I, "musicSource");
@@ -63,7 +56,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void GuideListsTheLevelsAndShowsTheChosenOne()
 		{
-			using var run = NewPlayer();
+			using var run = GameTests.NewPlayer();
 			Player.I.MaxAvailableLevel = 3;
 			string screen = run.Play("click ButtonExtras", "wait 1", "click ButtonGuide", "wait 4", "show");
 			Assert.Equal("ExtrasGuide", Application.loadedLevelName);

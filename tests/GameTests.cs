@@ -4,14 +4,21 @@ using Xunit;
 
 namespace TimeManagerEngine.Tests
 {
-	// Level 1 of the game scene, played from a new profile: the start, workers, the queue, building and the hints.
+	// Level 1 of the game scene, played from a new profile: the start, workers, building and the hints (the queue: ActionsQueueTests).
 	public class GameTests
 	{
+		// A new player named Ann at the main menu.
+		internal static GameRun NewPlayer(bool cheats = false)
+		{
+			var run = new GameRun(cheats);
+			run.Play("wait 4", "type Ann", "click ButtonOk", "wait 1");
+			return run;
+		}
+
 		// Ann's new profile, then the level scene loaded at once (the map's play button goes there through the Loader); the start panel is up.
 		internal static GameRun OpenLevel(int level = 1)
 		{
-			var run = new GameRun();
-			run.Play("wait 4", "type Ann", "click ButtonOk", "wait 1");
+			var run = NewPlayer();
 			Player.I.CurrentLevel = level;
 			Application.LoadLevel("Game_temp");
 			run.Play("wait 2");
@@ -36,6 +43,12 @@ namespace TimeManagerEngine.Tests
 			return ObjectsManager.I.GetObjectById(id);
 		}
 
+		// Whether one of AudioManager's sources plays the sound now.
+		internal static bool SoundPlaying(AudioClipId id)
+		{
+			return AudioManager.I.GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip != null && s.clip.name == id.ToString());
+		}
+
 		static Worker TheWorker()
 		{
 			return ObjectsManager.I.housesList[0].workers[0] as Worker;
@@ -45,8 +58,8 @@ namespace TimeManagerEngine.Tests
 		public void TheStartPanelShowsTheLevelThenTheStartMessageStartsTheTime()
 		{
 			// As a new player: the comics, the map, its play button.
-			using var run = new GameRun();
-			run.Play("wait 4", "type Ann", "click ButtonOk", "wait 1", "click ButtonPlay", "wait 4");
+			using var run = NewPlayer();
+			run.Play("click ButtonPlay", "wait 4");
 			run.Play("click ButtonNext", "wait 1.2", "click ButtonNext", "wait 1.2", "click ButtonNext", "wait 1.2", "click ButtonNext", "wait 4");
 			Assert.Equal("MetaMap", Application.loadedLevelName);
 			string screen = run.Play("click ButtonPlay", "wait 4", "show");
@@ -122,26 +135,6 @@ namespace TimeManagerEngine.Tests
 			Assert.DoesNotContain("object #5 ", screen);
 			Assert.Contains("resources: food 3 wood 0 stone 4 ", screen);
 			Assert.Contains("task gather_food 3/", screen);
-		}
-
-		[Fact]
-		public void TwoClicksQueueAndTheSecondStartsWhenTheWorkerIsFree()
-		{
-			using var run = PlayLevel();
-			string screen = run.Play("click #2", "click #8", "wait 1", "show");
-			Assert.Contains("object #2 Obst_Wood01 sprite obst_wood01 state Act_Obst_Remove", screen);
-			Assert.Contains("object #8 Obst_Wood01 sprite obst_wood01 state Act_None", screen);
-
-			// The worker carries the first wood home, then goes to the second.
-			screen = run.Play("wait 4.5", "show");
-			Assert.DoesNotContain("object #2 ", screen);
-			Assert.Contains("object #8 Obst_Wood01 sprite obst_wood01 state Act_Obst_Remove", screen);
-			Assert.Contains("resources: food 0 wood 5 ", screen);
-
-			screen = run.Play("wait 6", "show");
-			Assert.DoesNotContain("object #8 ", screen);
-			Assert.Contains("resources: food 0 wood 10 ", screen);
-			Assert.Contains("task remove_wood 2/", screen);
 		}
 
 		[Fact]

@@ -5,13 +5,6 @@ namespace TimeManagerEngine.Tests
 {
 	public class MainMenuTests
 	{
-		const string NewAnn = "wait 4\ntype Ann\nclick ButtonOk\nwait 1";
-
-		static string[] Lines(string script)
-		{
-			return script.Split('\n');
-		}
-
 		[Fact]
 		public void StartShowsTheMenuWithItsMusicAndAsksForAName()
 		{
@@ -39,8 +32,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void ProfilesAreCreatedSelectedAndDeleted()
 		{
-			using var run = new GameRun();
-			run.Play(Lines(NewAnn));
+			using var run = GameTests.NewPlayer();
 			string screen = run.Play("click ButtonProfiles", "wait 1", "show");
 			Assert.Contains("ButtonDelete (disabled)", screen);
 			screen = run.Play("click ButtonCreate", "wait 1", "show");
@@ -68,8 +60,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void SettingsSetMuteDeclineAndSave()
 		{
-			using var run = new GameRun();
-			run.Play(Lines(NewAnn));
+			using var run = GameTests.NewPlayer();
 			string screen = run.Play("click ButtonSettings", "wait 1", "click ButtonSoundLess", "click ButtonMusic", "click ToggleFullscreen", "show");
 			Assert.Contains("slider SliderSound: 70", screen);
 			Assert.Contains("slider SliderMusic: 0", screen);
@@ -93,8 +84,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void TrophiesShowTheirDescriptionAndExtrasClose()
 		{
-			using var run = new GameRun();
-			run.Play(Lines(NewAnn));
+			using var run = GameTests.NewPlayer();
 			string screen = run.Play("click ButtonTrophies", "wait 1", "click Trophy_Sinker", "show");
 			Assert.Contains("Trophy_Sinker [sinker_dis]", screen);
 			Assert.Contains("Trophy_Fearless [fearless_dis]", screen);
@@ -107,8 +97,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void QuitAsksThenSavesAndTheNextRunRemembers()
 		{
-			using var run = new GameRun();
-			run.Play(Lines(NewAnn));
+			using var run = GameTests.NewPlayer();
 			run.Play("click ButtonSettings", "wait 1", "click ButtonSoundLess", "click ButtonOk", "wait 1");
 			Assert.Contains("windows: \n", run.Play("click ButtonQuit", "wait 1", "click ButtonNo", "wait 1", "show"));
 			run.Play("click ButtonQuit", "wait 1", "click ButtonYes");

@@ -7,14 +7,6 @@ namespace TimeManagerEngine.Tests
 	// The meta maps, the comics and the store, played from the start.
 	public class MapTests
 	{
-		// A new player named Ann at the main menu.
-		static GameRun NewPlayer(bool cheats = false)
-		{
-			var run = new GameRun(cheats);
-			run.Play("wait 4", "type Ann", "click ButtonOk", "wait 1");
-			return run;
-		}
-
 		// Ann's progress set as if she had played, then the game started anew and the map opened.
 		static void OpenMapWith(GameRun run, int maxLevel, params int[] stars)
 		{
@@ -39,11 +31,6 @@ namespace TimeManagerEngine.Tests
 			return Object.FindObjectsOfType<MapLevelButton>().Single(b => b.levelNum == level);
 		}
 
-		static GameObject Obj(string name)
-		{
-			return Engine.AllObjects.First(g => g.name == name);
-		}
-
 		static string SpriteOf(int level)
 		{
 			return Level(level).buttonSprite.CurrentSprite.name;
@@ -52,12 +39,12 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void FirstPlayShowsTheComicsThenTheMap()
 		{
-			using var run = NewPlayer();
+			using var run = GameTests.NewPlayer();
 			run.Play("click ButtonPlay", "wait 4");
 			Assert.Equal("Comics_upd01", Application.loadedLevelName);
 			Assert.Equal(1, Player.I.comicsShowed[0]);
 
-			var holder = Obj("Panels").transform;
+			var holder = GameTests.Obj("Panels").transform;
 			run.Play("click ButtonNext", "wait 1.5");
 			Assert.Equal(-1600f, holder.localPosition.x);
 			run.Play("click ButtonNext", "wait 1.5", "click ButtonNext", "wait 1.5");
@@ -74,7 +61,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void TheMapShowsOpenLockedAndPlayedLevels()
 		{
-			using var run = NewPlayer();
+			using var run = GameTests.NewPlayer();
 			OpenMapWith(run, 3, 3, 1);
 			Assert.Equal("MetaMap", Application.loadedLevelName);
 			Assert.Equal(3, Player.I.CurrentLevel);
@@ -102,7 +89,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void PlayLoadsTheChosenLevelThroughTheLoader()
 		{
-			using var run = NewPlayer();
+			using var run = GameTests.NewPlayer();
 			OpenMapWith(run, 2);
 			run.Play("click Level1", "click ButtonPlay", "wait 1");
 			Assert.Equal("Loader", Application.loadedLevelName);
@@ -115,7 +102,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void TheExtraMapOpensPastLevel50()
 		{
-			using var run = NewPlayer();
+			using var run = GameTests.NewPlayer();
 			OpenMapWith(run, 50);
 			Assert.Equal(tk2dSpriteButton.eButtonState.kDisabled, MetaMapManager.Instance.m_ButtonExtraMap.ButtonState);
 			run.Play("click ButtonExtraMap", "wait 2");
@@ -134,7 +121,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void TheExtraMapAtLevel50ShowsItsComicsFirst()
 		{
-			using var run = NewPlayer();
+			using var run = GameTests.NewPlayer();
 			OpenMapWith(run, 50);
 			MetaMapManager.Instance.MoveToExtraMap();
 			run.Play("wait 4");
@@ -143,11 +130,11 @@ namespace TimeManagerEngine.Tests
 
 			// a panel's opening keeps the next button off until it ends
 			run.Play("click ButtonNext");
-			Assert.True(Obj("Panel2").activeSelf);
+			Assert.True(GameTests.Obj("Panel2").activeSelf);
 			run.Play("click ButtonNext");
-			Assert.False(Obj("Panel3").activeSelf);
+			Assert.False(GameTests.Obj("Panel3").activeSelf);
 			run.Play("wait 1", "click ButtonNext", "wait 1");
-			Assert.True(Obj("Panel3").activeSelf);
+			Assert.True(GameTests.Obj("Panel3").activeSelf);
 			run.Play("click ButtonNext", "wait 4");
 			Assert.Equal("MetaMap", Application.loadedLevelName);
 		}
@@ -155,7 +142,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void TheLaterComicsGoOnToTheGame()
 		{
-			using var run = NewPlayer();
+			using var run = GameTests.NewPlayer();
 			Player.I.MaxAvailableLevel = 13;
 			Player.I.CurrentLevel = 13;
 			Player.I.NextScene = "Comics_upd02";
@@ -170,7 +157,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void TheLastComicsLeadToTheExtraMap()
 		{
-			using var run = NewPlayer();
+			using var run = GameTests.NewPlayer();
 			Player.I.MaxAvailableLevel = 60;
 			Player.I.CurrentLevel = 60;
 			Player.I.NextScene = "Comics_upd07";
@@ -185,14 +172,14 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void CheatKeyOOpensAllLevelsOnlyWithCheats()
 		{
-			using (var run = NewPlayer())
+			using (var run = GameTests.NewPlayer())
 			{
 				OpenMapWith(run, 1);
 				run.Play("key O", "wait 1");
 				Assert.Equal(1, Player.I.MaxAvailableLevel);
 				Assert.Equal("spot_1", SpriteOf(2));
 			}
-			using (var run = NewPlayer(true))
+			using (var run = GameTests.NewPlayer(true))
 			{
 				OpenMapWith(run, true, 1);
 				run.Play("key O", "wait 1");
@@ -206,7 +193,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void TheStoreAnswersUnpaidUnlessATestSaysOtherwise()
 		{
-			using var run = NewPlayer();
+			using var run = GameTests.NewPlayer();
 			OpenMapWith(run, 1);
 			var manager = MetaMapManager.Instance;
 			Assert.False(manager.m_BuyButton.gameObject.activeSelf);

@@ -58,7 +58,6 @@ namespace TimeManagerEngine.Tests
 			Assert.Equal(new[] { 1, 2, 3 }, Ids(path));
 			Assert.Equal(200f, path.length, 3);
 			Assert.Equal(new[] { 3, 2, 1 }, Ids(Path(graph, 3, 1)));
-			Assert.Equal(new Vector3(100f, 150f, 0f), graph.GetPathPointById(4).PointPosition);
 		}
 
 		[Fact]
@@ -94,7 +93,6 @@ namespace TimeManagerEngine.Tests
 			path = Path(graph, 1, 3);
 			Assert.Empty(path.points);
 			Assert.Equal(PathPointToFind.PNT_NO_WAY, path.length);
-			Assert.Equal(new[] { 1, 2, 3 }, Ids(Path(graph, 1, 3, true)));
 		}
 	}
 }

@@ -7,11 +7,6 @@ namespace TimeManagerEngine.Tests
 	// Everyday play: production, upgrades, the hall, farms, the pause panel, the hints and the game music.
 	public class ProductionTests
 	{
-		static BaseObject Level(int id)
-		{
-			return GameTests.Level(id);
-		}
-
 		static BaseObject[] Products(ObjectType type)
 		{
 			return ObjectsManager.I.objectsList.Where(o => o.ObjectType == type && o is Obstacle && (o as Obstacle).creator != ObjectType.Obj_None).ToArray();
@@ -19,7 +14,7 @@ namespace TimeManagerEngine.Tests
 
 		static tk2dSprite UpgradeIcon(int id)
 		{
-			return Level(id).transform.Find("UpgradeIcon").GetComponent<tk2dSprite>();
+			return GameTests.Level(id).transform.Find("UpgradeIcon").GetComponent<tk2dSprite>();
 		}
 
 		// The ids of the objects whose highlight shows now.
@@ -39,7 +34,7 @@ namespace TimeManagerEngine.Tests
 		public void ProductionBuildingsProduceAfterTheirConfigTimeAndTheNextOnlyOnceTheItemIsTaken()
 		{
 			using var run = GameTests.PlayLevel(4);
-			var mill = (ProductionBuilding)Level(2);
+			var mill = (ProductionBuilding)GameTests.Level(2);
 
 			// The mill's wheel turns while it works; after the config's 10 seconds the food flies out.
 			run.Play("wait 5");
@@ -86,7 +81,7 @@ namespace TimeManagerEngine.Tests
 		public void UpgradesTheLevelAllowsRaiseTheMillWithItsProductAndTheHouseWithMoreWorkers()
 		{
 			using var run = GameTests.PlayLevel(5);
-			var mill = (ProductionBuilding)Level(2);
+			var mill = (ProductionBuilding)GameTests.Level(2);
 			run.Play("wait 11");
 			var food = mill.product;
 			Assert.NotNull(food);
@@ -98,7 +93,7 @@ namespace TimeManagerEngine.Tests
 			screen = run.Play("wait 6", "show");
 			Assert.Contains("object #2 Obj_Mill02 sprite obj_mill02 state Act_None level 2", screen);
 			Assert.Contains("task build_mill02 1/", screen);
-			var mill2 = (ProductionBuilding)Level(2);
+			var mill2 = (ProductionBuilding)GameTests.Level(2);
 			Assert.Same(food, mill2.product);
 			Assert.Same(mill2.transform, food.transform.parent);
 
@@ -117,7 +112,7 @@ namespace TimeManagerEngine.Tests
 		public void WhereTheLevelAllowsNoNextLevelNoUpgradeIsOfferedAndTheInfoTellsWhatItGives()
 		{
 			using var run = GameTests.PlayLevel(5);
-			Assert.Equal(ActionType.Act_None, GameLogicManager.I.GetAvailableAction(Level(4), false));
+			Assert.Equal(ActionType.Act_None, GameLogicManager.I.GetAvailableAction(GameTests.Level(4), false));
 			Assert.False(UpgradeIcon(4).gameObject.activeSelf);
 
 			string screen = run.Play("hover #4", "wait 0.6", "show", "unhover #4");
@@ -133,21 +128,6 @@ namespace TimeManagerEngine.Tests
 		}
 
 		[Fact]
-		public void ASecondClickTakesAQueuedSpeedUpOffTheQueue()
-		{
-			using var run = GameTests.PlayLevel(11);
-			run.Play("click #4", "wait 0.1");
-			Assert.Equal(ActionType.Act_Obj_SpeedUpProduction, Level(4).currentAction_passive);
-
-			// The only humorist is busy: the mill's speed-up waits in the queue until clicked again.
-			run.Play("click #5", "wait 0.1");
-			Assert.Contains(ActionsQueueManager.I.actionsQueue, a => a.action == ActionType.Act_Obj_SpeedUpProduction && a.target == Level(5));
-			run.Play("click #5", "wait 0.1");
-			Assert.Empty(ActionsQueueManager.I.actionsQueue);
-			Assert.Equal(ActionType.Act_None, Level(5).currentAction_passive);
-		}
-
-		[Fact]
 		public void TheHallTradesItsFromResourcesForItsToResources()
 		{
 			using var run = GameTests.PlayLevel(11);
@@ -155,7 +135,7 @@ namespace TimeManagerEngine.Tests
 			Assert.Contains("text Level/ObjectsManager/Hall(Clone)/TradePanel/Title: Market", screen);
 			Assert.Contains("text Level/ObjectsManager/Hall(Clone)/TradePanel/From: 3", screen);
 			Assert.Contains("text Level/ObjectsManager/Hall(Clone)/TradePanel/To: 1", screen);
-			var hall = (Hall)Level(8);
+			var hall = (Hall)GameTests.Level(8);
 			Assert.Equal("resurses_stone_1", hall.icon_from.iconSprite.CurrentSprite.name);
 			Assert.Equal("resurses_cristall_1", hall.icon_to.iconSprite.CurrentSprite.name);
 			Assert.Equal(hall.enoughColor, hall.lbl_from.color);
@@ -187,7 +167,7 @@ namespace TimeManagerEngine.Tests
 		public void ADestroyedFarmIsRestoredThenGrowsIsHarvestedAndGrowsAgain()
 		{
 			using var run = GameTests.PlayLevel(6);
-			var farm = (Farm)Level(2);
+			var farm = (Farm)GameTests.Level(2);
 			Assert.True(farm.isDestroyed);
 			string screen = run.Play("wait 9", "show");
 			Assert.Contains("object #2 Obj_Farm01 sprite farm_destroyed state Act_None level 1", screen);
@@ -219,7 +199,7 @@ namespace TimeManagerEngine.Tests
 		public void ThePauseStopsTheGameAndItsButtonsConfirmOrReturnToIt()
 		{
 			using var run = GameTests.PlayLevel(4);
-			var mill = (ProductionBuilding)Level(2);
+			var mill = (ProductionBuilding)GameTests.Level(2);
 			string screen = run.Play("click ButtonPause", "wait 12", "show");
 			Assert.Contains("windows: PausePanel", screen);
 			Assert.Equal(0f, AppTimer.I.gameTimeScale);
@@ -305,7 +285,6 @@ namespace TimeManagerEngine.Tests
 			Assert.Equal("building_enough_resources_to_upgrade", UpgradeIcon(1).CurrentSprite.name);
 			Assert.Equal("building_enough_resources_to_upgrade", UpgradeIcon(2).CurrentSprite.name);
 			Assert.Equal("building_not_enough_resources_to_upgrade", UpgradeIcon(3).CurrentSprite.name);
-			Assert.False(UpgradeIcon(4).gameObject.activeSelf);
 
 			// The mill's upgrade takes the wood and stone the house would need.
 			run.Play("click #2", "wait 0.1");

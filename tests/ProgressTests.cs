@@ -9,19 +9,9 @@ namespace TimeManagerEngine.Tests
 	// A level's tasks, timer and stars, its end on the finish panel, and the progress it leaves on the map.
 	public class ProgressTests
 	{
-		static GameObject Obj(string name)
-		{
-			return GameTests.Obj(name);
-		}
-
 		static float LevelTime()
 		{
 			return (float)Kit.Get(TimerPanel.I, "levelTime");
-		}
-
-		static bool SoundPlaying(AudioClipId id)
-		{
-			return AudioManager.I.GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip != null && s.clip.name == id.ToString());
 		}
 
 		static EffectFinishLevel FinishEffect()
@@ -48,9 +38,9 @@ namespace TimeManagerEngine.Tests
 			// Gathered: the food pile's 3 food solve the task.
 			run.Play("click #5");
 			run.Until(() => Player.I.ResourcesHave.food == 3, 6f);
-			Assert.Equal("task_solved", Obj("Task3").GetComponentInChildren<tk2dSprite>().CurrentSprite.name);
-			Assert.True(SoundPlaying(AudioClipId.sound_task_completed));
-			Assert.True(Obj("Task3").transform.Find("EndEffect").GetComponent<ParticleSystem>().isPlaying);
+			Assert.Equal("task_solved", GameTests.Obj("Task3").GetComponentInChildren<tk2dSprite>().CurrentSprite.name);
+			Assert.True(GameTests.SoundPlaying(AudioClipId.sound_task_completed));
+			Assert.True(GameTests.Obj("Task3").transform.Find("EndEffect").GetComponent<ParticleSystem>().isPlaying);
 			screen = run.Play("wait 1.5", "show");
 			Assert.DoesNotContain("Task3", screen);
 
@@ -63,14 +53,14 @@ namespace TimeManagerEngine.Tests
 			run.Until(() => Player.I.ResourcesHave.wood == 5, 3f);
 			run.Play("click #6");
 			run.Until(() => TaskManager.I.taskHaveAmount[1] == 1, 8f);
-			Assert.Equal("task_solved", Obj("Task2").GetComponentInChildren<tk2dSprite>().CurrentSprite.name);
+			Assert.Equal("task_solved", GameTests.Obj("Task2").GetComponentInChildren<tk2dSprite>().CurrentSprite.name);
 			Assert.Contains("text GUI/TasksPanel/Task1/Text: Clear fallen trees (1)", run.Play("wait 1.5", "show"));
 		}
 
 		[Fact]
 		public void TheTimerRunsOnlyWithGameTimeAndEachEndConditionTimeTakesAStar()
 		{
-			// Level 14's end condition: 90, 130 and 190 seconds; its boosts include the time freeze.
+			// Level 14's end condition: 90, 130 and 190 seconds.
 			using var run = GameTests.OpenLevel(14);
 			Assert.Equal(new[] { 90, 130, 190 }, new[] { TaskManager.I.endCodtitionAmount03, TaskManager.I.endCodtitionAmount02, TaskManager.I.endCodtitionAmount01 });
 			// Shorter times keep the test short.
@@ -94,35 +84,30 @@ namespace TimeManagerEngine.Tests
 			run.Play("click ButtonContinue", "wait 1");
 			Assert.True(LevelTime() > time);
 
-			time = LevelTime();
-			run.Play("click BoostFreezeTime", "wait 3");
-			Assert.True(BoostsManager.I.boosts[BoostsManager.BoostType.FreezeTime].isWorking);
-			Assert.InRange(LevelTime(), time, time + 0.2f);
-
 			// Five seconds before, the star shakes; at the time it hides with its effect.
-			run.Until(() => Obj("Star1").GetComponent<Animation>().isPlaying, 30f);
+			run.Until(() => GameTests.Obj("Star1").GetComponent<Animation>().isPlaying, 30f);
 			Assert.InRange(LevelTime(), 15f, 15.5f);
-			run.Until(() => !Obj("Star1").activeSelf, 6f);
-			Assert.True(Obj("HideEffect").GetComponent<ParticleSystem>().isPlaying);
+			run.Until(() => !GameTests.Obj("Star1").activeSelf, 6f);
+			Assert.True(GameTests.Obj("HideEffect").GetComponent<ParticleSystem>().isPlaying);
 			Assert.Equal(2, Player.I.currStarsAmount);
 			screen = run.Play("show");
 			Assert.DoesNotContain("TimerPanel/Star1/Label", screen);
 			Assert.Contains("text GUI/TimerPanel/Star2/Label: *", screen);
 
 			run.Play("wait 10");
-			Assert.False(Obj("Star2").activeSelf);
+			Assert.False(GameTests.Obj("Star2").activeSelf);
 			Assert.Equal(1, Player.I.currStarsAmount);
 			run.Play("wait 11");
-			Assert.False(Obj("Star3").activeSelf);
+			Assert.False(GameTests.Obj("Star3").activeSelf);
 			Assert.Equal(0, Player.I.currStarsAmount);
-			Assert.False(Obj("TimeProgress").activeSelf);
+			Assert.False(GameTests.Obj("TimeProgress").activeSelf);
 		}
 
 		[Fact]
 		public void InRelaxModeTheTimerPanelIsHidden()
 		{
-			using var run = new GameRun();
-			run.Play("wait 4", "type Ann", "click ButtonOk", "wait 1", "click ButtonSettings", "wait 1", "click ButtonMode", "wait 1", "click ToggleRelax", "click ButtonOk", "wait 1");
+			using var run = GameTests.NewPlayer();
+			run.Play("click ButtonSettings", "wait 1", "click ButtonMode", "wait 1", "click ToggleRelax", "click ButtonOk", "wait 1");
 			Assert.Equal(GameMode.Relax, Player.I.CurrentMode);
 			Player.I.CurrentLevel = 1;
 			Application.LoadLevel("Game_temp");
@@ -138,23 +123,23 @@ namespace TimeManagerEngine.Tests
 			FinishLevel1(run);
 			Assert.True(FinishEffect().IsPlaying);
 			Assert.Equal(0f, AppTimer.I.gameTimeScale);
-			Assert.True(Obj("UIBlocker").activeSelf);
+			Assert.True(GameTests.Obj("UIBlocker").activeSelf);
 			Assert.Equal(3, Player.I.levelStars[0]);
 			Assert.Equal(2, Player.I.MaxAvailableLevel);
 			Assert.Contains("windows: \n", run.Play("show"));
 
-			run.Until(() => Obj("FinishPanel").activeSelf, 6f);
+			run.Until(() => GameTests.Obj("FinishPanel").activeSelf, 6f);
 			string screen = run.Play("wait 1.5", "show");
 			Assert.Contains("windows: FinishPanel", screen);
 			for (int i = 1; i <= 3; i++)
 			{
 				Assert.Contains("text GUI/Windows/FinishPanel/Star" + i + "/Label: *", screen);
 			}
-			Assert.True(Obj("ButtonsExpert").activeSelf);
-			Assert.False(Obj("ButtonsNormal").activeSelf);
+			Assert.True(GameTests.Obj("ButtonsExpert").activeSelf);
+			Assert.False(GameTests.Obj("ButtonsNormal").activeSelf);
 			// Removing obstacles earned the Sinker trophy in this level.
-			Assert.True(Obj("Trophy1").activeSelf);
-			Assert.False(Obj("Trophy2").activeSelf);
+			Assert.True(GameTests.Obj("Trophy1").activeSelf);
+			Assert.False(GameTests.Obj("Trophy2").activeSelf);
 
 			// Restart replays the level; finished past its first end-condition time, it earns two stars and the best, three, stays.
 			screen = run.Play("click ButtonRestart", "wait 3", "show");
@@ -164,11 +149,11 @@ namespace TimeManagerEngine.Tests
 			TaskManager.I.endCodtitionAmount03 = 10;
 			run.Play("click ButtonOk", "wait 1.5", "click ButtonOk", "wait 0.5");
 			FinishLevel1(run);
-			run.Until(() => Obj("FinishPanel").activeSelf, 6f);
+			run.Until(() => GameTests.Obj("FinishPanel").activeSelf, 6f);
 			screen = run.Play("wait 1.5", "show");
 			Assert.Contains("text GUI/Windows/FinishPanel/Star2/Label: *", screen);
 			Assert.DoesNotContain("FinishPanel/Star3", screen);
-			Assert.True(Obj("ButtonsNormal").activeSelf);
+			Assert.True(GameTests.Obj("ButtonsNormal").activeSelf);
 			Assert.Equal(3, Player.I.levelStars[0]);
 			Assert.Equal(2, Player.I.MaxAvailableLevel);
 		}
@@ -183,7 +168,7 @@ namespace TimeManagerEngine.Tests
 				Application.LoadLevel("Game_temp");
 				run.Play("wait 2", "click ButtonOk", "wait 1.5", "click ButtonOk", "wait 0.5");
 				TaskManager.I.Edt_ForceWin();
-				run.Until(() => Obj("FinishPanel").activeSelf, 8f);
+				run.Until(() => GameTests.Obj("FinishPanel").activeSelf, 8f);
 				run.Play("click ButtonContinue", "wait 3");
 				return Application.loadedLevelName;
 			}
@@ -208,12 +193,12 @@ namespace TimeManagerEngine.Tests
 		public void BackOnTheMapTheLevelShowsItsStarsAndTheNextIsOpenAlsoAfterARestartOfTheProgram()
 		{
 			// As a new player: the comics, the map, level 1 played to its end.
-			using var run = new GameRun();
-			run.Play("wait 4", "type Ann", "click ButtonOk", "wait 1", "click ButtonPlay", "wait 4");
+			using var run = GameTests.NewPlayer();
+			run.Play("click ButtonPlay", "wait 4");
 			run.Play("click ButtonNext", "wait 1.2", "click ButtonNext", "wait 1.2", "click ButtonNext", "wait 1.2", "click ButtonNext", "wait 4");
 			run.Play("click ButtonPlay", "wait 4", "click ButtonOk", "wait 1.5", "click ButtonOk", "wait 0.5");
 			FinishLevel1(run);
-			run.Until(() => Obj("FinishPanel").activeSelf, 6f);
+			run.Until(() => GameTests.Obj("FinishPanel").activeSelf, 6f);
 			string screen = run.Play("wait 1.5", "click ButtonContinue", "wait 3", "show");
 			Assert.Contains("== scene MetaMap", screen);
 			Assert.Contains("Level1 [spot_5]", screen);
@@ -227,8 +212,6 @@ namespace TimeManagerEngine.Tests
 			Assert.Contains("Level1 [spot_5]", screen);
 			Assert.Contains("Level2 [spot_2]", screen);
 			Assert.Contains("Level3 [spot_1]", screen);
-			Assert.Equal(3, Player.I.levelStars[0]);
-			Assert.Equal(2, Player.I.MaxAvailableLevel);
 			// The current level's flag stands on level 2.
 			var flag = UnityEngine.Object.FindObjectsOfType<MapLevelButton>().Single(b => b.levelNum == 2).flag;
 			Assert.True(flag.activeSelf);

@@ -9,11 +9,6 @@ namespace TimeManagerEngine.Tests
 	// Levels 30..45: the restorable objects, portals, the cableway, the altar and the epic buildings, played from a new profile.
 	public class SpecialObjectsTests
 	{
-		static BaseObject Level(int id)
-		{
-			return GameTests.Level(id);
-		}
-
 		static IEnumerable<Unit> UnitsOut()
 		{
 			return ObjectsManager.I.housesList.SelectMany(h => h.workers).Where(u => u.gameObject.activeSelf);
@@ -44,7 +39,7 @@ namespace TimeManagerEngine.Tests
 					Assert.True(tree.m_Animator.isPlaying);
 					break;
 				case Beehives _:
-					Assert.Null(Level(10));
+					Assert.Null(GameTests.Level(10));
 					break;
 				case Tower tower:
 					Assert.True(((GameObject)Example.Kit.Get(tower, "signal")).activeSelf);
@@ -67,7 +62,7 @@ namespace TimeManagerEngine.Tests
 		public void EachRestorableIsRestoredByItsUnitForItsCostChangesItsLookAndCounts(int level, string unit, string broken, string restored, TaskType task, string resourcesLeft)
 		{
 			using var run = GameTests.PlayLevel(level);
-			var obj = Level(4);
+			var obj = GameTests.Level(4);
 			Vector3 position = obj.transform.position;
 			Assert.Equal(broken, obj.spriteObject.CurrentSprite.name);
 			Assert.Equal("6 10 10 2", Resources());
@@ -95,8 +90,8 @@ namespace TimeManagerEngine.Tests
 		public void ActivatingOnePortalActivatesItsPairAndAWorkerCrossingThemIsTeleported()
 		{
 			using var run = GameTests.PlayLevel(37);
-			var near = (Portal)Level(4);
-			var far = (Portal)Level(10);
+			var near = (Portal)GameTests.Level(4);
+			var far = (Portal)GameTests.Level(10);
 			Assert.Equal("obj_portal_1_0_disabled", near.spriteObject.CurrentSprite.name);
 
 			// Closed portals are no way to the wood behind them.
@@ -115,7 +110,7 @@ namespace TimeManagerEngine.Tests
 			run.Play("click #11");
 			var worker = UnitsOut().Single();
 			var xs = new List<float>();
-			for (int i = 0; i < 60 && Level(11) != null; i++)
+			for (int i = 0; i < 60 && GameTests.Level(11) != null; i++)
 			{
 				run.Play("wait 0.05");
 				xs.Add(worker.transform.position.x);
@@ -130,8 +125,8 @@ namespace TimeManagerEngine.Tests
 		public void RestoringACablewayStationRestoresItsPairAndTheCabinCarriesWorkersAcross()
 		{
 			using var run = GameTests.PlayLevel(38);
-			var near = (Cableway)Level(4);
-			var far = (Cableway)Level(10);
+			var near = (Cableway)GameTests.Level(4);
+			var far = (Cableway)GameTests.Level(10);
 			Assert.Equal("station_destroy_2", far.spriteObject.CurrentSprite.name);
 
 			// The far station is reached only by the cableway.
@@ -167,7 +162,7 @@ namespace TimeManagerEngine.Tests
 		public void TheRestoredAltarProducesResourcesAWorkerCollectsForTheirAltarReward()
 		{
 			using var run = GameTests.PlayLevel(39);
-			var altar = (Altar)Level(4);
+			var altar = (Altar)GameTests.Level(4);
 			Assert.Equal("altar_broken", altar.spriteObject.CurrentSprite.name);
 
 			// Broken, it makes nothing.
@@ -195,7 +190,7 @@ namespace TimeManagerEngine.Tests
 			run.Play("click #" + product.ObjectID);
 			var worker = UnitsOut().Single();
 			run.Until(() => worker.isAtHome, 6f);
-			Assert.Null(Level(product.ObjectID));
+			Assert.Null(GameTests.Level(product.ObjectID));
 			for (int r = 0; r < 4; r++)
 			{
 				Assert.Equal(before[r] + reward[r], Player.I.ResourcesHave[r]);
@@ -209,7 +204,7 @@ namespace TimeManagerEngine.Tests
 		public void AnEpicBuildingIsRemovedStageByStageAndCountsOnlyAtItsLastStage(int level, string sprite, TaskType task, string title)
 		{
 			using var run = GameTests.PlayLevel(level);
-			var epic = (Obstacle)Level(8);
+			var epic = (Obstacle)GameTests.Level(8);
 			Assert.Equal(sprite, epic.spriteObject.CurrentSprite.name);
 			Assert.Contains("/Title: " + title + "\n", run.Play("hover #8", "wait 0.6", "show"));
 			run.Play("unhover #8");
@@ -219,7 +214,7 @@ namespace TimeManagerEngine.Tests
 			Assert.Equal("4 7 7 2", Resources());
 			run.Until(() => epic.spriteObject.CurrentSprite.name == sprite + "_2", 10f);
 			Assert.Equal(0, TaskHave(task));
-			Assert.NotNull(Level(8));
+			Assert.NotNull(GameTests.Level(8));
 			Assert.True(epic.uiItem.IsClickable);
 
 			run.Play("click #8");
@@ -228,7 +223,7 @@ namespace TimeManagerEngine.Tests
 			Assert.Equal("2 4 4 2", Resources());
 
 			// Done: it stays, but can no longer be clicked.
-			Assert.NotNull(Level(8));
+			Assert.NotNull(GameTests.Level(8));
 			Assert.False(epic.uiItem.IsClickable);
 			run.Play("wait 2", "click #8", "wait 1");
 			Assert.Equal("2 4 4 2", Resources());

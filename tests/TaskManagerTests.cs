@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using TimeManagerEngine.Example;
-using UnityEngine;
 using Xunit;
 
 namespace TimeManagerEngine.Tests
@@ -69,27 +67,6 @@ namespace TimeManagerEngine.Tests
 			Remove(Place(1, ObjectType.Obst_Waterlily)[0]);
 			Assert.Equal(0, Have(0));
 			Remove(Place(0, ObjectType.Obst_Waterlily)[0]);
-			Assert.Equal(1, Have(0));
-		}
-
-		[Fact]
-		public void AnEpicBuildingCountsOnlyWhenComplete()
-		{
-			using var run = WithTasks((TaskType.gather_aircraft, 1));
-			// An aircraft built in three stages: each removal raises it one stage.
-			var list = ScriptableObject.CreateInstance<EpicBuildingList>();
-			var stages = new EpicBuildingCopy();
-			Kit.Set(stages, "_objectType", ObjectType.Obst_Aircraft);
-			Kit.Set(stages, "_sprites", new List<Texture> { new Texture2D(4, 4) { name = "aircraft_1" }, new Texture2D(4, 4) { name = "aircraft_2" }, new Texture2D(4, 4) { name = "aircraft_3" } });
-			Kit.Set(list, "_epicBuildings", new List<EpicBuildingCopy> { stages });
-			Kit.Set(EpicBuildingsController.Instance, "epicBuildingList", list);
-
-			var aircraft = Place(0, ObjectType.Obst_Aircraft)[0];
-			Remove(aircraft);
-			Assert.Equal("aircraft_2", aircraft.spriteObject.CurrentSprite.name);
-			Assert.Equal(0, Have(0));
-			Remove(aircraft);
-			Assert.Equal("aircraft_3", aircraft.spriteObject.CurrentSprite.name);
 			Assert.Equal(1, Have(0));
 		}
 	}

@@ -49,7 +49,7 @@ namespace TimeManagerEngine.Tests
 			run.Play("click #2");
 			UntilPopup(run, "sinker", 6f);
 			Assert.True(Earned(AchievementType.Sinker));
-			Assert.Contains(AudioManager.I.GetComponents<AudioSource>(), s => s.isPlaying && s.clip != null && s.clip.name == "sound_achievement_earn");
+			Assert.True(GameTests.SoundPlaying(AudioClipId.sound_achievement_earn));
 			PopupGoes(run);
 
 			// The mill takes 3 of the tree's 5 wood.
@@ -110,18 +110,6 @@ namespace TimeManagerEngine.Tests
 		}
 
 		[Fact]
-		public void ScaringOffAGremlinEarnsMusicLover()
-		{
-			// Level 52: the gremlin comes 15 s after the start and picks up the quarry's stone; the fireman scares it off.
-			using var run = GameTests.PlayLevel(52);
-			run.Until(() => UnityEngine.Object.FindObjectOfType<Gremlin>() != null && UnityEngine.Object.FindObjectOfType<Gremlin>().IsHaveResource, 25f);
-			run.Play("click #20");
-			Assert.False(Earned(AchievementType.MusicLover));
-			UntilPopup(run, "music_lover", 15f);
-			Assert.True(Earned(AchievementType.MusicLover));
-		}
-
-		[Fact]
 		public void DrivingOffTheKrakenEarnsSinkerThenNatureUnityOneAfterTheOther()
 		{
 			// Level 23: the fireman drives off the kraken #3; it is an obstacle too, so both trophies come at once.
@@ -160,8 +148,7 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void WithTrophiesOffInTheSettingsNoneIsEarned()
 		{
-			using var run = new GameRun();
-			run.Play("wait 4", "type Ann", "click ButtonOk", "wait 1");
+			using var run = GameTests.NewPlayer();
 			ProjectSettings.I.isTrophiesEnabled = false;
 			Application.LoadLevel("Game_temp");
 			run.Play("wait 2", "click ButtonOk", "wait 1.5", "click ButtonOk", "wait 0.5");

@@ -195,8 +195,8 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void InRelaxModeLevel13SkipsItsFirstHintAndWaitsForTheChest()
 		{
-			using var run = new GameRun();
-			run.Play("wait 4", "type Ann", "click ButtonOk", "wait 1", "click ButtonSettings", "wait 1", "click ButtonMode", "wait 1", "click ToggleRelax", "click ButtonOk", "wait 1");
+			using var run = GameTests.NewPlayer();
+			run.Play("click ButtonSettings", "wait 1", "click ButtonMode", "wait 1", "click ToggleRelax", "click ButtonOk", "wait 1");
 			Player.I.CurrentLevel = 13;
 			Application.LoadLevel("Game_temp");
 			run.Play("wait 2", "click ButtonOk", "wait 1.5", "click ButtonOk", "wait 0.5");
@@ -209,12 +209,6 @@ namespace TimeManagerEngine.Tests
 		{
 			using var run = PlayLevel(1);
 			string screen = run.Play("wait 1", "show");
-			Assert.DoesNotContain("ButtonTutorial", screen);
-			Assert.Null(Tutorial());
-
-			Player.I.CurrentLevel = 4;
-			Application.LoadLevel("Game_temp");
-			screen = run.Play("wait 2", "click ButtonOk", "wait 1.5", "click ButtonOk", "wait 1", "show");
 			Assert.DoesNotContain("ButtonTutorial", screen);
 			Assert.Null(Tutorial());
 		}

@@ -5,48 +5,19 @@ namespace TimeManagerEngine.Example
 {
 	public static partial class Scenes
 	{
-		static void Comics1()
-		{
-			ScrolledComics(1, 4);
-		}
-
-		static void Comics2()
-		{
-			ScrolledComics(2, 3);
-		}
-
-		static void Comics3()
-		{
-			ScrolledComics(3, 3);
-		}
-
-		static void Comics4()
-		{
-			ScrolledComics(4, 3);
-		}
-
-		static void Comics5()
-		{
-			ScrolledComics(5, 3);
-		}
-
-		static void Comics6()
-		{
-			AnimatedComics(6, 3);
-		}
-
-		static void Comics7()
-		{
-			AnimatedComics(7, 3);
-		}
+		static void Comics1() => ScrolledComics(1, 4);
+		static void Comics2() => ScrolledComics(2, 3);
+		static void Comics3() => ScrolledComics(3, 3);
+		static void Comics4() => ScrolledComics(4, 3);
+		static void Comics5() => ScrolledComics(5, 3);
+		static void Comics6() => AnimatedComics(6, 3);
+		static void Comics7() => AnimatedComics(7, 3);
 
 		// The first comics: blank panels side by side that the next button scrolls through, then the game goes on.
 		static void ScrolledComics(int number, int panelCount)
 		{
 			var root = Kit.Obj("Comics");
-			var windows = Kit.Obj("Windows", root);
-			var wndManager = windows.AddComponent<wqWindowManager>();
-			windows.AddComponent<wqSingleWindowManager>();
+			var wndManager = WindowsRoot(root);
 
 			var manager = Kit.Obj("ComicsManager", root).AddComponent<ComicsManager>();
 			Kit.Set(manager, "windowManager", wndManager);
@@ -56,23 +27,14 @@ namespace TimeManagerEngine.Example
 			var panels = new GameObject[panelCount];
 			for (int i = 0; i < panelCount; i++)
 			{
-				panels[i] = Kit.Obj("Panel" + (i + 1), holder, i * 1600f, 0f);
-				panels[i].AddComponent<tk2dSprite>();
-				Kit.Text("Caption", panels[i]).text = "Comics " + number + ", panel " + (i + 1) + " of " + panelCount;
+				panels[i] = ComicsPanel(holder, number, i, panelCount, true);
+				panels[i].transform.localPosition = new Vector3(i * 1600f, 0f, 0f);
 			}
 			Kit.Set(manager, "panels", panels);
 			Kit.Set(manager, "lastTextMesh", Kit.Text("LastText", panels[panelCount - 1]));
 
-			var bottom = Kit.Obj("BottomPanel", root);
-			Kit.Set(manager, "bottomPanelAnim", Kit.Anim(bottom, "bottom_panel_show", "bottom_panel_hide"));
-			Kit.Button("ButtonNext", bottom, manager, "OnButton_Next").gameObject.AddComponent<ButtonSound>();
-
-			var newPlayer = Kit.Obj("NewPlayerPanel", windows, false);
-			Kit.Anim(newPlayer, "Show", "Hide");
-			var panel = newPlayer.AddComponent<NewPlayerPanel>();
-			Kit.Set(panel, "cancelButton", Kit.Button("ButtonCancel", newPlayer, panel, "OnButtonCancel_Clicked", true).GetComponent<tk2dSpriteButton>());
-			Kit.Set(panel, "nameInput", Kit.Obj("NameInput", newPlayer).AddComponent<tk2dUITextInput>());
-			Kit.Button("ButtonOk", newPlayer, panel, "OnButtonOk_Clicked");
+			Kit.Button("ButtonNext", BottomPanel(root, manager), manager, "OnButton_Next").gameObject.AddComponent<ButtonSound>();
+			NewPlayerWindow(wndManager.gameObject);
 		}
 
 		// The later comics: panels that open one after another as the next button is pressed, then the game goes on.
@@ -86,9 +48,7 @@ namespace TimeManagerEngine.Example
 			var animators = new Animator[panelCount];
 			for (int i = 0; i < panelCount; i++)
 			{
-				var go = Kit.Obj("Panel" + (i + 1), root, i == 0);
-				go.AddComponent<tk2dSprite>();
-				Kit.Text("Caption", go).text = "Comics " + number + ", panel " + (i + 1) + " of " + panelCount;
+				var go = ComicsPanel(root, number, i, panelCount, i == 0);
 				var animator = go.AddComponent<Animator>();
 				animator.AddClip("Open", 0.5f, false, new AnimationEvent(0f, "PanelStartOpenEvent"), new AnimationEvent(0.5f, "PanelEndOpenEvent"));
 				animator.AddTransition("IsOpened", "Open");
@@ -106,6 +66,15 @@ namespace TimeManagerEngine.Example
 
 			var next = Kit.Button("ButtonNext", root, controller, "ChangeComics");
 			next.OnClick += controller.OnButtonClick;
+		}
+
+		// A blank panel with a caption that tells which it is.
+		static GameObject ComicsPanel(GameObject parent, int number, int index, int count, bool active)
+		{
+			var go = Kit.Obj("Panel" + (index + 1), parent, active);
+			go.AddComponent<tk2dSprite>();
+			Kit.Text("Caption", go).text = "Comics " + number + ", panel " + (index + 1) + " of " + count;
+			return go;
 		}
 	}
 }

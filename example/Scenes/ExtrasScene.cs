@@ -21,8 +21,8 @@ namespace TimeManagerEngine.Example
 				Kit.Text("Caption", go).text = "Concept art " + (i + 1) + " of " + pictures.Length;
 			}
 			Kit.Set(scroll, "ArtListEn", pictures);
-			Kit.Set(scroll, "preSlideButton", Kit.Button("ButtonPrevious", root, scroll, "OnPreButton_Clicked", true).GetComponent<tk2dSpriteButton>());
-			Kit.Set(scroll, "nextSlideButton", Kit.Button("ButtonNext", root, scroll, "OnNextButton_Clicked", true).GetComponent<tk2dSpriteButton>());
+			Kit.Set(scroll, "preSlideButton", Kit.SpriteButton("ButtonPrevious", root, scroll, "OnPreButton_Clicked"));
+			Kit.Set(scroll, "nextSlideButton", Kit.SpriteButton("ButtonNext", root, scroll, "OnNextButton_Clicked"));
 			scroll.Left = new Vector3(-1024f, 0f, 0f);
 			scroll.Right = new Vector3(1024f, 0f, 0f);
 			ExtrasBack(root);
@@ -50,16 +50,16 @@ namespace TimeManagerEngine.Example
 			Kit.Set(guide, "_guideData", LevelGuides());
 			Kit.Set(guide, "_guideParent", Kit.Obj("Buttons", root).transform);
 			Kit.Set(guide, "_guideLevelImage", Kit.Obj("LevelImage", root).AddComponent<Image>());
-			Kit.Set(guide, "_guideText", Kit.Obj("GuideText", root).AddComponent<Text>());
-			Kit.Set(guide, "_foodCount", Kit.Obj("FoodCount", root).AddComponent<Text>());
-			Kit.Set(guide, "_woodCount", Kit.Obj("WoodCount", root).AddComponent<Text>());
-			Kit.Set(guide, "_ironCount", Kit.Obj("StoneCount", root).AddComponent<Text>());
-			Kit.Set(guide, "_colbCount", Kit.Obj("CrystalCount", root).AddComponent<Text>());
+			Kit.Set(guide, "_guideText", UIText("GuideText", root));
+			Kit.Set(guide, "_foodCount", UIText("FoodCount", root));
+			Kit.Set(guide, "_woodCount", UIText("WoodCount", root));
+			Kit.Set(guide, "_ironCount", UIText("StoneCount", root));
+			Kit.Set(guide, "_colbCount", UIText("CrystalCount", root));
 
 			var prefab = Kit.Obj("GuideButton");
 			prefab.AddComponent<Button>();
 			var button = prefab.AddComponent<GuideButton>();
-			Kit.Set(button, "_levelName", Kit.Obj("LevelName", prefab).AddComponent<Text>());
+			Kit.Set(button, "_levelName", UIText("LevelName", prefab));
 			Kit.Set(guide, "_buttonPrefab", Engine.Prefab(prefab));
 			ExtrasBack(root);
 		}

@@ -31,7 +31,6 @@ namespace TimeManagerEngine.Example
 				var bar = Kit.Obj("WorkTimeProgressBar", button.gameObject, false);
 				item.workTimeProgressBar = bar.AddComponent<tk2dUIProgressBar>();
 				item.workTimeProgressBar.Value = 1f;
-				BoostSprite<tk2dSprite>("Bar", bar, "boost_progress_bar", true);
 				items.Add(item);
 			}
 			Kit.Set(boostsGo.AddComponent<BoostsPanel>(), "boostItems", items);

@@ -21,9 +21,7 @@ namespace TimeManagerEngine.Example
 			circle.isTrigger = true;
 			gremlin.aCollider = trigger.AddComponent<GremlinCollider>();
 			gremlin.aCollider.m_TargetUnit = gremlin;
-			var icon = Kit.Obj("ResourceIcon", gremlin.gameObject, 0f, 60f);
-			icon.AddComponent<MeshRenderer>();
-			gremlin.m_ResourceIcon = icon.AddComponent<tk2dSprite>();
+			gremlin.m_ResourceIcon = MeshSprite("ResourceIcon", gremlin.gameObject, 0f, 60f);
 			manager.prefab_gremlin = gremlin.gameObject;
 
 			// A click blinks the chest; the third one plays Dead, whose event kills it.

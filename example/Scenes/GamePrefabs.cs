@@ -67,6 +67,9 @@ namespace TimeManagerEngine.Example
 		// Every prefab of ObjectsManager, with its component.
 		static void ObjectPrefabs(ObjectsManager manager, tk2dSpriteCollectionData atlas)
 		{
+			// A plain obstacle-like object with two work points.
+			GameObject Plain(string name) => MapPrefab<Obstacle>(name, atlas, TwoPoints).gameObject;
+
 			manager.prefab_baseObject = MapPrefab<BaseMapObject>("BaseObject", atlas, TwoPoints).gameObject;
 
 			manager.prefab_worker = WorkerPrefab();
@@ -84,7 +87,7 @@ namespace TimeManagerEngine.Example
 			manager.prefabs_quarries = ProductionBuildings("Quarry", atlas, ResourceType.Res_Stone);
 			manager.prefabs_mines = ProductionBuildings("Mine", atlas, ResourceType.Res_Gem);
 
-			manager.prefab_obstacle = MapPrefab<Obstacle>("Obstacle", atlas, TwoPoints).gameObject;
+			manager.prefab_obstacle = Plain("Obstacle");
 			manager.prefab_buildingArea = MapPrefab<BuildingArea>("BuildingArea", atlas, ThreePoints).gameObject;
 			manager.prefab_farm = MapPrefab<Farm>("Farm", atlas, TwoPoints).gameObject;
 			manager.prefab_deadTree = MapPrefab<DeadTree>("DeadTree", atlas, TwoPoints, DeadTreeParts).gameObject;
@@ -95,33 +98,33 @@ namespace TimeManagerEngine.Example
 			manager.prefab_fishnet = MapPrefab<FishNet>("FishNet", atlas, TwoPoints).gameObject;
 			manager.prefab_tower = MapPrefab<Tower>("Tower", atlas, TwoPoints, TowerParts).gameObject;
 			manager.prefab_wharf = MapPrefab<Wharf>("Wharf", atlas, TwoPoints, WharfParts).gameObject;
-			manager.prefab_waterlily = MapPrefab<Obstacle>("Waterlily", atlas, TwoPoints).gameObject;
+			manager.prefab_waterlily = Plain("Waterlily");
 			manager.prefab_portal = MapPrefab<Portal>("Portal", atlas, TwoPoints).gameObject;
 			manager.prefab_altar = MapPrefab<Altar>("Altar", atlas, TwoPoints).gameObject;
 			manager.prefab_castle = MapPrefab<Castle>("Castle", atlas, ThreePoints).gameObject;
 			manager.prefab_statue = MapPrefab<Statue>("Statue", atlas, TwoPoints, StatueParts).gameObject;
 			manager.prefab_cableway = MapPrefab<Cableway>("Cableway", atlas, TwoPoints, CablewayParts).gameObject;
-			manager.prefab_key = MapPrefab<Obstacle>("Key", atlas, TwoPoints).gameObject;
-			manager.prefab_crown = MapPrefab<Obstacle>("Crown", atlas, TwoPoints).gameObject;
+			manager.prefab_key = Plain("Key");
+			manager.prefab_crown = Plain("Crown");
 
-			manager.prefab_aircraft = MapPrefab<Obstacle>("Aircraft", atlas, TwoPoints).gameObject;
-			manager.prefab_beacon = MapPrefab<Obstacle>("Beacon", atlas, TwoPoints).gameObject;
-			manager.prefab_bigwood = MapPrefab<Obstacle>("Bigwood", atlas, TwoPoints).gameObject;
-			manager.prefab_glider = MapPrefab<Obstacle>("Glider", atlas, TwoPoints).gameObject;
-			manager.prefab_gong = MapPrefab<Obstacle>("Gong", atlas, TwoPoints).gameObject;
-			manager.prefab_greatwall = MapPrefab<Obstacle>("Greatwall", atlas, TwoPoints).gameObject;
-			manager.prefab_helicopter = MapPrefab<Obstacle>("Helicopter", atlas, TwoPoints).gameObject;
-			manager.prefab_hermitage = MapPrefab<Obstacle>("Hermitage", atlas, TwoPoints).gameObject;
-			manager.prefab_hospital = MapPrefab<Obstacle>("Hospital", atlas, TwoPoints).gameObject;
-			manager.prefab_concertHall = MapPrefab<Obstacle>("ConcertHall", atlas, TwoPoints).gameObject;
-			manager.prefab_hourglass = MapPrefab<Obstacle>("Hourglass", atlas, TwoPoints).gameObject;
-			manager.prefab_iceboulder = MapPrefab<Obstacle>("Iceboulder", atlas, TwoPoints).gameObject;
-			manager.prefab_martialarts = MapPrefab<Obstacle>("Martialarts", atlas, TwoPoints).gameObject;
-			manager.prefab_offroad = MapPrefab<Obstacle>("Offroad", atlas, TwoPoints).gameObject;
-			manager.prefab_pandastatue = MapPrefab<Obstacle>("Pandastatue", atlas, TwoPoints).gameObject;
-			manager.prefab_redchest = MapPrefab<Obstacle>("Redchest", atlas, TwoPoints).gameObject;
-			manager.prefab_support = MapPrefab<Obstacle>("Support", atlas, TwoPoints).gameObject;
-			manager.prefab_shelter = MapPrefab<Obstacle>("Shelter", atlas, TwoPoints).gameObject;
+			manager.prefab_aircraft = Plain("Aircraft");
+			manager.prefab_beacon = Plain("Beacon");
+			manager.prefab_bigwood = Plain("Bigwood");
+			manager.prefab_glider = Plain("Glider");
+			manager.prefab_gong = Plain("Gong");
+			manager.prefab_greatwall = Plain("Greatwall");
+			manager.prefab_helicopter = Plain("Helicopter");
+			manager.prefab_hermitage = Plain("Hermitage");
+			manager.prefab_hospital = Plain("Hospital");
+			manager.prefab_concertHall = Plain("ConcertHall");
+			manager.prefab_hourglass = Plain("Hourglass");
+			manager.prefab_iceboulder = Plain("Iceboulder");
+			manager.prefab_martialarts = Plain("Martialarts");
+			manager.prefab_offroad = Plain("Offroad");
+			manager.prefab_pandastatue = Plain("Pandastatue");
+			manager.prefab_redchest = Plain("Redchest");
+			manager.prefab_support = Plain("Support");
+			manager.prefab_shelter = Plain("Shelter");
 
 			EnemyPrefabs(manager, atlas);
 
@@ -144,10 +147,7 @@ namespace TimeManagerEngine.Example
 					mapObject.workPoints.Add(new WorkPoint { visualPoint = point.transform });
 				}
 			}
-			if (setup != null)
-			{
-				setup(obj);
-			}
+			setup?.Invoke(obj);
 			Kit.Fill(obj);
 			Engine.Prefab(go);
 			return obj;
@@ -180,9 +180,7 @@ namespace TimeManagerEngine.Example
 					house.iconUnit = new tk2dBaseSprite[3];
 					for (int i = 0; i < house.iconUnit.Length; i++)
 					{
-						var icon = Kit.Obj("IconUnit" + (i + 1), house.gameObject, -20f + 20f * i, 50f);
-						icon.AddComponent<MeshRenderer>();
-						house.iconUnit[i] = icon.AddComponent<tk2dSprite>();
+						house.iconUnit[i] = MeshSprite("IconUnit" + (i + 1), house.gameObject, -20f + 20f * i, 50f);
 					}
 					HouseParts(house);
 				}).gameObject);
@@ -238,11 +236,7 @@ namespace TimeManagerEngine.Example
 			all.AddRange(clips);
 			unit.animator = Model(unit.modelTransfrom = model.transform, all.ToArray());
 			var events = model.AddComponent<TEvents>();
-			var target = typeof(TEvents).GetField("target");
-			if (target != null)
-			{
-				target.SetValue(events, unit);
-			}
+			typeof(TEvents).GetField("target")?.SetValue(events, unit);
 			unit.modelShadow = Kit.Obj("Shadow", go);
 			unit.effect_stun = Kit.Obj("EffectStun", go, false);
 			unit.effect_speedBoost = Kit.Obj("EffectSpeedBoost", go, false);
@@ -364,6 +358,14 @@ namespace TimeManagerEngine.Example
 		}
 
 		#endregion
+
+		// A sprite object with its renderer.
+		static tk2dSprite MeshSprite(string name, GameObject parent, float x, float y)
+		{
+			var go = Kit.Obj(name, parent, x, y);
+			go.AddComponent<MeshRenderer>();
+			return go.AddComponent<tk2dSprite>();
+		}
 
 		// A resource icon: its sprite (added with it) and renderer.
 		static GameIconView Icon(string name, GameObject parent, tk2dSpriteCollectionData atlas)

@@ -31,9 +31,8 @@ namespace TimeManagerEngine.Example
 		// The icon over the roof that UpgradeableBuilding shows when the level allows the next level.
 		static void UpgradeIcon(BaseBuilding building)
 		{
-			var icon = Kit.Obj("UpgradeIcon", building.gameObject, 40f, 60f);
-			icon.AddComponent<MeshRenderer>();
-			Kit.Set(building.gameObject.AddComponent<UpgradeableBuilding>(), "upgradeableIcon", icon.AddComponent<tk2dSprite>());
+			var icon = MeshSprite("UpgradeIcon", building.gameObject, 40f, 60f);
+			Kit.Set(building.gameObject.AddComponent<UpgradeableBuilding>(), "upgradeableIcon", icon);
 		}
 
 		// The hall: its trade panel, shown while hovered, with the title and the from and to icons and amounts; two lights.

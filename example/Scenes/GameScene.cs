@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace TimeManagerEngine.Example
@@ -47,11 +45,9 @@ namespace TimeManagerEngine.Example
 			Kit.Make<ObjectsHighlighter>("ObjectsHighlighter", level);
 
 			var gui = Kit.Obj("GUI");
-			var windows = Kit.Obj("Windows", gui);
-			var wndManager = windows.AddComponent<wqWindowManager>();
-			windows.AddComponent<wqSingleWindowManager>();
+			var wndManager = WindowsRoot(gui);
 			GamePanels(gui, wndManager, atlas);
-			GameWindows(windows, wndManager, atlas);
+			GameWindows(wndManager.gameObject, wndManager, atlas);
 
 			var trophies = Kit.Obj("AchievementManager", managers).AddComponent<AchievementManager>();
 			trophies.panel = AchievementPanel(gui);
@@ -67,8 +63,7 @@ namespace TimeManagerEngine.Example
 			var guiManager = Kit.Obj("GameGUIManager", gui).AddComponent<GameGUIManager>();
 			guiManager.windowManager = wndManager;
 
-			var bottom = Kit.Obj("BottomPanel", gui);
-			Kit.Set(guiManager, "bottomPanelAnim", Kit.Anim(bottom, "bottom_panel_show", "bottom_panel_hide"));
+			var bottom = BottomPanel(gui, guiManager);
 			Kit.Button("ButtonPause", bottom, guiManager, "OpenPausePanel");
 			var tutorialButton = Kit.Button("ButtonTutorial", bottom, guiManager, "OnChangeTutorialEnabledButton_clicked");
 			Kit.Set(guiManager, "changeTutorialEnabledButton", tutorialButton.gameObject);
@@ -187,10 +182,7 @@ namespace TimeManagerEngine.Example
 			var go = Kit.Obj("GameAchievementPanel", gui);
 			var panel = go.AddComponent<GameAchievementPanel>();
 			panel.anim = Kit.Anim(go, "game_achievement_show", "game_achievement_hide");
-			var description = Kit.Obj("AchievementDescription", go).AddComponent<AchievementDescription>();
-			description.panel = Kit.Obj("Panel", description.gameObject, false);
-			description.titleLabel = Kit.Text("Title", description.panel);
-			description.bodyLabel = Kit.Text("Body", description.panel);
+			var description = Description(go, false);
 			panel.achievementDescription = description;
 			var trophy = Kit.Obj("Trophy", go).AddComponent<AchievementElement>();
 			trophy.achievementDescription = description;
@@ -206,26 +198,25 @@ namespace TimeManagerEngine.Example
 
 		static void GameWindows(GameObject windows, wqWindowManager wndManager, tk2dSpriteCollectionData atlas)
 		{
-			var start = GameWindow<StartPanel>(windows, "StartPanel", panel =>
+			// The windows are filled at once, before their buttons.
+			var start = Window<StartPanel>(windows, "StartPanel");
+			start.textTitle = Kit.Text("Title", start.gameObject);
+			start.startLevelText = UIText("LevelText", start.gameObject);
+			start.startPicturesAtlas = atlas;
+			start.startPictureSprite = Kit.Obj("Picture", start.gameObject).AddComponent<tk2dSprite>();
+			start.tasks = new UnityEngine.UI.Text[6];
+			for (int i = 0; i < start.tasks.Length; i++)
 			{
-				panel.textTitle = Kit.Text("Title", panel.gameObject);
-				panel.startLevelText = Kit.Obj("LevelText", panel.gameObject).AddComponent<UnityEngine.UI.Text>();
-				panel.startPicturesAtlas = atlas;
-				panel.startPictureSprite = Kit.Obj("Picture", panel.gameObject).AddComponent<tk2dSprite>();
-				panel.tasks = new UnityEngine.UI.Text[6];
-				for (int i = 0; i < panel.tasks.Length; i++)
-				{
-					var slot = Kit.Obj("Task" + (i + 1), panel.gameObject, 0f, -45f * i);
-					panel.tasks[i] = Kit.Obj("Text", slot).AddComponent<UnityEngine.UI.Text>();
-				}
-			});
+				start.tasks[i] = UIText("Text", Kit.Obj("Task" + (i + 1), start.gameObject, 0f, -45f * i));
+			}
+			Kit.Fill(start);
 			Kit.Button("ButtonOk", start.gameObject, start, "OnButtonOk_Click");
 
-			var message = GameWindow<StartMessage>(windows, "StartMessage", null);
+			var message = Kit.Fill(Window<StartMessage>(windows, "StartMessage"));
 			Kit.Text("Text", message.gameObject).text = "Go!";
 			Kit.Button("ButtonOk", message.gameObject, message, "OnButtonOk_Click");
 
-			var pause = GameWindow<PausePanel>(windows, "PausePanel", null);
+			var pause = Kit.Fill(Window<PausePanel>(windows, "PausePanel"));
 			Kit.Button("ButtonContinue", pause.gameObject, pause, "OnButtonContinue_Click");
 			Kit.Button("ButtonRestart", pause.gameObject, pause, "OnButtonRestart_Click");
 			Kit.Button("ButtonGuide", pause.gameObject, pause, "OnButtonGuide_Click");
@@ -236,87 +227,56 @@ namespace TimeManagerEngine.Example
 			FinishWindow(windows);
 			Settings(windows, wndManager, false);
 
-			var confirm = GameWindow<ConfirmPanel>(windows, "ConfirmPanel", panel =>
-			{
-				Kit.Set(panel, "textTitle", Kit.Text("Title", panel.gameObject));
-				Kit.Set(panel, "textBody", Kit.Text("Body", panel.gameObject));
-			});
+			var confirm = Window<ConfirmPanel>(windows, "ConfirmPanel");
+			Kit.Set(confirm, "textTitle", Kit.Text("Title", confirm.gameObject));
+			Kit.Set(confirm, "textBody", Kit.Text("Body", confirm.gameObject));
+			Kit.Fill(confirm);
 			Kit.Button("ButtonYes", confirm.gameObject, confirm, "OnButtonClick_Yes");
 			Kit.Button("ButtonNo", confirm.gameObject, confirm, "OnButtonClick_No");
 
-			var guide = GameWindow<GuidePanel>(windows, "GuidePanel", panel =>
-			{
-				Kit.Set(panel, "_guides", Guides());
-				Kit.Set(panel, "_levelNumber", UIText("LevelNumber", panel.gameObject));
-				Kit.Set(panel, "_guideText", UIText("GuideText", panel.gameObject));
-				Kit.Set(panel, "_guideImage", Kit.Obj("GuideImage", panel.gameObject).AddComponent<UnityEngine.UI.Image>());
-				Kit.Set(panel, "_woodCount", UIText("Wood", panel.gameObject));
-				Kit.Set(panel, "_stoneCount", UIText("Stone", panel.gameObject));
-				Kit.Set(panel, "_foodCount", UIText("Food", panel.gameObject));
-				Kit.Set(panel, "_cristallCount", UIText("Gem", panel.gameObject));
-			});
-			Kit.Button("ButtonOk", guide.gameObject, guide, "OnButtonOk_Clicked");
-		}
-
-		// A window under the manager, hidden, with its show and hide clips; setup sets its fields before the blanks fill the rest.
-		static T GameWindow<T>(GameObject windows, string name, Action<T> setup) where T : wqWindowCustomClip
-		{
-			var go = Kit.Obj(name, windows, false);
-			Kit.Anim(go, "Show", "Hide");
-			var wnd = go.AddComponent<T>();
-			if (setup != null)
-			{
-				setup(wnd);
-			}
-			return Kit.Fill(wnd);
+			var guide = Window<GuidePanel>(windows, "GuidePanel");
+			var page = guide.gameObject;
+			Kit.Set(guide, "_guides", LevelGuides());
+			Kit.Set(guide, "_levelNumber", UIText("LevelNumber", page));
+			Kit.Set(guide, "_guideText", UIText("GuideText", page));
+			Kit.Set(guide, "_guideImage", Kit.Obj("GuideImage", page).AddComponent<UnityEngine.UI.Image>());
+			Kit.Set(guide, "_woodCount", UIText("Wood", page));
+			Kit.Set(guide, "_stoneCount", UIText("Stone", page));
+			Kit.Set(guide, "_foodCount", UIText("Food", page));
+			Kit.Set(guide, "_cristallCount", UIText("Gem", page));
+			Kit.Fill(guide);
+			Kit.Button("ButtonOk", page, guide, "OnButtonOk_Clicked");
 		}
 
 		// The finish window: stars, earned trophies, and the buttons for fewer than three stars and for three.
 		static void FinishWindow(GameObject windows)
 		{
-			var finish = GameWindow<FinishPanel>(windows, "FinishPanel", panel =>
+			var finish = Window<FinishPanel>(windows, "FinishPanel");
+			var go = finish.gameObject;
+			finish.stars = new GameObject[3];
+			for (int i = 0; i < finish.stars.Length; i++)
 			{
-				panel.stars = new GameObject[3];
-				for (int i = 0; i < panel.stars.Length; i++)
-				{
-					panel.stars[i] = Kit.Obj("Star" + (i + 1), panel.gameObject, false);
-					Kit.Text("Label", panel.stars[i]).text = "*";
-				}
-				panel.trophiesGroup = Kit.Obj("Trophies", panel.gameObject);
-				var atlas = Kit.Obj("TrophiesAtlas", panel.gameObject).AddComponent<tk2dSpriteCollectionData>();
-				panel.trophies = new AchievementElement[3];
-				for (int i = 0; i < panel.trophies.Length; i++)
-				{
-					var trophy = Kit.Obj("Trophy" + (i + 1), panel.trophiesGroup, -160f + 160f * i, 0f).AddComponent<AchievementElement>();
-					trophy.trophieAtlas = atlas;
-					trophy.trophieSprite = trophy.gameObject.AddComponent<tk2dSprite>();
-					panel.trophies[i] = trophy;
-				}
-				panel.buttonGroupNormal = Kit.Obj("ButtonsNormal", panel.gameObject);
-				panel.buttonGroupExpert = Kit.Obj("ButtonsExpert", panel.gameObject);
-			});
+				finish.stars[i] = Kit.Obj("Star" + (i + 1), go, false);
+				Kit.Text("Label", finish.stars[i]).text = "*";
+			}
+			finish.trophiesGroup = Kit.Obj("Trophies", go);
+			var atlas = Kit.Obj("TrophiesAtlas", go).AddComponent<tk2dSpriteCollectionData>();
+			finish.trophies = new AchievementElement[3];
+			for (int i = 0; i < finish.trophies.Length; i++)
+			{
+				var trophy = Kit.Obj("Trophy" + (i + 1), finish.trophiesGroup, -160f + 160f * i, 0f).AddComponent<AchievementElement>();
+				trophy.trophieAtlas = atlas;
+				trophy.trophieSprite = trophy.gameObject.AddComponent<tk2dSprite>();
+				finish.trophies[i] = trophy;
+			}
+			finish.buttonGroupNormal = Kit.Obj("ButtonsNormal", go);
+			finish.buttonGroupExpert = Kit.Obj("ButtonsExpert", go);
+			Kit.Fill(finish);
 			foreach (var group in new[] { finish.buttonGroupNormal, finish.buttonGroupExpert })
 			{
 				Kit.Button("ButtonRestart", group, finish, "OnButtonRestart_Click");
 				Kit.Button("ButtonContinue", group, finish, "OnButtonContinue_Click");
 			}
-		}
-
-		// A guide page for each level.
-		static GuideData Guides()
-		{
-			var data = ScriptableObject.CreateInstance<GuideData>();
-			var guides = new List<LevelGuide>();
-			for (int level = 1; level <= 60; level++)
-			{
-				var guide = new LevelGuide();
-				var image = Sprite.Create(new Texture2D(4, 4), new Rect(0f, 0f, 4f, 4f), Vector2.zero);
-				image.name = "guide_level" + level.ToString("00");
-				Kit.Set(guide, "_levelImage", image);
-				guides.Add(guide);
-			}
-			Kit.Set(data, "_guides", guides);
-			return data;
 		}
 
 		static UnityEngine.UI.Text UIText(string name, GameObject parent)

@@ -76,9 +76,7 @@ namespace TimeManagerEngine.Example
 		// The flowers and leaves that show once the tree lives again, and a particle group for each kind of garden tree.
 		static void DeadTreeParts(DeadTree tree)
 		{
-			var flowers = Kit.Obj("Flowers", tree.gameObject);
-			flowers.AddComponent<MeshRenderer>();
-			tree.sprite_flowers = flowers.AddComponent<tk2dSprite>();
+			tree.sprite_flowers = MeshSprite("Flowers", tree.gameObject, 0f, 0f);
 			tree.leafParticles = Particles("LeafParticles", tree.gameObject, 0.6f);
 			var particles = new List<GameObject>();
 			for (int i = 1; i <= 3; i++)
@@ -128,9 +126,7 @@ namespace TimeManagerEngine.Example
 			{
 				Object.DestroyImmediate(highlight);
 			}
-			station.Cabin = Kit.Obj("Cabin", go, 0f, 60f);
-			station.Cabin.AddComponent<MeshRenderer>();
-			station.Cabin.AddComponent<tk2dSprite>();
+			station.Cabin = MeshSprite("Cabin", go, 0f, 60f).gameObject;
 			var cabinParticle = Particles("CabinParticle", station.Cabin, 1f).gameObject;
 			Kit.Set(station, "_cabineParticle", cabinParticle);
 			Kit.Set(station, "_particleToLeftPosition", Kit.Obj("ParticleToLeft", station.Cabin, -20f, 0f).transform);

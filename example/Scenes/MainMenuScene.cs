@@ -10,22 +10,20 @@ namespace TimeManagerEngine.Example
 		static void MainMenu()
 		{
 			var root = Kit.Obj("MainMenu");
-			var windows = Kit.Obj("Windows", root);
-			var wndManager = windows.AddComponent<wqWindowManager>();
-			windows.AddComponent<wqSingleWindowManager>();
+			var wndManager = WindowsRoot(root);
 
 			var menu = Kit.Obj("MainMenuManager", root).AddComponent<MainMenuManager>();
 			menu.windowManager = wndManager;
-			var bottom = Kit.Obj("BottomPanel", root);
-			Kit.Set(menu, "bottomPanelAnim", Kit.Anim(bottom, "bottom_panel_show", "bottom_panel_hide"));
+			var bottom = BottomPanel(root, menu);
 			Kit.Button("ButtonPlay", bottom, menu, "MoveToMap");
 			Kit.Set(menu, "profilesButton", Kit.Button("ButtonProfiles", bottom, menu, "OpenPlayerPanel").gameObject);
 			Kit.Button("ButtonExtras", bottom, menu, "OpenExtrasPanel");
 			Kit.Set(menu, "trophyButton", Kit.Button("ButtonTrophies", bottom, menu, "OpenAchievementsPanel").gameObject);
 			Kit.Button("ButtonSettings", bottom, menu, "OpenSettingsPanel");
 			Kit.Set(menu, "exitButton", Kit.Button("ButtonQuit", bottom, menu, "OnButtonQuit_Click").gameObject);
-			Kit.Text("GameName", root).text = "Time Manager";
-			Kit.Set(menu, "gameNameText", root.transform.Find("GameName").gameObject);
+			var gameName = Kit.Text("GameName", root);
+			gameName.text = "Time Manager";
+			Kit.Set(menu, "gameNameText", gameName.gameObject);
 
 			var welcome = Kit.Obj("WelcomeLabel", root, false);
 			Kit.Set(menu, "welcomeLabel", welcome);
@@ -34,7 +32,24 @@ namespace TimeManagerEngine.Example
 			Kit.Make<CopyrightText>("CopyrightText", root);
 			Kit.FillLater(menu);
 
-			Windows(windows, menu, wndManager);
+			Windows(wndManager.gameObject, menu, wndManager);
+		}
+
+		// The object holding a scene's windows, with the managers that find them by name.
+		static wqWindowManager WindowsRoot(GameObject parent)
+		{
+			var windows = Kit.Obj("Windows", parent);
+			var wndManager = windows.AddComponent<wqWindowManager>();
+			windows.AddComponent<wqSingleWindowManager>();
+			return wndManager;
+		}
+
+		// The bottom panel, with the show and hide clips the manager plays.
+		static GameObject BottomPanel(GameObject root, Component manager)
+		{
+			var bottom = Kit.Obj("BottomPanel", root);
+			Kit.Set(manager, "bottomPanelAnim", Kit.Anim(bottom, "bottom_panel_show", "bottom_panel_hide"));
+			return bottom;
 		}
 
 		// The menu's windows, placed hidden under the window manager.
@@ -51,19 +66,16 @@ namespace TimeManagerEngine.Example
 				players.playersElements.Add(element.gameObject.AddComponent<tk2dTextMesh>());
 				players.elementsBorders.Add(Kit.Obj("Border", element.gameObject));
 			}
-			Kit.Set(players, "buttonNew", Kit.Button("ButtonCreate", players.gameObject, players, "OnButtonCreate_Clicked", true).GetComponent<tk2dSpriteButton>());
-			Kit.Set(players, "buttonDelete", Kit.Button("ButtonDelete", players.gameObject, players, "OnButtonDelete_Clicked", true).GetComponent<tk2dSpriteButton>());
+			Kit.Set(players, "buttonNew", Kit.SpriteButton("ButtonCreate", players.gameObject, players, "OnButtonCreate_Clicked"));
+			Kit.Set(players, "buttonDelete", Kit.SpriteButton("ButtonDelete", players.gameObject, players, "OnButtonDelete_Clicked"));
 			Kit.Button("ButtonOk", players.gameObject, players, "OnButtonOk_Clicked");
 
-			var newPlayer = Window<NewPlayerPanel>(windows, "NewPlayerPanel");
-			Kit.Set(newPlayer, "cancelButton", Kit.Button("ButtonCancel", newPlayer.gameObject, newPlayer, "OnButtonCancel_Clicked", true).GetComponent<tk2dSpriteButton>());
-			Kit.Set(newPlayer, "nameInput", Kit.Obj("NameInput", newPlayer.gameObject).AddComponent<tk2dUITextInput>());
-			Kit.Button("ButtonOk", newPlayer.gameObject, newPlayer, "OnButtonOk_Clicked");
+			NewPlayerWindow(windows);
 
 			var extras = Window<ExtrasPanel>(windows, "ExtrasPanel");
-			Kit.Set(extras, "cancelButton", Kit.Button("ButtonCancel", extras.gameObject, extras, "OnButtonCancel_Clicked", true).GetComponent<tk2dSpriteButton>());
-			Kit.Set(extras, "extrasArtButton", Kit.Button("ButtonArt", extras.gameObject, menu, "OpenExtrasArtScene", true).GetComponent<tk2dSpriteButton>());
-			Kit.Set(extras, "extrasMusicButton", Kit.Button("ButtonMusic", extras.gameObject, menu, "OpenExtrasMusicScene", true).GetComponent<tk2dSpriteButton>());
+			Kit.Set(extras, "cancelButton", Kit.SpriteButton("ButtonCancel", extras.gameObject, extras, "OnButtonCancel_Clicked"));
+			Kit.Set(extras, "extrasArtButton", Kit.SpriteButton("ButtonArt", extras.gameObject, menu, "OpenExtrasArtScene"));
+			Kit.Set(extras, "extrasMusicButton", Kit.SpriteButton("ButtonMusic", extras.gameObject, menu, "OpenExtrasMusicScene"));
 			Kit.Button("ButtonGuide", extras.gameObject, menu, "OpenExtrasGuideScene", true);
 
 			Achievements(windows);
@@ -75,6 +87,15 @@ namespace TimeManagerEngine.Example
 
 			var message = Window<MessagePanel>(windows, "MessagePanel");
 			Kit.Button("ButtonOk", message.gameObject, message, "OnButtonClick_Ok");
+		}
+
+		// The name input for a new player (the main menu's and the first comics').
+		static void NewPlayerWindow(GameObject windows)
+		{
+			var newPlayer = Window<NewPlayerPanel>(windows, "NewPlayerPanel");
+			Kit.Set(newPlayer, "cancelButton", Kit.SpriteButton("ButtonCancel", newPlayer.gameObject, newPlayer, "OnButtonCancel_Clicked"));
+			Kit.Set(newPlayer, "nameInput", Kit.Obj("NameInput", newPlayer.gameObject).AddComponent<tk2dUITextInput>());
+			Kit.Button("ButtonOk", newPlayer.gameObject, newPlayer, "OnButtonOk_Clicked");
 		}
 
 		// A window object under the manager, hidden, with its show and hide clips.
@@ -99,10 +120,7 @@ namespace TimeManagerEngine.Example
 		{
 			var panel = Window<AchievementsPanel>(windows, "AchievementsPanel");
 			Kit.Button("ButtonOk", panel.gameObject, panel, "OnButtonOk_Clicked");
-			var description = Kit.Obj("AchievementDescription", panel.gameObject).AddComponent<AchievementDescription>();
-			description.panel = Kit.Obj("Panel", description.gameObject);
-			description.titleLabel = Kit.Text("Title", description.panel);
-			description.bodyLabel = Kit.Text("Body", description.panel);
+			var description = Description(panel.gameObject, true);
 			panel.achievementDescription = description;
 			var atlas = Kit.Obj("TrophiesAtlas", panel.gameObject).AddComponent<tk2dSpriteCollectionData>();
 			foreach (AchievementType type in Enum.GetValues(typeof(AchievementType)))
@@ -118,14 +136,24 @@ namespace TimeManagerEngine.Example
 			}
 		}
 
+		// A trophy's title and text.
+		static AchievementDescription Description(GameObject parent, bool shown)
+		{
+			var description = Kit.Obj("AchievementDescription", parent).AddComponent<AchievementDescription>();
+			description.panel = Kit.Obj("Panel", description.gameObject, shown);
+			description.titleLabel = Kit.Text("Title", description.panel);
+			description.bodyLabel = Kit.Text("Body", description.panel);
+			return description;
+		}
+
 		// The settings window and the mode, credits and terms-of-use windows it opens. The mode is chosen in the
 		// main menu only: ModePanel's OK goes back to the main menu's windows.
 		public static void Settings(GameObject windows, wqWindowManager wndManager, bool withMode)
 		{
 			var settings = Window<SettingsPanel>(windows, "SettingsPanel");
 			var go = settings.gameObject;
-			settings.soundButton = Kit.Button("ButtonSound", go, settings, "OnButtonSound_Clicked", true).GetComponent<tk2dSpriteButton>();
-			settings.musicButton = Kit.Button("ButtonMusic", go, settings, "OnButtonMusic_Clicked", true).GetComponent<tk2dSpriteButton>();
+			settings.soundButton = Kit.SpriteButton("ButtonSound", go, settings, "OnButtonSound_Clicked");
+			settings.musicButton = Kit.SpriteButton("ButtonMusic", go, settings, "OnButtonMusic_Clicked");
 			settings.soundSlider = Slider("Sound", go, settings, "OnSliderSound_ValueChanged");
 			settings.musicSlider = Slider("Music", go, settings, "OnSliderMusic_ValueChanged");
 			settings.fullScreenToggle = Toggle("ToggleFullscreen", go, settings, "OnToggleFullscreen_Toggle");

@@ -7,16 +7,14 @@ namespace TimeManagerEngine.Example
 		// The map of levels 1 to 50.
 		static void MetaMap()
 		{
-			GameObject bottom;
-			var manager = Map(1, 50, out bottom);
-			manager.m_ButtonExtraMap = Kit.Button("ButtonExtraMap", bottom, manager, "MoveToExtraMap", true).GetComponent<tk2dSpriteButton>();
+			var manager = Map(1, 50, out var bottom);
+			manager.m_ButtonExtraMap = Kit.SpriteButton("ButtonExtraMap", bottom, manager, "MoveToExtraMap");
 		}
 
 		// The extra map of levels 51 to 60, with a way back to the map.
 		static void MetaMapCE()
 		{
-			GameObject bottom;
-			var manager = Map(51, 60, out bottom);
+			var manager = Map(51, 60, out var bottom);
 			Kit.Button("ButtonMap", bottom, manager, "MoveToMap");
 		}
 
@@ -24,39 +22,34 @@ namespace TimeManagerEngine.Example
 		static MetaMapManager Map(int firstLevel, int lastLevel, out GameObject bottom)
 		{
 			var root = Kit.Obj("MetaMap");
-			var windows = Kit.Obj("Windows", root);
-			var wndManager = windows.AddComponent<wqWindowManager>();
-			windows.AddComponent<wqSingleWindowManager>();
+			var wndManager = WindowsRoot(root);
 
 			var manager = Kit.Obj("MetaMapManager", root).AddComponent<MetaMapManager>();
 			manager.windowManager = wndManager;
 			Kit.Set(manager, "shadowScene", Kit.Obj("ShadowScene", root, false).AddComponent<tk2dSprite>());
 			manager.selectEffect = Kit.Obj("SelectEffect", root, false);
 
-			bottom = Kit.Obj("BottomPanel", root);
-			Kit.Set(manager, "bottomPanelAnim", Kit.Anim(bottom, "bottom_panel_show", "bottom_panel_hide"));
+			bottom = BottomPanel(root, manager);
 			Kit.Button("ButtonPlay", bottom, manager, "MoveToGame");
 			Kit.Button("ButtonMenu", bottom, manager, "MoveToMainMenu");
 			Kit.Set(manager, "trophyButton", Kit.Button("ButtonTrophies", bottom, manager, "OpenAchievementsPanel").gameObject);
 			Kit.Button("ButtonSettings", bottom, manager, "OpenSettingsPanel");
 
 			// The store's buttons: the manager shows its loading, then the store answers through the manager's callbacks.
-			var buy = Kit.Button("ButtonBuy", bottom, null, null, true);
-			buy.OnClick += () =>
+			manager.m_BuyButton = Kit.SpriteButton("ButtonBuy", bottom, null, null);
+			manager.m_BuyButton.GetComponent<tk2dUIItem>().OnClick += () =>
 			{
 				manager.OnButtonBuy_Clicked();
 				Services.AppStore.Buy(manager.OnGameBought);
 			};
-			manager.m_BuyButton = buy.GetComponent<tk2dSpriteButton>();
-			manager.m_BuyButtonLabel = Kit.Text("Label", buy.gameObject);
-			var restore = Kit.Button("ButtonRestore", bottom, null, null, true);
-			restore.OnClick += () =>
+			manager.m_BuyButtonLabel = Kit.Text("Label", manager.m_BuyButton.gameObject);
+			manager.m_RestoreButton = Kit.SpriteButton("ButtonRestore", bottom, null, null);
+			manager.m_RestoreButton.GetComponent<tk2dUIItem>().OnClick += () =>
 			{
 				manager.OnButtonRestore_Clicked();
 				Services.AppStore.Restore(manager.OnRestorePurchases);
 			};
-			manager.m_RestoreButton = restore.GetComponent<tk2dSpriteButton>();
-			manager.m_RestoreButtonLabel = Kit.Text("Label", restore.gameObject);
+			manager.m_RestoreButtonLabel = Kit.Text("Label", manager.m_RestoreButton.gameObject);
 
 			manager.m_ShadowBack = Kit.Obj("LoadingShadow", root, false).AddComponent<tk2dSprite>();
 			manager.m_SpriteAnim = Kit.Obj("LoadingAnim", root, false).AddComponent<tk2dSprite>();
@@ -78,8 +71,8 @@ namespace TimeManagerEngine.Example
 				tree.anim = Kit.Anim(tree.envObject, "tree_idle");
 			}
 
-			Achievements(windows);
-			Settings(windows, wndManager, false);
+			Achievements(wndManager.gameObject);
+			Settings(wndManager.gameObject, wndManager, false);
 			return manager;
 		}
 
