@@ -64,9 +64,15 @@ namespace TimeManagerEngine.Example
 			ExtrasBack(root);
 		}
 
-		// The guide asset: for each of the 60 levels a blank picture and the resources its level file starts with.
+		static GuideData guideData;
+
+		// The guide asset, made once: for each of the 60 levels a blank picture and the resources its level file starts with.
 		static GuideData LevelGuides()
 		{
+			if (guideData != null)
+			{
+				return guideData;
+			}
 			var guides = new List<LevelGuide>();
 			for (int level = 1; level <= 60; level++)
 			{
@@ -75,20 +81,17 @@ namespace TimeManagerEngine.Example
 				image.name = "guide_level_" + level;
 				Kit.Set(guide, "_levelImage", image);
 				string path = Path.Combine(Application.streamingAssetsPath, "Levels", level + ".json");
-				var start = File.Exists(path) ? JsonConvert.DeserializeObject<LDLevelData>(File.ReadAllText(path)).start_condition : null;
-				if (start != null)
-				{
-					Kit.Set(guide, "_foodCount", start.food);
-					Kit.Set(guide, "_woodCount", start.wood);
-					Kit.Set(guide, "_stoneCount", start.stone);
-					Kit.Set(guide, "_colbCount", start.gem);
-				}
+				var start = JsonConvert.DeserializeObject<LDLevelData>(File.ReadAllText(path)).start_condition;
+				Kit.Set(guide, "_foodCount", start.food);
+				Kit.Set(guide, "_woodCount", start.wood);
+				Kit.Set(guide, "_stoneCount", start.stone);
+				Kit.Set(guide, "_colbCount", start.gem);
 				guides.Add(guide);
 			}
-			var data = ScriptableObject.CreateInstance<GuideData>();
-			data.name = "GuideData";
-			Kit.Set(data, "_guides", guides);
-			return data;
+			guideData = ScriptableObject.CreateInstance<GuideData>();
+			guideData.name = "GuideData";
+			Kit.Set(guideData, "_guides", guides);
+			return guideData;
 		}
 
 		// The way back from an extras scene to the main menu, through the Loader scene.
