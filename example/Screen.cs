@@ -73,11 +73,16 @@ namespace TimeManagerEngine.Example
 			return popup == null || popup.IsAnimate;
 		}
 
+		// Its action, its level, the upgrade icon while shown, and "highlighted" while the hint glows or the no-way pulse grows it.
 		static string State(BaseObject obj)
 		{
 			string state = obj.currentAction_passive.ToString();
 			var building = obj as BaseBuilding;
 			if (building != null) state += " level " + building.level;
+			var icon = obj.transform.Find("UpgradeIcon");
+			if (icon != null && icon.gameObject.activeInHierarchy) state += " " + icon.GetComponent<tk2dSprite>().CurrentSprite.name;
+			var glow = obj.transform.Find("highlightElement");
+			if ((glow != null && glow.GetComponent<tk2dSprite>().color.a > 0f) || obj.transform.localScale.x > 1f) state += " highlighted";
 			return state;
 		}
 

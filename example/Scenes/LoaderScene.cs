@@ -29,6 +29,8 @@ namespace TimeManagerEngine.Example
 				Kit.Set(entity, "id", id);
 				bool isMusic = id.ToString().StartsWith("music_");
 				Kit.Set(entity, "targetAudioClip", Kit.Audio(id.ToString(), isMusic ? 60f : 1f));
+				// AudioManager doubles the worker's walk, so its clip is set at half volume.
+				if (id == AudioClipId.sound_worker_start_walk) Kit.Set(entity, "volume", 0.5f);
 				(isMusic ? music : sounds).Add(entity);
 			}
 			Kit.Set(audio, "soundAudioClipEntities", sounds);

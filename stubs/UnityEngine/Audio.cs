@@ -1,4 +1,5 @@
-// Stand-ins for UnityEngine.AudioSource, AudioClip and AudioListener: silent, a clip plays for its length.
+// Stand-ins for UnityEngine.AudioSource, AudioClip and AudioListener: a clip plays for its length; the sound output is one
+// line a start, with the clip's name and the volume it plays at when the frame ends.
 namespace UnityEngine
 {
 	public sealed class AudioClip : Object
@@ -22,6 +23,7 @@ namespace UnityEngine
 
 		bool playing;
 		bool paused;
+		bool starting;
 		float position;
 
 		public AudioClip clip
@@ -53,10 +55,12 @@ namespace UnityEngine
 			playing = true;
 			paused = false;
 			position = 0f;
+			starting = true;
 		}
 
 		public void Stop()
 		{
+			Report();
 			playing = false;
 			paused = false;
 		}
@@ -82,8 +86,18 @@ namespace UnityEngine
 			Stop();
 		}
 
+		void Report()
+		{
+			if (starting)
+			{
+				starting = false;
+				Engine.Log("play " + m_Clip.name + " volume " + m_Volume.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+			}
+		}
+
 		internal override void EngineAdvance(float dt)
 		{
+			Report();
 			if (!playing || paused)
 			{
 				return;
