@@ -50,14 +50,14 @@ namespace TimeManagerEngine
 		
 		public void OnSliderSound_ValueChanged(tk2dUIScrollbar soundScrollbar)
 		{
-			Player.Instance.SoundVolume = (int) (soundScrollbar.Value * 100);
+			Player.Instance.SoundVolume = Mathf.RoundToInt(soundScrollbar.Value * 100);
 			
 			UpdateIcons(true);
 		}
 		
 		public void OnSliderMusic_ValueChanged(tk2dUIScrollbar musicScrollbar)
 		{
-			Player.Instance.MusicVolume = (int) (musicScrollbar.Value * 100);
+			Player.Instance.MusicVolume = Mathf.RoundToInt(musicScrollbar.Value * 100);
 
 			UpdateIcons(false);
 		}

@@ -377,11 +377,11 @@ namespace TimeManagerEngine
 				type = ObjectType.Obst_Pit01;
 			} else if( obj.ObjectType == ObjectType.Obst_Wood02 || obj.ObjectType == ObjectType.Obst_Wood03 ) {
 				type = ObjectType.Obst_Wood01;
-			} else if( obj.ObjectType == ObjectType.Obst_Stone02 || obj.ObjectType == ObjectType.Obst_Stone03 ) {
+			} else if( obj.ObjectType == ObjectType.Obst_Stone02 || obj.ObjectType == ObjectType.Obst_Stone03 || obj.ObjectType == ObjectType.Obst_Bridge03 || obj.ObjectType == ObjectType.Obst_Bridge04 ) {
 				type = ObjectType.Obst_Stone01;
 			} else if( obj.ObjectType == ObjectType.Obst_Swamp02 || obj.ObjectType == ObjectType.Obst_Swamp03 ) {
 				type = ObjectType.Obst_Swamp01;
-			} else if( obj.ObjectType == ObjectType.Obst_Bridge02 || obj.ObjectType == ObjectType.Obst_Bridge03 || obj.ObjectType == ObjectType.Obst_Bridge04 ) {
+			} else if( obj.ObjectType == ObjectType.Obst_Bridge02 ) {
 				type = ObjectType.Obst_Bridge01;
 			}
 			if( obj.IsEpickBuilding ) {

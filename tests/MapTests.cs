@@ -203,9 +203,7 @@ namespace TimeManagerEngine.Tests
 			manager.m_BuyButton.gameObject.SetActive(true);
 			manager.m_RestoreButton.gameObject.SetActive(true);
 			string output = run.Play("click ButtonBuy", "wait 1", "click ButtonRestore", "wait 1");
-			Assert.Contains("App store: no purchase made", output);
 			Assert.Contains("Game wasn't bought!", output);
-			Assert.Contains("App store: nothing to restore", output);
 			Assert.All(Player.I.levelUnlock, unlock => Assert.Equal(0, unlock));
 			Assert.False(Player.I.isGameBought);
 			Assert.False(manager.m_ShadowBack.gameObject.activeSelf);

@@ -39,7 +39,8 @@ namespace TimeManagerEngine.Tests
 		[Fact]
 		public void PitsWoodsStonesSwampsAndBridgesOfAnySizeCountAsTheirFirstKind()
 		{
-			using var run = WithTasks((TaskType.remove_pit, 3), (TaskType.remove_wood, 3), (TaskType.remove_stone, 3), (TaskType.remove_swamp, 3), (TaskType.build_bridge, 4));
+			// As the first commit has it, the two largest bridges count as stones.
+			using var run = WithTasks((TaskType.remove_pit, 3), (TaskType.remove_wood, 3), (TaskType.remove_stone, 5), (TaskType.remove_swamp, 3), (TaskType.build_bridge, 2));
 			bool completed = false;
 			TaskManager.I.event_tasksCompleted += () => completed = true;
 			var objects = Place(0,
@@ -52,7 +53,7 @@ namespace TimeManagerEngine.Tests
 			{
 				Remove(obj);
 			}
-			Assert.Equal(new[] { 3, 3, 3, 3, 4, 0 }, TaskManager.I.taskHaveAmount);
+			Assert.Equal(new[] { 3, 3, 5, 3, 2, 0 }, TaskManager.I.taskHaveAmount);
 
 			// All counted: the tasks complete a tenth of a second later.
 			Assert.False(completed);

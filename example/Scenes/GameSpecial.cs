@@ -12,7 +12,6 @@ namespace TimeManagerEngine.Example
 		{
 			var libs = Kit.Make<AnimationsLibsManager>("AnimationsLibsManager", managers);
 			libs.waterlilyAnimation = Kit.Obj("WaterlilyAnimation", libs.gameObject).AddComponent<tk2dSpriteAnimation>();
-			libs.waterlilyAnimation.clips = new[] { new tk2dSpriteAnimationClip { name = "waterlily" } };
 
 			var epic = Kit.Make<EpicBuildingsController>("EpicBuildingsController", managers);
 			Kit.Set(epic, "epicBuildingList", EpicBuildings());

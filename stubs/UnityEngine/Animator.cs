@@ -166,10 +166,14 @@ namespace UnityEngine
 
 		#endregion
 
+		/// <summary>An animator that has not played yet is in its default state, at its start.</summary>
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
-			float length = Length(Find(current));
-			return new AnimatorStateInfo(current, current == null ? 0f : time / length);
+			if (current == null)
+			{
+				return new AnimatorStateInfo(states.Count > 0 ? states[0].name : null, 0f);
+			}
+			return new AnimatorStateInfo(current, time / Length(Find(current)));
 		}
 
 		State Find(string name)

@@ -10,5 +10,4 @@ public class tk2dSpriteAnimationClip
 
 public class tk2dSpriteAnimation : MonoBehaviour
 {
-	public tk2dSpriteAnimationClip[] clips = new tk2dSpriteAnimationClip[0];
 }

@@ -20,7 +20,6 @@ public class tk2dUIItem : MonoBehaviour
 	public event Action OnClick;
 	public event Action OnHoverOver;
 	public event Action OnHoverOut;
-	public event Action<tk2dUIItem> OnClickUIItem;
 
 	#endregion
 
@@ -71,10 +70,6 @@ public class tk2dUIItem : MonoBehaviour
 		if (OnClick != null)
 		{
 			OnClick();
-		}
-		if (OnClickUIItem != null)
-		{
-			OnClickUIItem(this);
 		}
 		DoSendMessage(SendMessageOnClickMethodName);
 	}
