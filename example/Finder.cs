@@ -23,7 +23,8 @@ namespace TimeManagerEngine.Example
 		{
 			if (arg.StartsWith("#"))
 			{
-				int id = int.Parse(arg.Substring(1));
+				int id;
+				if (!int.TryParse(arg.Substring(1), out id)) return null;
 				var obj = Engine.AllObjects.Where(g => g.activeInHierarchy)
 					.Select(g => g.GetComponent<BaseObject>())
 					.FirstOrDefault(o => o != null && o.ObjectID == id && o.uiItem != null);
@@ -35,7 +36,7 @@ namespace TimeManagerEngine.Example
 			if (sharp > 0)
 			{
 				name = arg.Substring(0, sharp);
-				index = int.Parse(arg.Substring(sharp + 1));
+				if (!int.TryParse(arg.Substring(sharp + 1), out index)) return null;
 			}
 			var found = Items().Where(t => (t.item != null ? t.item.gameObject.name : t.button.gameObject.name) == name).ToList();
 			return index >= 1 && index <= found.Count ? found[index - 1] : null;

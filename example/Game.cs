@@ -57,10 +57,14 @@ namespace TimeManagerEngine.Example
 					else input.Text = arg;
 					break;
 				case "key":
-					Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+					KeyCode key;
+					if (Enum.TryParse(arg, true, out key)) Input.PressKey(key);
+					else Output.WriteLine("unknown key: " + arg);
 					break;
 				case "wait":
-					Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+					float seconds;
+					if (float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds)) Wait(seconds);
+					else Output.WriteLine("not a number of seconds: " + arg);
 					return !Engine.IsQuit;
 				case "show":
 					Screen.Show(Output);

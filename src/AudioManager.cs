@@ -83,6 +83,7 @@ namespace TimeManagerEngine
 
             if (this.cachedAudioClipEntities.ContainsKey(soundId) == false)
             {
+                this.freeSoundSources.Add(source);
                 return;
             }
             source.clip = this.cachedAudioClipEntities[soundId].TargetAudioClip;
@@ -126,7 +127,7 @@ namespace TimeManagerEngine
         public void PlayMusic(AudioClipId musicId)
         {
             Debug.Log(musicId);
-            if (this.currentPlayingMusicClip == this.cachedAudioClipEntities[musicId])
+            if (this.cachedAudioClipEntities.ContainsKey(musicId) && this.currentPlayingMusicClip == this.cachedAudioClipEntities[musicId])
             {
                 return;
             }
@@ -167,6 +168,10 @@ namespace TimeManagerEngine
                     this.musicSource.clip = this.currentPlayingMusicClip.TargetAudioClip;
                     this.musicSource.volume = 0.0f;
                     this.musicSource.Play();
+                }
+                else if (this.currentPlayingMusicClip == null)
+                {
+                    yield break;
                 }
 
                 yield return this.StartCoroutine(this.MusicFadeOut());

@@ -27,6 +27,7 @@ namespace TimeManagerEngine
         public bool IsInTaskQueue { get { return m_IsInTaskQueue; } }
 
         private bool highlightIsInProgress;
+        private Vector3 highlightStartScale;
 
         protected EffectBase effect;
         private List<WorkPoint> arrivedPoints = new List<WorkPoint>();      //  Список точек, занятых работниками
@@ -39,7 +40,7 @@ namespace TimeManagerEngine
         {
             base.Init(objType);
             
-            workPanels.Clear();
+            workPanels.RemoveAll(panel => panel == null);
         }
 
 		public override WorkPoint GetClosestFreeWorkPoint (Vector3 workerPosition)
@@ -62,6 +63,11 @@ namespace TimeManagerEngine
             uiItem.OnClick -= HandleOnClick;
             uiItem.OnHoverOver -= HandleOnHoverOver;
             uiItem.OnHoverOut -= HandleOnHoverOut;	
+            if (highlightIsInProgress)
+            {
+                transform.localScale = highlightStartScale;
+                highlightIsInProgress = false;
+            }
         }
 
         protected virtual void HandleOnClick ()
@@ -247,6 +253,7 @@ namespace TimeManagerEngine
             highlightIsInProgress = true;
 
             Vector3 startScale = transform.localScale;
+            highlightStartScale = startScale;
 
             float deltaTime_oneTick = .01f;
             int totalTicksCount = (int)(time / deltaTime_oneTick);

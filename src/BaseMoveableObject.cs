@@ -88,6 +88,7 @@ namespace TimeManagerEngine
 				}
 				if (isRunContinued) {
 					PlayAnimation (ActionType.Act_None);
+					isRunContinued = false;
 				}
 
 				if (isNextPnt) {

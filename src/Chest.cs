@@ -36,6 +36,7 @@ namespace TimeManagerEngine
 				this.SetPosition(pos);
 			}
 			temp();
+			AppTimer.I.event_GameTimeScaleChanged -= HandleGameTimeScaleChanged;
 			AppTimer.I.event_GameTimeScaleChanged += HandleGameTimeScaleChanged;
 		}
 

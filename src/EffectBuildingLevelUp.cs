@@ -26,7 +26,6 @@ namespace TimeManagerEngine
 				if( particleSys.isPlaying )
 				{
 					isFinish = false;
-					break;
 				}
 				yield return 0;
 			}

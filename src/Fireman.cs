@@ -150,12 +150,12 @@ namespace TimeManagerEngine
 		
 		protected override IEnumerator AnimateWork (float duration, Action callback)
 		{
-			if (target.IsGremlin) {
+			if (target == null || target.IsGremlin) {
 				// если объекта уже нет, то и пытаться не нужно...
 				if (target == null) {
 					// не смогли начать работу с чего-то что уже уничтожили...
 					OnWorkComplete();
-					return null;
+					return EmptyAnimateWork(duration, callback);
 				}
 				
 				(target as Gremlin).FiremanReached(this);
@@ -249,6 +249,7 @@ namespace TimeManagerEngine
 			// вот этот код нужен для того, если урод из фонтана пришел, то рабочую точку освобождаем
 			if (waterColumnWorkPoint != null && waterColumnWorkPoint.CurrentWorker == this) {
 				waterColumnWorkPoint.CurrentWorker = null;
+				targetWaterColumn.queue.Remove (this);
 			}
 		}
 		

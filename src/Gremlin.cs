@@ -69,6 +69,9 @@ namespace TimeManagerEngine
 			if (wqLocalSingletonBehaviour<ActionsQueueManager>.Inited) {
 				wqLocalSingletonBehaviour<ActionsQueueManager>.I.RemoveAction(ActionType.Act_Obj_Demolish, this);
 			}
+			if (wqGlobalSingletonBehaviour<AppTimer>.I != null) {
+				wqGlobalSingletonBehaviour<AppTimer>.I.event_GameTimeScaleChanged -= HandleGameTimeScaleChanged;
+			}
 		}
 		
 		public void HandleOnSoundsVolumeChanged()

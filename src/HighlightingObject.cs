@@ -19,6 +19,7 @@ namespace TimeManagerEngine
             if (!GetComponent<Renderer>().enabled)
             {
                 Destroy(this);
+                return;
             }
             objHighlihter = FindObjectOfType<ObjectsHighlighter>();
             if (objHighlihter == null)

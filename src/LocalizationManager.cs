@@ -28,7 +28,7 @@ namespace TimeManagerEngine
 			var filepath = Path.Combine(Application.streamingAssetsPath, stringsPath);
 			foreach (var line in File.ReadAllLines(filepath))
 			{
-				if (line.StartsWith("#"))
+				if (line.StartsWith("#") || !line.Contains('\t'))
 				{
 					continue;
 				}

@@ -275,7 +275,7 @@ namespace TimeManagerEngine
             else if (mode == 2)
             {
                 // this code need for first extra comics test
-                if (Player.I.MaxAvailableLevel == 50 && Player.I.comicsShowed[5] == 0)
+                if (Player.I.MaxAvailableLevel > 50 && Player.I.comicsShowed[5] == 0)
                 {
                     Player.I.NextScene = "Comics_upd06";
                     Player.I.comicsShowed[5] = 1;

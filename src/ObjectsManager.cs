@@ -105,6 +105,7 @@ namespace TimeManagerEngine
 			beehivesList.Clear ();
 			beesList.Clear ();
 			firemans.Clear ();
+			hallsList.Clear ();
 		}
 
 		public void DeInitHouses()

@@ -93,6 +93,7 @@ namespace TimeManagerEngine
 				workAnim.Play ();
 
 			StopCoroutine (_productionCoroutine);
+			isProductionAnimationPlaying = false;
 			Debug.Log ("RESUME PRODUCTION!!!!!!!!!!!!!!!");
 		}
 

@@ -101,10 +101,12 @@ namespace TimeManagerEngine
 			Player.Instance.SoundVolume = soundVolumeCachedValue;
 			Player.Instance.MusicVolume = musicVolumeCachedValue;
 			Player.Instance.Fullscreen = fullscreenCachedValue;
+			systemCursorToggle.IsOn = systemCursorCachedValue;
+			OnToggleSystemCursor_Changed(systemCursorToggle);
 			
 			Player.Instance.Save();
 			
-			if(Application.loadedLevelName.Equals("MainMenu"))
+			if(Application.loadedLevelName.Contains("MetaMap") || Application.loadedLevelName.Equals("MainMenu"))
 			{
 				wqSingleWindowManager.Instance.wndManager.HideWnd(this,true);	
 			}

@@ -74,7 +74,7 @@ namespace TimeManagerEngine
 			endCodtitionAmount01 = Mathf.Max( end_condition.end_condition_amount01, endConditionAmountTotal );
 			for( i = 0; i < level_tasks.Count; ++i ) {
 				if( i >= maxNumTasks ) {
-					return;
+					break;
 				}
 				taskType[i] = level_tasks[i].task_type;
 				taskAmount[i] = level_tasks[i].task_amount;

@@ -49,6 +49,7 @@ namespace TimeManagerEngine
             if (cachedWorkerEventAssociated && cachedWorker != null)
             {
                 cachedWorker.unitReturnedHome_event -= HandleWorkerReturnedHome;
+                cachedWorker.unitFinishWork_event -= HadleWorkerFinished;
             }
 
             if (cachedBuildingArea != null && cachedBuildingAreaEventAssociated)
@@ -168,6 +169,7 @@ namespace TimeManagerEngine
 
         private void WorkerHouseUpgradeFinished()
         {
+            cachedHouse.workFinished_event -= WorkerHouseUpgradeFinished;
             Next();
         }
 
@@ -216,6 +218,7 @@ namespace TimeManagerEngine
 
             cachedProductionBuilding = FindObjectOfType<ProductionBuilding>();
 
+            cachedWorker.unitReturnedHome_event -= HandleWorkerReturnedHome;
             cachedWorkerEventAssociated = false;
 
             if (returnedToHomeCount == 1 || returnedToHomeCount == 3)
@@ -281,12 +284,13 @@ namespace TimeManagerEngine
 
         private void ShowNextWhenFarmCollectedAndWoodProduced()
         {
+            cachedProductionBuilding.productCreated_event -= ShowNextWhenFarmCollectedAndWoodProduced;
             StartCoroutine(ShowNextWhenFarmCollectedAndWoodProducedCoroutine());
         }
 
         private IEnumerator ShowNextWhenFarmCollectedAndWoodProducedCoroutine()
         {
-            while (Player.I.ResourcesHave[ResourceType.Res_Food] <= 3 && Player.I.ResourcesHave[ResourceType.Res_Wood] <= 4)
+            while (Player.I.ResourcesHave[ResourceType.Res_Food] <= 3 || Player.I.ResourcesHave[ResourceType.Res_Wood] <= 4)
             {
                 yield return null;
             }

@@ -62,6 +62,13 @@ namespace TimeManagerEngine {
 
 			AppTimer.I.event_GameTimeScaleChanged += HandleGameTimeScaleChanged;
 		}
+
+		void OnDestroy ()
+		{
+			if (AppTimer.I != null) {
+				AppTimer.I.event_GameTimeScaleChanged -= HandleGameTimeScaleChanged;
+			}
+		}
 		protected override PathInfo GetPathToObject (BaseObject obj)
 		{
 			var path 	= base.GetPathToObject (obj);
@@ -295,11 +302,15 @@ namespace TimeManagerEngine {
 			} else if (unitType == ResourceType.Res_Wizard) {
 				animator.Play ("idle");
 			}
-			effect_stun.SetActive (true);
+			if (effect_stun) {
+				effect_stun.SetActive (true);
+			}
 			Schedule.Action (() =>  
 			{
 				isStunned 				= false;
-				effect_stun.SetActive (false);
+				if (effect_stun) {
+					effect_stun.SetActive (false);
+				}
 				isRunPaused 			= false;
 				animator.Play (animationBeforeStun);
 				if (isFree && curRunCoroutine == null)

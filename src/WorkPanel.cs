@@ -10,7 +10,8 @@ namespace TimeManagerEngine
 
         public void UpdateTimer(System.TimeSpan t)
         {
-            timerLabel.text = string.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds + 1);
+            t += TimeSpan.FromSeconds(1);
+            timerLabel.text = string.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds);
         }
     }
 }

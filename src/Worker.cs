@@ -76,7 +76,7 @@ namespace TimeManagerEngine {
 				nextAnimationName		= "Hammer_2";
 			} else if (action == ActionType.Act_Obst_Remove) {
 				var strObjType 				= target.ObjectType.ToString ().ToLower ();
-				if (strObjType.Contains("wood")) {
+				if (strObjType.Contains("wood") && !strObjType.Contains("bigwood")) {
 					axe.SetActive (true);
 					nextAnimationName		= "Hammer";
 				} else if (strObjType.Contains ("stone")) {

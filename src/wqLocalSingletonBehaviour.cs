@@ -48,7 +48,10 @@ namespace TimeManagerEngine
 		public virtual void OnDestroy()
 		{
 			DoDestroy();
-			instance = null;
+			if (ReferenceEquals(instance, this))
+			{
+				instance = null;
+			}
 		}
 	}
 }

@@ -17,6 +17,18 @@ namespace TimeManagerEngine.Tests
 		}
 
 		[Fact]
+		public void ABadCommandIsReportedAndThePlayGoesOn()
+		{
+			using var run = new GameRun();
+			string output = run.Play("wait 4", "key Nokey", "wait soon", "click ButtonPlay#", "click #x", "show");
+			Assert.Contains("unknown key: Nokey", output);
+			Assert.Contains("not a number of seconds: soon", output);
+			Assert.Contains("nothing to click: ButtonPlay#", output);
+			Assert.Contains("nothing to click: #x", output);
+			Assert.Contains("windows: NewPlayerPanel", output);
+		}
+
+		[Fact]
 		public void AnEmptyNameIsRefusedThenANameGreetsThePlayer()
 		{
 			using var run = new GameRun();

@@ -100,6 +100,17 @@ namespace TimeManagerEngine.Tests
 		}
 
 		[Fact]
+		public void SettingsDeclinedOnTheMapCloseWithTheOldValues()
+		{
+			using var run = GameTests.NewPlayer();
+			OpenMapWith(run, 1);
+			string output = run.Play("click ButtonSettings", "wait 1", "click ButtonSoundLess", "click ButtonDecline", "wait 1", "show");
+			Assert.DoesNotContain("Exception", output);
+			Assert.Contains("windows: \n", output);
+			Assert.Equal(80, Player.I.SoundVolume);
+		}
+
+		[Fact]
 		public void TheExtraMapOpensPastLevel50()
 		{
 			using var run = GameTests.NewPlayer();
@@ -108,6 +119,8 @@ namespace TimeManagerEngine.Tests
 			run.Play("click ButtonExtraMap", "wait 2");
 			Assert.Equal("MetaMap", Application.loadedLevelName);
 
+			// Finishing level 50 has shown its comics.
+			Player.I.comicsShowed[5] = 1;
 			OpenMapWith(run, 51);
 			run.Play("click ButtonExtraMap", "wait 4");
 			Assert.Equal("MetaMapCE", Application.loadedLevelName);
@@ -119,12 +132,11 @@ namespace TimeManagerEngine.Tests
 		}
 
 		[Fact]
-		public void TheExtraMapAtLevel50ShowsItsComicsFirst()
+		public void TheExtraMapShowsTheLevel50ComicsFirstWhenTheyWereNotSeen()
 		{
 			using var run = GameTests.NewPlayer();
-			OpenMapWith(run, 50);
-			MetaMapManager.Instance.MoveToExtraMap();
-			run.Play("wait 4");
+			OpenMapWith(run, 51);
+			run.Play("click ButtonExtraMap", "wait 4");
 			Assert.Equal("Comics_upd06", Application.loadedLevelName);
 			Assert.Equal(1, Player.I.comicsShowed[5]);
 
@@ -136,7 +148,7 @@ namespace TimeManagerEngine.Tests
 			run.Play("wait 1", "click ButtonNext", "wait 1");
 			Assert.True(GameTests.Obj("Panel3").activeSelf);
 			run.Play("click ButtonNext", "wait 4");
-			Assert.Equal("MetaMap", Application.loadedLevelName);
+			Assert.Equal("MetaMapCE", Application.loadedLevelName);
 		}
 
 		[Fact]

@@ -62,6 +62,15 @@ namespace TimeManagerEngine.Tests
 		}
 
 		[Fact]
+		public void ASeventhTaskIsLeftOutAndTheFirstSixStillCount()
+		{
+			using var run = WithTasks((TaskType.remove_wood, 1), (TaskType.remove_stone, 1), (TaskType.remove_pit, 1),
+				(TaskType.remove_swamp, 1), (TaskType.build_bridge, 1), (TaskType.plant_waterlily, 1), (TaskType.remove_wood, 2));
+			Remove(Place(0, ObjectType.Obst_Wood01)[0]);
+			Assert.Equal(new[] { 1, 0, 0, 0, 0, 0 }, TaskManager.I.taskHaveAmount);
+		}
+
+		[Fact]
 		public void AWaterlilyWithAKrakenDoesNotCount()
 		{
 			using var run = WithTasks((TaskType.plant_waterlily, 2));

@@ -58,7 +58,7 @@ namespace TimeManagerEngine.Tests
 			run.Play("click TutorialButton");
 			Assert.Equal(ActionType.Act_Res_Take, Level(3).currentAction_passive);
 			run.Until(() => Step() == "Step3", 5f);
-			Assert.Equal(3, Player.I.ResourcesHave.food);
+			Assert.Equal(7, Player.I.ResourcesHave.food);
 
 			// The house area, then both stones.
 			run.Play("click TutorialButton");
@@ -70,7 +70,8 @@ namespace TimeManagerEngine.Tests
 			Assert.Equal("", Step());
 			run.Until(() => Step() == "Step5", 6f);
 
-			// The sawmill; its wood once it is made; the upgrade of the house once the wood is in.
+			// The sawmill; its wood once it is made; the upgrade of the house once the wood is in
+			// (the food is above 3 all along: the wood step still waits for the wood).
 			run.Play("click TutorialButton");
 			run.Until(() => Step() == "Step6", 12f);
 			Assert.Equal(ObjectType.Obj_Sawmill01, Level(7).ObjectType);
