@@ -15,7 +15,7 @@ namespace TimeManagerEngine
         int n;
 
         int counter;
-        int counter2;
+        int earnedCount;
         #region API
         public override void DoAwake()
         {
@@ -92,13 +92,13 @@ namespace TimeManagerEngine
         {
             if (Player.I.achievements[17] < 1)
             {
-                counter2 = 0;
+                earnedCount = 0;
                 for (j = 0; j < Player.I.achievements.Length; j++)
                 {
                     if (Player.I.achievements[j] >= 1)
-                        counter2++;
+                        earnedCount++;
                 }
-                if (counter2 >= 19)
+                if (earnedCount >= 19)
                 {
                     Player.I.achievements[17] = 1;
                     showList.Add(AchievementType.AllTrophies);

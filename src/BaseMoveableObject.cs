@@ -245,9 +245,9 @@ namespace TimeManagerEngine
 			modelShadow.SetActive (val);
 		}
 
-		public void SetPause (bool move)
+		public void SetPause (bool paused)
 		{
-			isRunPaused = move;
+			isRunPaused = paused;
 		}
 
 		public void ContinueRunAnimation(){

@@ -35,7 +35,7 @@ namespace TimeManagerEngine
 				pos.z = WorkersLayer.z;
 				this.SetPosition(pos);
 			}
-			temp();
+			StartRunToNextPoint();
 			AppTimer.I.event_GameTimeScaleChanged -= HandleGameTimeScaleChanged;
 			AppTimer.I.event_GameTimeScaleChanged += HandleGameTimeScaleChanged;
 		}
@@ -86,7 +86,7 @@ namespace TimeManagerEngine
 			}	
 		}
 
-		private void temp()
+		private void StartRunToNextPoint()
 		{
 			if (coroutine_RunToNextPoint != null)
 				StopCoroutine(coroutine_RunToNextPoint);
@@ -151,7 +151,7 @@ namespace TimeManagerEngine
 			//start run
 			this.ObjectPathPoint = curPoint;
 			this.curPath = GetPathToPoint(nextPoint);
-			StartRunToObject(temp, this.curPath, null);
+			StartRunToObject(StartRunToNextPoint, this.curPath, null);
 		}
 
 		public void RunToSpawnPoint()

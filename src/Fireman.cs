@@ -51,12 +51,12 @@ namespace TimeManagerEngine
 				targetWaterColumn = null;
 				
 				foreach (var column in columns) {
-					var c1 = wqLocalSingletonBehaviour<PathGraph>.I.CalculatePath(ObjectPathPoint, column.ObjectPathPoint, false);
+					var columnPath = wqLocalSingletonBehaviour<PathGraph>.I.CalculatePath(ObjectPathPoint, column.ObjectPathPoint, false);
 
-					if (c1.length != PathPointToFind.PNT_NO_WAY) {
-						if ((bestPath == null) || (c1.length < bestPath.length)) {
+					if (columnPath.length != PathPointToFind.PNT_NO_WAY) {
+						if ((bestPath == null) || (columnPath.length < bestPath.length)) {
 							targetWaterColumn = column;
-							bestPath = c1;
+							bestPath = columnPath;
 						}
 					}
 				}

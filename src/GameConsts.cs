@@ -387,11 +387,11 @@ namespace TimeManagerEngine
             }
 
             string objType = type.ToString();
-            string newObjTypeString = objType.Substring(objType.Length - 2, 2);
-            string newObjTypeLastLetter = objType.Substring(0, objType.Length - 2);
+            string levelDigits = objType.Substring(objType.Length - 2, 2);
+            string typeNamePrefix = objType.Substring(0, objType.Length - 2);
 
             int parsedVal = 0;
-            if (!int.TryParse(newObjTypeString, out parsedVal))
+            if (!int.TryParse(levelDigits, out parsedVal))
             {
                 return ObjectType.Obj_None;
             }
@@ -399,7 +399,7 @@ namespace TimeManagerEngine
             ObjectType nType = ObjectType.Obj_None;
 
             parsedVal++;
-            string newEnumStr = (newObjTypeLastLetter + parsedVal.ToString("D2"));
+            string newEnumStr = (typeNamePrefix + parsedVal.ToString("D2"));
             if (Enum.IsDefined(typeof(ObjectType), newEnumStr))
                 nType = (ObjectType)Enum.Parse(typeof(ObjectType), newEnumStr);
 

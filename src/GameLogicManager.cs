@@ -86,11 +86,11 @@ namespace TimeManagerEngine
                     defaultAction = GetAvailableAction(obj, false);
                 if (defaultAction != ActionType.Act_None)
                 {
-                    ResourcesAmount resCattoAction = GetResourcesAmountForAction(defaultAction, obj);
-                    if (!Player.I.ResourcesHave.IsEnoughResources(resCattoAction))
+                    ResourcesAmount resCost = GetResourcesAmountForAction(defaultAction, obj);
+                    if (!Player.I.ResourcesHave.IsEnoughResources(resCost))
                     {
                         AudioManager.I.PlaySound(AudioClipId.sound_no_enough_resources);
-                        ActionPanelsManager.I.ShowPanel_NotEnoughResources(obj, resCattoAction);
+                        ActionPanelsManager.I.ShowPanel_NotEnoughResources(obj, resCost);
                     }
                     else if (!PathExists(defaultAction, obj))
                     {

@@ -45,7 +45,7 @@ namespace TimeManagerEngine
 			pos.z = BaseMoveableObject.WorkersLayer.z;
 			SetPosition (pos);
 			
-			temp();
+			StartRunToNextPoint();
 			wqGlobalSingletonBehaviour<AppTimer>.I.event_GameTimeScaleChanged += HandleGameTimeScaleChanged;
 
 			fakeWorkPoint.visualPoint.parent = modelTransfrom;
@@ -96,7 +96,7 @@ namespace TimeManagerEngine
 
 
 
-		void temp ()
+		void StartRunToNextPoint ()
 		{
 			if (isWaitingForFireman)
 			{
@@ -170,7 +170,7 @@ namespace TimeManagerEngine
 			ObjectPathPoint = curPoint;
 			curPath = GetPathToPoint(nextPoint);
 			
-			StartRunToObject(temp, curPath, null);
+			StartRunToObject(StartRunToNextPoint, curPath, null);
 		}
 		
 		public void PrepareForFireman ()

@@ -118,11 +118,11 @@ namespace TimeManagerEngine
 
 		private IEnumerator FernIdle()
 		{
-			foreach (Transform transform in fernAnimator.gameObject.transform)
+			foreach (Transform child in fernAnimator.gameObject.transform)
 			{
-				if (transform.gameObject.name == "effButterflies")
+				if (child.gameObject.name == "effButterflies")
 				{
-					transform.gameObject.SetActive(true);
+					child.gameObject.SetActive(true);
 				}
 			}
 

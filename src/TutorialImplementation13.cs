@@ -5,7 +5,7 @@ namespace TimeManagerEngine
 {
     public class TutorialImplementation13 : TutorialImplementation
     {
-        bool gremlinWasCreatedHandlerCalled;
+        bool chestWasCreatedHandlerCalled;
         [SerializeField]
         Transform arrow;
         [SerializeField]
@@ -15,17 +15,17 @@ namespace TimeManagerEngine
         {
             HideCurrent();
 
-            gremlinWasCreatedHandlerCalled = false;
+            chestWasCreatedHandlerCalled = false;
 
-            wqLocalSingletonBehaviour<EnemyManager>.I.chestCreated_event += GremlinWasCreated_handler;
+            wqLocalSingletonBehaviour<EnemyManager>.I.chestCreated_event += ChestWasCreated_handler;
             wqLocalSingletonBehaviour<EnemyManager>.I.chestDestoyed += Next;
         }
 
         void OnDisable()
         {
-            if (!gremlinWasCreatedHandlerCalled && wqLocalSingletonBehaviour<EnemyManager>.Inited)
+            if (!chestWasCreatedHandlerCalled && wqLocalSingletonBehaviour<EnemyManager>.Inited)
             {
-                wqLocalSingletonBehaviour<EnemyManager>.I.chestCreated_event -= GremlinWasCreated_handler;
+                wqLocalSingletonBehaviour<EnemyManager>.I.chestCreated_event -= ChestWasCreated_handler;
             }
 
             if (wqLocalSingletonBehaviour<EnemyManager>.Inited)
@@ -56,11 +56,11 @@ namespace TimeManagerEngine
             wqLocalSingletonBehaviour<GameGUIManager>.I.UIBlockerSetActive(false);
         }
 
-        void GremlinWasCreated_handler(Chest chest)
+        void ChestWasCreated_handler(Chest chest)
         {
-            gremlinWasCreatedHandlerCalled = true;
+            chestWasCreatedHandlerCalled = true;
             wqLocalSingletonBehaviour<GameGUIManager>.I.UIBlockerSetActive(true);
-            wqLocalSingletonBehaviour<EnemyManager>.I.chestCreated_event -= GremlinWasCreated_handler;
+            wqLocalSingletonBehaviour<EnemyManager>.I.chestCreated_event -= ChestWasCreated_handler;
 
             arrow.gameObject.SetActive(true);
             tip.gameObject.SetActive(true);
