@@ -64,7 +64,7 @@ namespace TimeManagerEngine
 				isEffectPlaying = true;
 				effectPos = transform.position + new Vector3(0,0,-100);
 				effectPos.z -= 20;
-				effect = EffectManager.I.CreateEffect(EffectType.kEffect_FarmGrow, effectPos) as EffectBase;
+				effect = EffectManager.I.CreateEffect(EffectType.kEffect_FarmGrow, effectPos);
 				effect.OnFinishEffect += HandleOnFinishEffect;
 			}
 		}

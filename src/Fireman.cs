@@ -174,8 +174,7 @@ namespace TimeManagerEngine
 		public void HitStarted()
 		{
 			if (target.IsFern) {
-				var sa = this.target.GetComponentInChildren<Sleepyhead>();
-				sa.MammothDeath();
+				this.target.GetComponentInChildren<Sleepyhead>().MammothDeath();
 			}
 		}
 		

@@ -33,7 +33,7 @@ namespace TimeManagerEngine
 			priritor_Kit.PinchToZoomCamera2DTK ptzcam = FindObjectOfType<priritor_Kit.PinchToZoomCamera2DTK>();
 			ptzcam.enabled = false;
 
-			wqLocalSingletonBehaviour<TaskManager>.Instance.event_tasksCompleted += new System.Action(FinishLevel);
+			wqLocalSingletonBehaviour<TaskManager>.Instance.event_tasksCompleted += FinishLevel;
 			StartCoroutine(IE_FadeIn());
 		}
 

@@ -336,8 +336,7 @@ namespace TimeManagerEngine
             }
             if (action == ActionType.Act_Obj_Upgrade)
             {
-                ResourcesAmount res = new ResourcesAmount();
-                return res;
+                return new ResourcesAmount();
             }
             return ObjectsDataManager.I.GetReward(obj.ObjectType, action);
         }

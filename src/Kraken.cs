@@ -60,7 +60,7 @@ namespace TimeManagerEngine
 		{
 			yield return new WaitForSeconds (delay);
 
-			var eff = EffectManager.I.CreateEffect (EffectType.kEffect_Butterflies, transform.position) as EffectBase;
+			EffectManager.I.CreateEffect (EffectType.kEffect_Butterflies, transform.position);
 		}
 	}
 }

@@ -75,7 +75,7 @@ namespace TimeManagerEngine
 		{
 			effectPos = transform.position + new Vector3 (0, 0, -100);
 			effectPos.z -= 20;
-			effect = EffectManager.I.CreateEffect (EffectType.kEffect_FarmGrow, effectPos) as EffectBase;
+			effect = EffectManager.I.CreateEffect (EffectType.kEffect_FarmGrow, effectPos);
 		}
 
 		private void Activate (bool activateOtherPortal)

@@ -40,7 +40,7 @@ namespace TimeManagerEngine
         System.Collections.IEnumerator DeathEffect(float delay)
         {
             yield return new WaitForSeconds(delay);
-            EffectBase eff = EffectManager.I.CreateEffect(EffectType.kEffect_Butterflies, this.transform.position, null,
+            EffectManager.I.CreateEffect(EffectType.kEffect_Butterflies, this.transform.position, null,
                 true);
         }
     }
