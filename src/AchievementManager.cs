@@ -90,7 +90,7 @@ namespace TimeManagerEngine
         }
         private void CheckAllTrophieEarned()
         {
-            if (Player.I.achievements[17] < 1)
+            if (Player.I.achievements[(int)AchievementType.AllTrophies] < 1)
             {
                 earnedCount = 0;
                 for (j = 0; j < Player.I.achievements.Length; j++)
@@ -100,7 +100,7 @@ namespace TimeManagerEngine
                 }
                 if (earnedCount >= 19)
                 {
-                    Player.I.achievements[17] = 1;
+                    Player.I.achievements[(int)AchievementType.AllTrophies] = 1;
                     showList.Add(AchievementType.AllTrophies);
                     earnedList.Add(AchievementType.AllTrophies);
                 }

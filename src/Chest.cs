@@ -138,7 +138,7 @@ namespace TimeManagerEngine
 				this.curPathPointInd += pathDeltaInd * 2;
 				m_CurrentPassCount++;
 
-				if (m_CurrentPassCount > 1)
+				if (m_CurrentPassCount > kPassCount)
 				{
 					if (coroutine_RunToNextPoint != null)
 						StopCoroutine(coroutine_RunToNextPoint);

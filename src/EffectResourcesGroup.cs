@@ -17,7 +17,7 @@ namespace TimeManagerEngine
 			EffectResource	effRes = null;
 			Vector3 		pos = Vector3.zero;
 			
-			for( int i = 0; i < 10; ++i ) {
+			for( int i = 0; i < (int)ResourceType.Res_MaxIndex; ++i ) {
 				if( res[i] > 0 ) {
 					eff = EffectManager.I.CreateEffect( type );
 					effRes = eff.gameObject.GetComponent<EffectResource>();

@@ -15,7 +15,7 @@ namespace TimeManagerEngine
 		#region Init
 		public override void Init(ObjectType objType)
 		{
-			var farmTypeID = (int)objType - 43;
+			var farmTypeID = (int)objType - (int)ObjectType.Obj_Farm01;
 			farmType = (FarmType)farmTypeID;
 
 			isDestroyed = additionalInfo_1 == 1;

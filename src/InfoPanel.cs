@@ -48,7 +48,7 @@ namespace TimeManagerEngine
 			textGive.Commit();
 
 			counter = 0;
-			for(i=0; i < 10; i++)
+			for(i=0; i < (int)ResourceType.Res_MaxIndex; i++)
 			{
 				if(give[i] > 0)
 				{
@@ -68,7 +68,7 @@ namespace TimeManagerEngine
 
 
 			resIndexes.Clear();
-			for(i=0; i < 10; i++)
+			for(i=0; i < (int)ResourceType.Res_MaxIndex; i++)
 			{
 				if(need[i] > 0)
 				{

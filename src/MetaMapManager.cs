@@ -218,7 +218,7 @@ namespace TimeManagerEngine
             }
             if (Input.GetKeyDown(KeyCode.O))
             {
-                Player.Instance.MaxAvailableLevel = 60;
+                Player.Instance.MaxAvailableLevel = PlayerProfileEntry.LevelsCount;
 
                 for (int i = 0; i < Player.Instance.levelStars.Length; i++)
                 {

@@ -9,13 +9,13 @@ namespace TimeManagerEngine
 		
 		public ResourcesAmount()
 		{
-			resources = new int[ 10 ];
+			resources = new int[ (int)ResourceType.Res_MaxIndex ];
 			Clear();
 		}
 		
 		public ResourcesAmount( ResourcesAmount clone ) : this()
 		{
-			for( i = 0; i < 10; ++i ) {
+			for( i = 0; i < (int)ResourceType.Res_MaxIndex; ++i ) {
 				resources[i] = clone[i];
 			}
 		}
@@ -40,14 +40,14 @@ namespace TimeManagerEngine
 		
 		public void Clear()
 		{
-			for( i = 0; i < 10; ++i ) {
+			for( i = 0; i < (int)ResourceType.Res_MaxIndex; ++i ) {
 				resources[i] = 0;
 			}
 		}
 		
 		public bool IsEnoughResources( ResourcesAmount resourcesToDecrease, bool ignoreWorkers = false )
 		{
-			for( i = 0; i < 10; i++ ) {
+			for( i = 0; i < (int)ResourceType.Res_MaxIndex; i++ ) {
 				if( resources[i] < resourcesToDecrease[i] ) {
 					if( ignoreWorkers && ( i == (int)ResourceType.Res_Worker || i == (int)ResourceType.Res_Fireman || i == (int)ResourceType.Res_Wizard || i == (int)ResourceType.Res_Humorist ) ) {
 						continue;
@@ -65,7 +65,7 @@ namespace TimeManagerEngine
 		
 		public void AddResources( ResourcesAmount resourcesToAdd )
 		{
-			for( i = 0; i < 10; ++i ) {
+			for( i = 0; i < (int)ResourceType.Res_MaxIndex; ++i ) {
 				resources[i] = resources[i] + resourcesToAdd[i];
 			}
 		}
@@ -74,7 +74,7 @@ namespace TimeManagerEngine
 		{
 			bool result = IsEnoughResources( resourcesToDecrease );
 			if( result || forced ) {
-				for( i = 0; i < 10; ++i ) {
+				for( i = 0; i < (int)ResourceType.Res_MaxIndex; ++i ) {
 					resources[i] = resources[i] - resourcesToDecrease[i];
 				}
 				return true;
@@ -94,7 +94,7 @@ namespace TimeManagerEngine
 		
 		public ResourcesAmount ResetAllButWorkers()
 		{
-			for( i = 0; i < 10; ++i ) {
+			for( i = 0; i < (int)ResourceType.Res_MaxIndex; ++i ) {
 				if( i != (int)ResourceType.Res_Worker && i != (int)ResourceType.Res_Fireman && i != (int)ResourceType.Res_Wizard && i != (int)ResourceType.Res_Humorist ) {
 					resources[ i ] = 0;
 				}

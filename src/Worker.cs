@@ -50,7 +50,7 @@ namespace TimeManagerEngine {
 			}
 
 			if (reward.haveResources) {
-				for (int type = 0; type <= 3; type++) {
+				for (int type = 0; type <= (int)ResourceType.Res_Gem; type++) {
 					if (reward [type] != 0) {
 						var resType = (ResourceType)type;
 						ico_res.SetSprite (resType.ToString ().ToLower ());
